@@ -1,0 +1,78 @@
+using System;
+using System.Text;
+using Resources;
+using Newtonsoft.Json;
+using System.Security.Cryptography;
+
+namespace MailService
+{
+    internal class MailJobRunner
+    {
+        private static void Main(string[] args)
+        {
+            args = AesHelper.DecryptAll(args, AesHelper.CryptoProfile.EmailandSMS);
+
+            var jsonData = JsonConvert.DeserializeObject<MailSettings>(args[0]);
+
+            string[] addressArr = jsonData.MailToAddress.Split(';');
+
+            //把收到的暗碼解密
+            jsonData.Password = DecryptText(jsonData.Password);
+
+            try
+            {
+
+                for (int i = 0; i < addressArr.Length; i++)
+                {
+                    jsonData.MailToAddress = addressArr[i].Trim();
+
+                    MailSender sendMail = new MailSender(jsonData);
+
+                    sendMail.Send(jsonData.Text);
+                }
+
+                //寄送成功，回傳成功訊息
+                Console.WriteLine(ResourceStrings.SuccessMessage());
+            }
+            catch (Exception)
+            { 
+                //寄送失敗，回傳失敗訊息
+                Console.WriteLine(ResourceStrings.FailureMessage());
+            }
+        }
+
+        /// <summary>
+        /// 解密option 的 password屬性
+        /// </summary>
+        public static string DecryptText(string cipherText)
+        {
+            byte[] Key = new byte[]
+            {
+                0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00
+            };
+
+            byte[] IV = new byte[]
+            {
+                0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00
+            };
+
+            byte[] cipheredTextByte = Convert.FromBase64String(cipherText);
+
+
+            // Declare the string used to hold
+            // the decrypted text.
+            string plaintext = null;
+
+            // Create an DESCryptoServiceProvider object
+            // with the specified key and IV.
+            var des = new DESCryptoServiceProvider();
+            var decryptor = des.CreateDecryptor(Key, IV);
+
+            byte[] final = decryptor.TransformFinalBlock(cipheredTextByte, 0, cipheredTextByte.Length);
+
+            plaintext = Encoding.UTF8.GetString(final);
+
+            return plaintext;
+        }
+    }
+}
