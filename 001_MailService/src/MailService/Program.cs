@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using Resources;
+using Encryption;
 using Newtonsoft.Json;
 using System.Security.Cryptography;
 
@@ -10,7 +11,7 @@ namespace MailService
     {
         private static void Main(string[] args)
         {
-            args = AesHelper.DecryptAll(args, AesHelper.CryptoProfile.EmailandSMS);
+            args = AES.DecryptStringArray(args, AES.EncryptionKey.EmailandSMS);
 
             var jsonData = JsonConvert.DeserializeObject<MailSettings>(args[0]);
 
@@ -48,7 +49,7 @@ namespace MailService
         {
             byte[] Key = new byte[]
             {
-                0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00
+                0x01, 0x23, 0x45, 0x67, 0x89, 0xAB, 0xCD, 0xEF
             };
 
             byte[] IV = new byte[]

@@ -387,7 +387,7 @@ namespace UserInterface
         public string EnCode(string EnString)
         {
 
-            byte[] Key = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
+            byte[] Key = { 0x01, 0x23, 0x45, 0x67, 0x89, 0xAB, 0xCD, 0xEF };
             byte[] Iv = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
             byte[] InputText = System.Text.Encoding.UTF8.GetBytes(EnString);
             DESCryptoServiceProvider DES = new DESCryptoServiceProvider();
@@ -397,7 +397,7 @@ namespace UserInterface
         }
         public string DeCode(string DeString)
         {
-            byte[] Key = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
+            byte[] Key = { 0x01, 0x23, 0x45, 0x67, 0x89, 0xAB, 0xCD, 0xEF };
             byte[] Iv = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
             byte[] InputText = Convert.FromBase64String(DeString);
             DESCryptoServiceProvider DES = new DESCryptoServiceProvider();
