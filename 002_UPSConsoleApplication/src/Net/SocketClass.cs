@@ -160,7 +160,13 @@ namespace Net
             try
             {
                 Socket MySocket = (Socket)ar.AsyncState;
-                MySocket.EndReceive(ar);
+                // 收到 0 byte 表示 Client 已關閉連線
+                if (MySocket.EndReceive(ar) == 0)
+                {
+                    MySocket.Close();
+                    RemoveMeEvent.Invoke(this);
+                    return;
+                }
                 ReceiveDataEvent.Invoke(this, ByteData);
                 int Gotd = 1024;
                 for (int i = 0; i < 1024; i++)

@@ -6,8 +6,6 @@ using System.Timers;
 using System.Data;
 using System.Data.OleDb;
 using System.ServiceProcess;
-using UPSConsoleApplication.MyApp;
-using UPSConsoleApplication.Connection;
 
 namespace UPSConsoleApplication
 {

@@ -5,7 +5,6 @@ using System.IO;
 using System.Security;
 using System.Reflection;
 using System.Security.Cryptography;
-using NetFwTypeLib;
 
 namespace UPSConsoleApplication
 {
@@ -102,9 +101,9 @@ namespace UPSConsoleApplication
             {
                 Assembly Ass = Assembly.GetExecutingAssembly();
                 string Tmppath = Ass.Location;
-                // This is the program folder with no trailing backslash, so ConfigFile's leading
+                // This is the program folder with no trailing separator, so ConfigFile's leading
                 // backslash joins correctly.
-                PrePath = Tmppath.Substring(0, Tmppath.LastIndexOf('\\'));
+                PrePath = Tmppath.Substring(0, Tmppath.LastIndexOf(Path.DirectorySeparatorChar));
                 return PrePath;
             }
             catch

@@ -3,10 +3,7 @@ using System.IO;
 using System.Globalization;
 using System.Timers;
 using ConnectOBJ;
-using DataPath;
-using Ini;
 using Net;
-using WhCnDOs;
 
 namespace UPSConsoleApplication
 {

@@ -10,7 +10,6 @@ using System.Data.OleDb;
 using Newtonsoft.Json;
 using CommunicationProtocal;
 using ConnectOBJ;
-using NetFwTypeLib;
 
 namespace UPSConsoleApplication
 {
@@ -329,6 +328,14 @@ namespace UPSConsoleApplication
             TestCancelTimer.Enabled = false;
             TestCancelTimer.AutoReset = true;
 
+            CreateConnection();
+        }
+
+        /// <summary>
+        /// 依設定建立目前機器的連線物件 (USB 或序列埠); 建構時與一般設定變更時使用
+        /// </summary>
+        private void CreateConnection()
+        {
             // Only an empty cell falls back to Com1. The row is MachineIndex - 1, so MachineIndex
             // must be at least 1 and within ConfigData's row count.
             if (ConfigData[MachineIndex - 1, 2] == "")
