@@ -9,7 +9,6 @@ root=$(cd "$(dirname "$0")/.." && pwd)
 dir=$(cd "${1:-$root/bin}" && pwd)
 run="$dir/run"
 mkdir -p "$run"
-[ -f "$dir/ttyshim.so" ] || gcc -shared -fPIC -o "$dir/ttyshim.so" "$root/stubs/ttyshim/ttyshim.c" -ldl
 
 socat "pty,link=$run/ups-service,raw,echo=0" "pty,link=$run/ups-device,raw,echo=0" > "$run/socat.log" 2>&1 &
 echo $! > "$run/socat.pid"
@@ -17,13 +16,17 @@ for _ in $(seq 50); do [ -e "$run/ups-service" ] && [ -e "$run/ups-device" ] && 
 python3 "$root/stubs/UpsSimulator/upssim.py" run "$run/ups-device" "$run" > "$run/upssim.log" 2>&1 &
 echo $! > "$run/upssim.pid"
 
-# Machine row (line 2): "Name,Protocol,Port,Unit,Baud" - the port becomes the service's pty end.
+# Machine row (line 2): "Name,Protocol,Port,Unit,Baud" - the port becomes the service's pty end. A row
+# on "USB" keeps it, and the pty is plugged in as the UPS's USB serial port /dev/ttyUSB0 instead.
 python3 - "$dir/config.co" "$run/ups-service" <<'PY'
-import sys
+import os, sys
 path, port = sys.argv[1], sys.argv[2]
 lines = open(path, newline="").read().split("\r\n")
 row = lines[2].split(",")
-if len(row) == 5:
+if row[2] == "USB":
+    if os.path.lexists("/dev/ttyUSB0"): os.remove("/dev/ttyUSB0")
+    os.symlink(port, "/dev/ttyUSB0")
+elif len(row) == 5:
     row[2] = port
     lines[2] = ",".join(row)
 open(path, "w", newline="").write("\r\n".join(lines))

@@ -13,6 +13,30 @@ using Mono.Data.Sqlite;
 
 namespace Tests
 {
+    /// <summary>A test host of the project's own: a network namespace joined to this one by a veth
+    /// pair, where a second service gets its own 127.0.0.1:8001.</summary>
+    sealed class RemoteHost : IDisposable
+    {
+        public const string ServerAddress = "10.77.0.1";
+        public readonly string Namespace = "ups-remote";
+
+        public RemoteHost()
+        {
+            Dispose();
+            foreach (string command in new[] {
+                "netns add " + Namespace, "link add ups-veth0 type veth peer name ups-veth1", "link set ups-veth1 netns " + Namespace,
+                "addr add " + ServerAddress + "/24 dev ups-veth0", "link set ups-veth0 up",
+                "-n " + Namespace + " addr add 10.77.0.2/24 dev ups-veth1", "-n " + Namespace + " link set ups-veth1 up", "-n " + Namespace + " link set lo up" })
+                ServiceRun.Run("ip", command);
+        }
+
+        public void Dispose()
+        {
+            Process.Start("ip", "netns del " + Namespace).WaitForExit();
+            Process.Start("ip", "link del ups-veth0").WaitForExit();
+        }
+    }
+
     /// <summary>The service started by the README's command (stubs/start-service.sh) in a copy of the
     /// install folder, with a UI client on 127.0.0.1:8001 that keeps what the service sends.</summary>
     sealed class ServiceRun : IDisposable
@@ -21,17 +45,50 @@ namespace Tests
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "ups-" + Guid.NewGuid().ToString("N"));
         readonly StringBuilder fromService = new StringBuilder();
         TcpClient client;
+        Process namespaceClient;
 
-        public ServiceRun(Action<string[]> configure = null)
+        /// <summary>In the network namespace netns, when given, the service is a remote client: it
+        /// finds its folder through the installer's registry value, and polls no UPS.</summary>
+        public ServiceRun(Action<string[]> configure = null, string netns = null)
         {
             Directory.CreateDirectory(Path.Combine(Dir, "Data"));
             foreach (string file in Directory.GetFiles(Path.Combine(Root, "bin")))
-                if (Path.GetFileName(file) != "Data.mdb") File.Copy(file, Path.Combine(Dir, Path.GetFileName(file)));
+                if (Path.GetFileName(file) != "Data.mdb" && !file.EndsWith(".log") && !file.EndsWith(".txt")) File.Copy(file, Path.Combine(Dir, Path.GetFileName(file)));
+            File.Copy(Path.Combine(Root, "002_UPSConsoleApplication", "config.co"), Path.Combine(Dir, "config.co"), true);
             if (configure != null) EditConfig(configure);
-            Run("bash", "stubs/start-service.sh", Dir);
-            WaitFor(() => Received().Contains("Q1"), 30, "the simulator receives Q1");
-            client = new TcpClient("127.0.0.1", 8001);
-            new Thread(Listen) { IsBackground = true }.Start();
+            if (netns == null)
+            {
+                WaitFor(() => !Listening(), 20, "the last test's service has let 127.0.0.1:8001 go");
+                Run("bash", "stubs/start-service.sh", Dir);
+                try
+                {
+                    WaitFor(() => Received().Count > 0, 30, "the simulator receives a poll");
+                    client = new TcpClient("127.0.0.1", 8001);
+                }
+                catch (Exception)
+                {
+                    Stop();
+                    throw;
+                }
+                new Thread(() => Listen(client.GetStream())) { IsBackground = true }.Start();
+                return;
+            }
+            // the installer's value: the service's exe path
+            using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"SOFTWARE\FENRITIX"))
+            {
+                key.SetValue("FENRITIX", Dir + "\\UPSConsoleApplication.exe");
+                key.Flush();
+            }
+            Run("ip", "netns exec " + netns + " bash stubs/start-service.sh", Dir);
+            Thread.Sleep(3000);
+            namespaceClient = Process.Start(new ProcessStartInfo("ip", "netns exec " + netns + " socat -u TCP:127.0.0.1:8001,retry=60,interval=0.5 STDOUT") { UseShellExecute = false, RedirectStandardOutput = true });
+            new Thread(() => Listen(namespaceClient.StandardOutput.BaseStream)) { IsBackground = true }.Start();
+        }
+
+        static bool Listening()
+        {
+            try { using (new TcpClient("127.0.0.1", 8001)) return true; }
+            catch (SocketException) { return false; }
         }
 
         static string FindRoot()
@@ -54,16 +111,23 @@ namespace Tests
             }
         }
 
-        void Listen()
+        void Listen(Stream stream)
         {
             var buffer = new byte[4096];
             try
             {
                 int n;
-                while ((n = client.GetStream().Read(buffer, 0, buffer.Length)) > 0)
+                while ((n = stream.Read(buffer, 0, buffer.Length)) > 0)
                     lock (fromService) fromService.Append(Encoding.ASCII.GetString(buffer, 0, n));
             }
             catch (Exception) { }
+        }
+
+        /// <summary>Waits for the first readings at the UI: the service has taken its first frame,
+        /// so that a change made after this is seen as a change.</summary>
+        public void WaitForReadings()
+        {
+            WaitFor(() => FromService.Contains("M1,Q1Data,"), 30, "the first readings");
         }
 
         /// <summary>Everything the service has sent to the UI client so far.</summary>
@@ -106,8 +170,22 @@ namespace Tests
 
         public List<object[]> Query(string sql)
         {
-            var rows = new List<object[]>();
+            return Query(Path.Combine(Dir, "Data.mdb"), sql);
+        }
+
+        public void Execute(string sql)
+        {
             using (var conn = new SqliteConnection("Data Source=" + Path.Combine(Dir, "Data.mdb")))
+            {
+                conn.Open();
+                using (var cmd = new SqliteCommand(sql, conn)) cmd.ExecuteNonQuery();
+            }
+        }
+
+        public static List<object[]> Query(string database, string sql)
+        {
+            var rows = new List<object[]>();
+            using (var conn = new SqliteConnection("Data Source=" + database))
             {
                 conn.Open();
                 using (var cmd = new SqliteCommand(sql, conn))
@@ -137,6 +215,8 @@ namespace Tests
         {
             if (client != null) client.Close();
             client = null;
+            if (namespaceClient != null && !namespaceClient.HasExited) namespaceClient.Kill();
+            namespaceClient = null;
             Run("bash", "stubs/stop-service.sh", Dir);
         }
 

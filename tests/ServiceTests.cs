@@ -115,10 +115,12 @@ namespace Tests
         [Fact]
         public void StoppingTheHostEndsTheService()
         {
-            var service = new ServiceRun();
-            int pid = int.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(service.Dir, "run", "service.pid")));
-            service.Dispose();
-            Assert.Throws<ArgumentException>(() => Process.GetProcessById(pid));
+            using (var service = new ServiceRun())
+            {
+                string host = System.IO.File.ReadAllText(System.IO.Path.Combine(service.Dir, "run", "service.pid")).Trim();
+                Process.Start("kill", host).WaitForExit();
+                ServiceRun.WaitFor(() => !System.IO.Directory.Exists("/proc/" + host), 10, "the service ends when its host is stopped");
+            }
         }
     }
 }

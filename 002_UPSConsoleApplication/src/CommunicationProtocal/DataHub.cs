@@ -21,11 +21,11 @@ namespace CommunicationProtocal
 
         /// <summary>
         /// 電池容量 (%): Q1 第 28-31 字為電池電壓; 狀態旗標 4 (第 42 字) 為 "1" 時是每 12 V 電池組的電壓 (離線式表),
-        /// 為 "0" 時是每顆電池的電壓 (在線式表). 尚無 Q1 資料時為 0.
+        /// 為 "0" 時是每顆電池的電壓 (在線式表). 尚無 Q1 資料時視為充飽 (100).
         /// </summary>
         public int calCap()
         {
-            if (Q1Data.Length < 46) return 0;
+            if (Q1Data.Length < 46) return 100;
             double voltage = double.Parse(Q1Data.Substring(28, 4), CultureInfo.InvariantCulture);
             if (Q1Data.Substring(42, 1) == "1")
                 return (int)BatteryCapacityClass.OffLineBatteryCapacity(voltage);

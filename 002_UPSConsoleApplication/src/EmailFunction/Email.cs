@@ -13,7 +13,8 @@ namespace EmailFunction
         /// </summary>
         public static void SendMail(string[] From, string[] SMTP, string[] To, string Body, string ProgramPath)
         {
-            MailConfig mailRequest = new MailConfig
+            //與 MailTo.exe 共用 MailSettings: 欄位名稱即它讀取的 JSON 鍵名
+            MailService.MailSettings mailRequest = new MailService.MailSettings
             {
                 FormUserName = From[0].Substring(5).Trim(),
                 FormAddress = From[1],
@@ -21,7 +22,7 @@ namespace EmailFunction
                 MailToAddress = To[1],
                 MailTitle = To[2],
                 StmpServer = SMTP[0].Substring(12, SMTP[0].Length - 12),
-                StmpPort = System.Convert.ToInt16(SMTP[1]),
+                StmpPort = System.Convert.ToInt32(SMTP[1]),
                 Account = From[1],
                 Password = From[2],
                 EnableSsl = System.Convert.ToBoolean(SMTP[2]),
@@ -32,7 +33,7 @@ namespace EmailFunction
 
             //指定執行檔為 MailTo.exe
             System.Diagnostics.Process p = new System.Diagnostics.Process();
-            p.StartInfo.FileName = ProgramPath + "\\MailTo.exe";
+            p.StartInfo.FileName = System.IO.Path.Combine(ProgramPath, "MailTo.exe");
             p.StartInfo.Arguments = parameter;
             p.StartInfo.WorkingDirectory = ProgramPath;
             p.StartInfo.UseShellExecute = false;
@@ -45,21 +46,5 @@ namespace EmailFunction
             string result = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
         }
-    }
-
-    //欄位名稱即 MailTo.exe 讀取的 JSON 鍵名
-    public class MailConfig
-    {
-        public string FormUserName;
-        public string FormAddress;
-        public string MailToUserName;
-        public string MailToAddress;
-        public string MailTitle;
-        public string StmpServer;
-        public int StmpPort;
-        public string Account;
-        public string Password;
-        public string Text;
-        public bool EnableSsl;
     }
 }

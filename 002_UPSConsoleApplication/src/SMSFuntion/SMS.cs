@@ -21,7 +21,7 @@ namespace SMSFuntion
             System.Diagnostics.Process p = new System.Diagnostics.Process();
 
             //指定執行檔為 SMSTo.exe
-            p.StartInfo.FileName = ProgramPath + "\\SMSTo.exe";
+            p.StartInfo.FileName = System.IO.Path.Combine(ProgramPath, "SMSTo.exe");
             p.StartInfo.Arguments = parameter;
             //設定工作路徑
             p.StartInfo.WorkingDirectory = ProgramPath;

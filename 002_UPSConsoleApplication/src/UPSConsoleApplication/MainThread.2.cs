@@ -2129,6 +2129,11 @@ namespace UPSConsoleApplication
                                     }
                                 }
                             }
+                            else if (b != null)
+                            {
+                                // A JBUS reply is not parsed; the next read of the cycle follows.
+                                this.stage = StageName.SendByte;
+                            }
                             else if (b == null)
                             {
                                 // A missed read counts as an error. The third one moves on to the
