@@ -174,8 +174,6 @@ namespace System.Data.OleDb
 
         public object this[string name] { get { return inner[name]; } }
 
-        public void Close() { inner.Close(); }
-
         public void Dispose() { inner.Dispose(); }
     }
 
