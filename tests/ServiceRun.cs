@@ -53,7 +53,7 @@ namespace Tests
         {
             Directory.CreateDirectory(Path.Combine(Dir, "Data"));
             foreach (string file in Directory.GetFiles(Path.Combine(Root, "bin")))
-                if (Path.GetFileName(file) != "Data.mdb" && !file.EndsWith(".log") && !file.EndsWith(".txt")) File.Copy(file, Path.Combine(Dir, Path.GetFileName(file)));
+                if (Path.GetFileName(file) != "Data.mdb" && !file.EndsWith(".log") && Path.GetFileName(file) != "outbox.txt") File.Copy(file, Path.Combine(Dir, Path.GetFileName(file)));
             File.Copy(Path.Combine(Root, "002_UPSConsoleApplication", "config.co"), Path.Combine(Dir, "config.co"), true);
             if (configure != null) EditConfig(configure);
             if (netns == null)

@@ -177,7 +177,7 @@ namespace System.Data.OleDb
         public void Dispose() { inner.Dispose(); }
     }
 
-    public sealed class OleDbDataAdapter
+    public sealed class OleDbDataAdapter : IDisposable
     {
         readonly OleDbCommand command;
 
@@ -195,13 +195,29 @@ namespace System.Data.OleDb
             {
                 using (SqliteCommand cmd = command.Prepare())
                 using (var adapter = new SqliteDataAdapter(cmd))
-                    return adapter.Fill(dataSet, srcTable);
+                {
+                    // A statement that returns no rows (TaskQueue deletes through Fill) just runs.
+                    if (!Regex.IsMatch(cmd.CommandText, @"^\s*SELECT\b", RegexOptions.IgnoreCase))
+                    {
+                        cmd.ExecuteNonQuery();
+                        return 0;
+                    }
+                    int rows = adapter.Fill(dataSet, srcTable);
+                    // SQLite types an expression column by its first value; with none it stays
+                    // object, where Jet gives Format() and the other text expressions as text.
+                    if (rows == 0)
+                        foreach (DataColumn column in dataSet.Tables[srcTable].Columns)
+                            if (column.DataType == typeof(object)) column.DataType = typeof(string);
+                    return rows;
+                }
             }
             finally
             {
                 if (!open) command.Connection.Close();
             }
         }
+
+        public void Dispose() { }
     }
 
     /// <summary>What the stand-in shares: paths, the Jet-to-SQLite rewriting and Format().</summary>
@@ -226,11 +242,13 @@ namespace System.Data.OleDb
             return conn;
         }
 
-        /// <summary>Jet SQL to SQLite: the AUTOINCREMENT column type, and every @name outside a
+        /// <summary>Jet SQL to SQLite: the AUTOINCREMENT and Single column types (Single as REAL, so
+        /// that a whole reading is still read back as a float), and every @name outside a
         /// string literal becomes a positional '?', as OLE DB binds parameters by position.</summary>
         internal static string Translate(string sql)
         {
             sql = Regex.Replace(sql, @"(\[\w+\]|\w+)\s+AUTOINCREMENT", "$1 INTEGER PRIMARY KEY AUTOINCREMENT", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"(\[\w+\])\s+Single\b", "$1 REAL", RegexOptions.IgnoreCase);
             var result = new StringBuilder();
             bool quoted = false;
             for (int i = 0; i < sql.Length; i++)

@@ -28,7 +28,7 @@ namespace EmailFunction
                 MailToAddress = To[1],
                 MailTitle = To[2],
                 StmpServer = SMTP[0].Substring(12, SMTP[0].Length - 12),
-                StmpPort = Convert.ToInt16(SMTP[1]),
+                StmpPort = Convert.ToInt32(SMTP[1]),
                 Account = From[1],
                 Password = From[2],
                 EnableSsl = Convert.ToBoolean(SMTP[2]),

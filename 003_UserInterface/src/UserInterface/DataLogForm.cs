@@ -11,8 +11,6 @@
   using System.Drawing.Printing;
   using Newtonsoft.Json;
   using Newtonsoft.Json.Linq;
-  using MaterialSkin;
-  using MaterialSkin.Controls;
   using System.ServiceProcess;
   using System.Security;
   using Excel = Microsoft.Office.Interop.Excel;
@@ -299,7 +297,8 @@ namespace UserInterface
               // Load, Frequency, Battery Capacious, Temperature. The widths and header words below
               // depend on that order.
               dataGridView1.DataSource = ds.Tables[machinenum];
-              dataGridView1.Rows[0].Selected = true;
+              if (dataGridView1.RowCount > 0)
+                  dataGridView1.Rows[0].Selected = true;
               dataGridView1.Columns[0].Width = 125;
               dataGridView1.Columns[1].Width = 80;
               dataGridView1.Columns[2].Width = 80;
@@ -316,7 +315,7 @@ namespace UserInterface
               dataGridView1.Columns[5].HeaderText = Form1.words[53];
               dataGridView1.Columns[6].HeaderText = Form1.words[52];
 
-              if (dataGridView1.RowCount <= 1)
+              if (dataGridView1.RowCount < 1)
                   MessageBox.Show(Form1.words[290] + "!");
 
               
@@ -469,7 +468,7 @@ namespace UserInterface
 
           if (excelInstalled)
           {
-              if (dataGridView1.RowCount > 1)
+              if (dataGridView1.RowCount > 0)
               {
                   string filename1 = dateTimePicker1.Value.ToString("yyyyMMdd") + "DataLog";
                   saveFileDialog1.Filter = "Excel files (*.xlsx)|*.xlsx| Text files (*.txt)|*.txt";
@@ -508,7 +507,7 @@ namespace UserInterface
           }
           else
           {
-              if (dataGridView1.RowCount > 1)
+              if (dataGridView1.RowCount > 0)
               {
                   string filename1 = dateTimePicker1.Value.ToString("yyyyMMdd") + "DataLog";
                   saveFileDialog1.Filter = "Text files (*.txt)|*.txt";
@@ -597,7 +596,7 @@ namespace UserInterface
                       // bar is set to i/4 on every fourth row and capped at 100. Under 100 rows n
                       // is 0, so the bar goes straight to 100 and i % n is never evaluated.
                       int n = datagrid.Rows.Count / 100;
-                      for (int i = 0; i < datagrid.Rows.Count - 1; i++)
+                      for (int i = 0; i < datagrid.Rows.Count; i++)
                       {
                           for (int k = 0; k < this.datagrid.Columns.Count; k++)
                           {
@@ -685,7 +684,7 @@ namespace UserInterface
 
                   int n = datagrid.Rows.Count / 100;
 
-                  for (int i = 0; i < datagrid.Rows.Count - 1; i++)
+                  for (int i = 0; i < datagrid.Rows.Count; i++)
                   {
                       for (int k = 0; k < datagrid.Columns.Count; k++)
                       {
@@ -764,11 +763,11 @@ namespace UserInterface
           try
           {
 
-              // When RowCount is below 2, the index is negative and the catch selects row 0
+              // When the grid is empty, the index is negative and the catch selects row 0
               // instead.
               int index_row = dataGridView1.RowCount;
-              dataGridView1.Rows[(index_row - 2)].Selected = true;
-              dataGridView1.CurrentCell = dataGridView1.Rows[(index_row - 2)].Cells[0];
+              dataGridView1.Rows[(index_row - 1)].Selected = true;
+              dataGridView1.CurrentCell = dataGridView1.Rows[(index_row - 1)].Cells[0];
           }
           catch
           {

@@ -414,7 +414,7 @@ namespace UserInterface
                     {
                         if (DataConnection.AccessDataConnection.CheckAccessFileExists(Convert.ToDateTime(start)))
                         {
-                            using (OleDbConnection conn2 = new OleDbConnection(DataConnection.AccessDataConnection.CreateAccessConnectionStringForMonth(Convert.ToDateTime(tempDate))))
+                            using (OleDbConnection conn2 = new OleDbConnection(DataConnection.AccessDataConnection.CreateAccessConnectionStringForMonth(Convert.ToDateTime(start))))
                             {
                                 conn2.Open();
 
@@ -426,9 +426,9 @@ namespace UserInterface
                                     DataSet ds2 = new DataSet();
                                     da2.Fill(ds2, dataSheetName);
                                     // With no primary key defined, merged rows are appended to the
-                                    // same-named table, so the combined rows are not re-sorted by
-                                    // time.
+                                    // same-named table; the view below puts them in time order.
                                     ds.Merge(ds2);
+                                    ds.Tables[dataSheetName].DefaultView.Sort = "[Time]";
                                 }
                             }
                         }

@@ -484,7 +484,6 @@ namespace UserInterface
             // text boxes as they were.
             try
             {
-                int Today = (int)DateTime.Now.DayOfWeek;
                 int rowCount = dataGridView1.RowCount;
                 // With no task rows the three boxes are emptied, and the arrays are not read,
                 // because they may still be null.
@@ -644,8 +643,8 @@ namespace UserInterface
                             {
                                 // Days forward to the wanted weekday, wrapped into 0..6. For
                                 // example, wanting Monday (1) from Friday (5) gives (1 - 5 + 7) %
-                                // 7 = 3. This offset counts from taskNow2's own weekday, while the
-                                // first time below counts from Today.
+                                // 7 = 3. This offset counts from taskNow2's own weekday, as the
+                                // first time below counts from taskNow's.
                                 taskNow2 = taskNow2.AddDays(
                                 (WeekdayToEnum(checkweek[1]) - todaytask + 7) % 7);
                             }
@@ -666,7 +665,7 @@ namespace UserInterface
                         }
 
 
-                        if (Today == WeekdayToEnum(checkweek[0]))
+                        if ((int)taskNow.DayOfWeek == WeekdayToEnum(checkweek[0]))
                         {
 
                             if ((taskNow - DateTime.Now).TotalSeconds < 0)
@@ -677,11 +676,11 @@ namespace UserInterface
                         }
                         else
                         {
-                            // Same wrap as for the second time, but measured from today's weekday.
-                            // Wanting Sunday (0) on a Wednesday (3) gives (0 - 3 + 7) % 7 = 4
-                            // days.
+                            // Same wrap as for the second time, measured from taskNow's own
+                            // weekday. Wanting Sunday (0) on a Wednesday (3) gives (0 - 3 + 7) % 7
+                            // = 4 days.
                             taskNow = taskNow.AddDays(
-                                (WeekdayToEnum(checkweek[0]) - Today + 7) % 7);
+                                (WeekdayToEnum(checkweek[0]) - (int)taskNow.DayOfWeek + 7) % 7);
 
                         }
                         taskNow = new DateTime(taskNow.Year, taskNow.Month, taskNow.Day, Convert.ToInt16(retry[0]), Convert.ToInt16(retry[1]), 0);
