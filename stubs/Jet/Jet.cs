@@ -194,7 +194,6 @@ namespace System.Data.OleDb
             try
             {
                 using (SqliteCommand cmd = command.Prepare())
-                using (var adapter = new SqliteDataAdapter(cmd))
                 {
                     // A statement that returns no rows (TaskQueue deletes through Fill) just runs.
                     if (!Regex.IsMatch(cmd.CommandText, @"^\s*SELECT\b", RegexOptions.IgnoreCase))
@@ -202,7 +201,8 @@ namespace System.Data.OleDb
                         cmd.ExecuteNonQuery();
                         return 0;
                     }
-                    int rows = adapter.Fill(dataSet, srcTable);
+                    int rows;
+                    using (var adapter = new SqliteDataAdapter(cmd)) rows = adapter.Fill(dataSet, srcTable);
                     // SQLite types an expression column by its first value; with none it stays
                     // object, where Jet gives Format() and the other text expressions as text.
                     if (rows == 0)
