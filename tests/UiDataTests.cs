@@ -30,15 +30,24 @@ namespace Tests
             return grid == "" ? new string[0] : grid.Split(new[] { " ; " }, StringSplitOptions.None);
         }
 
-        /// <summary>Saves through the export's file dialog under the name it offers; the text of the export's message.</summary>
+        /// <summary>Saves through the export's file dialog under the name it offers and closes its
+        /// message with OK; the program must go on answering. The file's path.</summary>
         static string Export(UiRun ui, string button)
         {
             ui.Do("click " + button);
             ui.WaitFor("DialogForm", "Save");
             ui.Do("click Save");
             string message = ui.WaitFor("MessageBoxForm", "Export finished");
-            ui.Do("close MessageBoxForm");
+            ui.Do("click OK");
+            ServiceRun.WaitFor(() => ui.Window("MessageBoxForm") == "" && ui.Do("enabled " + button) == "True", 10, "the message closed and the program answering");
             return message.Substring(message.IndexOf("File path:") + 10).Trim();
+        }
+
+        static string ExportThroughExcel(UiRun ui, string button)
+        {
+            using (Microsoft.Win32.Registry.ClassesRoot.CreateSubKey("excel.application")) { }
+            try { return Export(ui, button); }
+            finally { Microsoft.Win32.Registry.ClassesRoot.DeleteSubKeyTree("excel.application"); }
         }
 
         [Fact]
@@ -77,11 +86,13 @@ namespace Tests
                 string[] file = File.ReadAllLines(path);
                 Assert.Equal(2, file.Skip(5).Count());
                 Assert.StartsWith(Shown(LastMonth20.AddHours(8)) + "\t\t210.5", file.Last());
+                path = ExportThroughExcel(ui, "button16");
+                Assert.Equal(Shown(LastMonth20.AddHours(8)) + "\t210.5\t220\t30\t50\t13.2\t24", File.ReadAllLines(path).Last());
             }
         }
 
         [Fact]
-        public void EventLogNamesFiltersReadsTheArchiveAndExportsThroughExcel()
+        public void EventLogNamesFiltersReadsTheArchiveAndExportsBothWays()
         {
             using (var service = new ServiceRun())
             using (var ui = new UiRun(service))
@@ -115,14 +126,12 @@ namespace Tests
                 ServiceRun.WaitFor(() => Grid(ui, "dataGridView2").Length == 1, 10, "the archived month");
                 Assert.Equal(Shown(LastMonth20.AddHours(8)) + ",UPS1,Battery Low", Grid(ui, "dataGridView2")[0].TrimStart('*'));
 
-                using (Microsoft.Win32.Registry.ClassesRoot.CreateSubKey("excel.application")) { }
-                try
-                {
-                    string path = Export(ui, "button27");
-                    Assert.EndsWith(".xlsx", path);
-                    Assert.Equal(new[] { "Time\tMachine Name\tEvent", Shown(LastMonth20.AddHours(8)) + "\tUPS1\tBattery Low" }, File.ReadAllLines(path).Skip(2));
-                }
-                finally { Microsoft.Win32.Registry.ClassesRoot.DeleteSubKeyTree("excel.application"); }
+                string path = Export(ui, "button27");
+                Assert.Equal(Shown(LastMonth20.AddHours(8)) + "\t\tUPS1\t\tBattery Low", File.ReadAllLines(path).Last());
+                // (Mono's registry keeps a key that the program has opened: Excel comes last)
+                path = ExportThroughExcel(ui, "button27");
+                Assert.EndsWith(".xlsx", path);
+                Assert.Equal(new[] { "Time\tMachine Name\tEvent", Shown(LastMonth20.AddHours(8)) + "\tUPS1\tBattery Low" }, File.ReadAllLines(path).Skip(2));
             }
         }
 

@@ -33,7 +33,9 @@ namespace Tests
         {
             try { process.StandardInput.WriteLine(command); }
             catch (IOException) { }
-            string answer = process.StandardOutput.ReadLine();
+            var read = process.StandardOutput.ReadLineAsync();
+            if (!read.Wait(60000)) throw new Exception("the UI stopped answering: " + command);
+            string answer = read.Result;
             if (answer == null) throw new Exception("the UI has ended: " + File.ReadAllText(Path.Combine(dir, "driver.log")));
             return answer;
         }

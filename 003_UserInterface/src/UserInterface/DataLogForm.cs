@@ -44,9 +44,9 @@ namespace UserInterface
 
       public DataLogForm()
       {
-          // Turned off because ExportData runs on a worker thread and sets the progress bar, shows
-          // message boxes and re-enables the buttons directly. With the check on, those calls
-          // would throw InvalidOperationException.
+          // Turned off because ExportData runs on a worker thread and reads the labels, the date
+          // and the grid directly. What it sets (the progress bar, the buttons) and its message
+          // boxes go through OnUIThread, as does its GC.Collect.
           Control.CheckForIllegalCrossThreadCalls = false;
           InitializeComponent();
       }
@@ -542,6 +542,15 @@ namespace UserInterface
           }
       }
 
+      // Runs the action on the UI thread and waits for it. ExportData's own thread reaches the
+      // controls and message boxes through this, as Windows Forms paints only from that thread.
+      // Its GC.Collect runs there too: forced from the export's thread while the UI thread
+      // painted, it ended the program under Mono.
+      private void OnUIThread(Action action)
+      {
+          Invoke(action);
+      }
+
       private void ExportData()
       {
           // The format is chosen from the extension, not from the dialog's filter index. A user
@@ -558,7 +567,7 @@ namespace UserInterface
               Excel.Application excel = new Excel.ApplicationClass();
               if (excel == null)
               {
-                  MessageBox.Show(Form1.words[115]);
+                  OnUIThread(() => MessageBox.Show(Form1.words[115]));
                   return;
               }
               else
@@ -621,9 +630,9 @@ namespace UserInterface
                               {
                                   int q = i / n;
                                   if (q < 100)
-                                      this.progressBar1.Value = i / n;
+                                      OnUIThread(() => this.progressBar1.Value = i / n);
                                   else
-                                      this.progressBar1.Value = 100;
+                                      OnUIThread(() => this.progressBar1.Value = 100);
                               }
                           }
                       }                      
@@ -634,25 +643,31 @@ namespace UserInterface
                   }
                   catch (Exception ex)
                   {
-                      MessageBox.Show(ex.ToString());
-                      MessageBox.Show(Form1.words[298]);
+                      OnUIThread(() => MessageBox.Show(ex.ToString()));
+                      OnUIThread(() => MessageBox.Show(Form1.words[298]));
                       excel.Quit();
+                      OnUIThread(() =>
+                      {
+                          button20.Enabled = true;
+                          button16.Enabled = true;
+                          button18.Enabled = true;
+                          button19.Enabled = true;
+                          GC.Collect();
+                      });
+                      Thread.CurrentThread.CurrentCulture = cul;
+                      return;
+                  }
+                  OnUIThread(() => MessageBox.Show(Form1.words[116] + "! \n" + Form1.words[117] + ":" + fileName));
+                  excel.Quit();
+                  OnUIThread(() =>
+                  {
                       button20.Enabled = true;
                       button16.Enabled = true;
                       button18.Enabled = true;
                       button19.Enabled = true;
+                      progressBar1.Value = 0;
                       GC.Collect();
-                      Thread.CurrentThread.CurrentCulture = cul;
-                      return;
-                  }
-                  MessageBox.Show(Form1.words[116] + "! \n" + Form1.words[117] + ":" + fileName);
-                  excel.Quit();
-                  button20.Enabled = true;
-                  button16.Enabled = true;
-                  button18.Enabled = true;
-                  button19.Enabled = true;
-                  progressBar1.Value = 0;
-                  GC.Collect();
+                  });
                   Thread.CurrentThread.CurrentCulture = cul;
               }
           }
@@ -710,36 +725,42 @@ namespace UserInterface
                           {
                               int q = i / n;
                               if (q < 100)
-                                  this.progressBar1.Value = i / n;
+                                  OnUIThread(() => this.progressBar1.Value = i / n);
                               else
-                                  this.progressBar1.Value = 100;
+                                  OnUIThread(() => this.progressBar1.Value = 100);
                           }
                       }
                   }
               }
               catch (Exception ex)
               {
-                  MessageBox.Show(ex.ToString());
-                  MessageBox.Show(Form1.words[298]);
+                  OnUIThread(() => MessageBox.Show(ex.ToString()));
+                  OnUIThread(() => MessageBox.Show(Form1.words[298]));
                   sw.Dispose();
                   sw.Close();
+                  OnUIThread(() =>
+                  {
+                      button20.Enabled = true;
+                      button16.Enabled = true;
+                      button18.Enabled = true;
+                      button19.Enabled = true;
+                      GC.Collect();
+                  });
+                  return;
+
+              }
+              OnUIThread(() => MessageBox.Show(Form1.words[116] + "! \n" + Form1.words[117] + ":" + fileName));
+              sw.Dispose();
+              sw.Close();
+              OnUIThread(() =>
+              {
                   button20.Enabled = true;
                   button16.Enabled = true;
                   button18.Enabled = true;
                   button19.Enabled = true;
+                  progressBar1.Value = 0;
                   GC.Collect();
-                  return;
-
-              }
-              MessageBox.Show(Form1.words[116] + "! \n" + Form1.words[117] + ":" + fileName);
-              sw.Dispose();
-              sw.Close();
-              button20.Enabled = true;
-              button16.Enabled = true;
-              button18.Enabled = true;
-              button19.Enabled = true;
-              progressBar1.Value = 0;
-              GC.Collect();
+              });
           }
       }
 

@@ -334,9 +334,10 @@ namespace UserInterface
             button25.Text = Form1.words[(int)Form1.wordName.First];
             button24.Text = Form1.words[(int)Form1.wordName.Last];
             
-            // ExportData runs on a separate thread and touches progressBar1, the buttons, label66,
-            // label77, comboBox14 and dateTimePicker2 directly. This static switch turns off the
-            // cross-thread check for every control in the process, not just this form.
+            // ExportData runs on a separate thread and reads label66, label77, comboBox14 and
+            // dateTimePicker2 directly; progressBar1, the buttons and its message boxes it reaches
+            // through OnUIThread. This static switch turns off the cross-thread check for every
+            // control in the process, not just this form.
             Control.CheckForIllegalCrossThreadCalls = false;
 
             // Must run before the first LoadData. It fills AllSettingData, which
@@ -1027,6 +1028,15 @@ namespace UserInterface
             }
         }
 
+        // Runs the action on the UI thread and waits for it. ExportData's own thread reaches the
+        // controls and message boxes through this, as Windows Forms paints only from that thread.
+        // Its GC.Collect runs there too: forced from the export's thread while the UI thread
+        // painted, it ended the program under Mono.
+        private void OnUIThread(Action action)
+        {
+            Invoke(action);
+        }
+
         /// <summary>
         /// 根據副檔名判定開啟方式
         /// </summary>
@@ -1045,7 +1055,7 @@ namespace UserInterface
                 Excel.Application excel = new Excel.ApplicationClass();
                 if (excel == null)
                 {
-                    MessageBox.Show(Form1.words[(int)Form1.wordName.NoExcel]);
+                    OnUIThread(() => MessageBox.Show(Form1.words[(int)Form1.wordName.NoExcel]));
                 }
                 else
                 {
@@ -1092,16 +1102,16 @@ namespace UserInterface
                                 excel.Cells[i + 4, j + 1] = datagrid[j, i].Value;
                             }
                             if (progress == 0)
-                                progressBar1.Value = 100;
+                                OnUIThread(() => progressBar1.Value = 100);
                             else
                             {
                                 if (i % progress == 0)
                                 {
                                     int userProgress = i / progress;
                                     if (userProgress < 100)
-                                        progressBar1.Value = i / progress;
+                                        OnUIThread(() => progressBar1.Value = i / progress);
                                     else
-                                        progressBar1.Value = 100;
+                                        OnUIThread(() => progressBar1.Value = 100);
                                 }
 
                             }
@@ -1111,9 +1121,30 @@ namespace UserInterface
                     }
                     catch (Exception ex)
                     {
-                        MessageBox.Show(ex.ToString());
-                        MessageBox.Show("EXCEL Export Error!");
+                        OnUIThread(() => MessageBox.Show(ex.ToString()));
+                        OnUIThread(() => MessageBox.Show("EXCEL Export Error!"));
                         excel.Quit();
+                        OnUIThread(() =>
+                        {
+                            button27.Enabled = true;
+                            button25.Enabled = true;
+                            button24.Enabled = true;
+                            button23.Enabled = true;
+                            button30.Enabled = true;
+                            button29.Enabled = true;
+                            button28.Enabled = true;
+                            GC.Collect();
+                        });
+                        Thread.CurrentThread.CurrentCulture = tempCulture;
+                        return;
+                    }
+                    OnUIThread(() => MessageBox.Show(Form1.words[(int)Form1.wordName.ExportFinish] + "! \n" +
+                        Form1.words[(int)Form1.wordName.FilePath] + ":" + fileName));
+                    // DisplayAlerts was turned off, so Quit closes the workbook, already written
+                    // out by SaveCopyAs, without asking to save it.
+                    excel.Quit();
+                    OnUIThread(() =>
+                    {
                         button27.Enabled = true;
                         button25.Enabled = true;
                         button24.Enabled = true;
@@ -1121,26 +1152,11 @@ namespace UserInterface
                         button30.Enabled = true;
                         button29.Enabled = true;
                         button28.Enabled = true;
+                        progressBar1.Value = 0;
+                        // Forces a collection so the interop objects created above can be finalized
+                        // once Excel has quit.
                         GC.Collect();
-                        Thread.CurrentThread.CurrentCulture = tempCulture;
-                        return;
-                    }
-                    MessageBox.Show(Form1.words[(int)Form1.wordName.ExportFinish] + "! \n" +
-                        Form1.words[(int)Form1.wordName.FilePath] + ":" + fileName);
-                    // DisplayAlerts was turned off, so Quit closes the workbook, already written
-                    // out by SaveCopyAs, without asking to save it.
-                    excel.Quit();
-                    button27.Enabled = true;
-                    button25.Enabled = true;
-                    button24.Enabled = true;
-                    button23.Enabled = true;
-                    button30.Enabled = true;
-                    button29.Enabled = true;
-                    button28.Enabled = true;
-                    progressBar1.Value = 0;
-                    // Forces a collection so the interop objects created above can be finalized
-                    // once Excel has quit.
-                    GC.Collect();
+                    });
                     Thread.CurrentThread.CurrentCulture = tempCulture;
                 }
             }
@@ -1192,7 +1208,7 @@ namespace UserInterface
                         }
                         if (progress == 0)
                         {
-                            progressBar1.Value = 100;
+                            OnUIThread(() => progressBar1.Value = 100);
                         }
                         else
                         {
@@ -1200,9 +1216,9 @@ namespace UserInterface
                             {
                                 int userProgress = i / progress;
                                 if (userProgress < 100)
-                                    progressBar1.Value = i / progress;
+                                    OnUIThread(() => progressBar1.Value = i / progress);
                                 else
-                                    progressBar1.Value = 100;
+                                    OnUIThread(() => progressBar1.Value = 100);
                             }
                         }
                     }
@@ -1210,10 +1226,29 @@ namespace UserInterface
                 }
                 catch (Exception ex)
                 {
-                    MessageBox.Show(ex.ToString());
-                    MessageBox.Show("EXCEL Export Error!");
+                    OnUIThread(() => MessageBox.Show(ex.ToString()));
+                    OnUIThread(() => MessageBox.Show("EXCEL Export Error!"));
                     sw.Dispose();
                     sw.Close();
+                    OnUIThread(() =>
+                    {
+                        button27.Enabled = true;
+                        button25.Enabled = true;
+                        button24.Enabled = true;
+                        button23.Enabled = true;
+                        button30.Enabled = true;
+                        button29.Enabled = true;
+                        button28.Enabled = true;
+                        GC.Collect();
+                    });
+                    return;
+                }
+                OnUIThread(() => MessageBox.Show(Form1.words[(int)Form1.wordName.ExportFinish] + "! \n" +
+                        Form1.words[(int)Form1.wordName.FilePath] + ":" + fileName));
+                sw.Dispose();
+                sw.Close();
+                OnUIThread(() =>
+                {
                     button27.Enabled = true;
                     button25.Enabled = true;
                     button24.Enabled = true;
@@ -1221,22 +1256,9 @@ namespace UserInterface
                     button30.Enabled = true;
                     button29.Enabled = true;
                     button28.Enabled = true;
+                    progressBar1.Value = 0;
                     GC.Collect();
-                    return;
-                }
-                MessageBox.Show(Form1.words[(int)Form1.wordName.ExportFinish] + "! \n" +
-                        Form1.words[(int)Form1.wordName.FilePath] + ":" + fileName);
-                sw.Dispose();
-                sw.Close();
-                button27.Enabled = true;
-                button25.Enabled = true;
-                button24.Enabled = true;
-                button23.Enabled = true;
-                button30.Enabled = true;
-                button29.Enabled = true;
-                button28.Enabled = true;
-                progressBar1.Value = 0;
-                GC.Collect();
+                });
             }
         }
 
