@@ -206,6 +206,8 @@ namespace Tests
             {
                 ServiceRun.WaitFor(() => second.FromService.Contains("M1,Q1Data,(2200 2200 2200 025"), 40, "the first service's lines at the second one's UI");
                 ServiceRun.WaitFor(() => second.Query("SELECT * FROM Machine0 WHERE InputVoltage = 220").Count > 0, 30, "the second service logs them");
+                const string readings = "SELECT DISTINCT InputVoltage, OutputVoltage, Load, Frequency, BatteryCapacious, Temperature FROM Machine0";
+                Assert.Equal(first.Query(readings).Select(r => string.Join(",", r)), second.Query(readings).Select(r => string.Join(",", r)));
             }
         }
 

@@ -616,11 +616,11 @@ namespace UPSConsoleApplication
                     string strOutputPercentage = (Convert.ToDouble(Q1Tmp[3])).ToString("000") + " ";
                     string strFrequency = (Convert.ToDouble(Q1Tmp[4]) / 10).ToString("00.0") + " ";
                     string strVbattery;
-                    // Index 5 of the status field picks the battery scale, as in the display
+                    // Index 4 of the status field picks the battery scale, as in the display
                     // conversion. The result is kept in iUpsType, which the FData branch depends
                     // on, so a Q1Data message must have been converted first for FData to scale
                     // correctly.
-                    if (Q1Tmp[7].Substring(5, 1) == "0")
+                    if (Q1Tmp[7].Substring(4, 1) == "0")
                     {
                         Q1Tmp[5] = (Convert.ToDouble(Q1Tmp[5]) / 100).ToString("0.00") + " ";
                         iUpsType = 0;
