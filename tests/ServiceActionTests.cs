@@ -30,7 +30,7 @@ namespace Tests
             using (var sink = new MailToTests.SmtpSink())
             using (var service = new ServiceRun(config =>
             {
-                config[8] = "From:UPS Monitor,ups@example.com," + Password;
+                // line 8 as shipped: the sender without a password
                 config[9] = "SMTP Server:127.0.0.1," + sink.Port + ",False";
                 config[10] = "To:Admin,admin@example.com,UPS alert";
                 config[24] = "http://www.every8d.com/,";
@@ -119,8 +119,10 @@ namespace Tests
             using (var service = new ServiceRun(config => config[56] = "T,1"))
             {
                 DateTime test = DateTime.Now.AddMinutes(1), shutdown = test.AddMinutes(1), restore = shutdown.AddMinutes(60);
-                service.Execute("INSERT INTO Schedule (Machine, Frequency, Item, Date, Week, Time, Note) VALUES ('1', 'Once', '1,UPS Self Test', '" + test.ToString("yyyy/MM/dd HH:mm") + "', '" + test.DayOfWeek + "', '" + test.ToString("HH:mm") + "', '')");
-                service.Execute("INSERT INTO Schedule (Machine, Frequency, Item, Date, Week, Time, Note) VALUES ('1', 'Daily', '7,Shutdown Computer - Restart UPS', '" + shutdown.ToString("yyyy/MM/dd HH:mm") + "', '" + shutdown.DayOfWeek + "," + restore.DayOfWeek + "', '" + restore.ToString("yyyy/MM/dd HH:mm") + "', '')");
+                service.Execute("INSERT INTO Schedule (Machine, Frequency, Item, Date, Week, Time, Note) VALUES ('1', 'Once', '1,UPS Self Test', ?, ?, ?, '')",
+                    test.ToString("yyyy/MM/dd HH:mm"), test.DayOfWeek.ToString(), test.ToString("HH:mm"));
+                service.Execute("INSERT INTO Schedule (Machine, Frequency, Item, Date, Week, Time, Note) VALUES ('1', 'Daily', '7,Shutdown Computer - Restart UPS', ?, ?, ?, '')",
+                    shutdown.ToString("yyyy/MM/dd HH:mm"), shutdown.DayOfWeek + "," + restore.DayOfWeek, restore.ToString("yyyy/MM/dd HH:mm"));
                 ServiceRun.WaitFor(() => service.Received().Contains("S01R0059"), 200, "the shutdown with restore");
                 Assert.Contains("T", service.Received());
                 ServiceRun.WaitFor(() => File(service, "winapi.log").Contains("ExitWindowsEx"), 10, "the OS shutdown");
@@ -133,7 +135,7 @@ namespace Tests
             using (var service = new ServiceRun(config => config[60] = "1"))
             {
                 for (int i = 0; i < 150; i++)
-                    service.Execute("INSERT INTO Machine0 (date) VALUES ('" + DateTime.Now.AddHours(-1).AddSeconds(i).ToString("yyyy-MM-dd HH:mm:ss") + "')");
+                    service.Execute("INSERT INTO Machine0 (date) VALUES (?)", DateTime.Now.AddHours(-1).AddSeconds(i).ToString("yyyy-MM-dd HH:mm:ss"));
                 Thread.Sleep(12000);
                 Assert.Equal(100L, service.Query("SELECT COUNT(*) FROM Machine0")[0][0]);
             }
@@ -146,15 +148,15 @@ namespace Tests
             using (var service = new ServiceRun(config => { config[63] = archiveTime; config[40] = "12"; }))
             {
                 DateTime lastMonth = DateTime.Now.AddMonths(-1);
-                service.Execute("INSERT INTO AllEvent VALUES ('" + lastMonth.ToString("yyyy-MM") + "-01 08:00:00', 'Machine1', 1)");
-                service.Execute("INSERT INTO Machine0 (date, InputVoltage) VALUES ('" + lastMonth.ToString("yyyy-MM") + "-02 09:00:00', 230)");
+                service.Execute("INSERT INTO AllEvent VALUES (?, 'Machine1', 1)", lastMonth.ToString("yyyy-MM") + "-01 08:00:00");
+                service.Execute("INSERT INTO Machine0 (date, InputVoltage) VALUES (?, 230)", lastMonth.ToString("yyyy-MM") + "-02 09:00:00");
                 string expired = Path.Combine(service.Dir, "Data", DateTime.Now.AddMonths(-14).ToString("yyyyMM") + ".mdb");
                 System.IO.File.WriteAllText(expired, "");
                 string archive = Path.Combine(service.Dir, "Data", lastMonth.ToString("yyyyMM") + ".mdb");
 
                 ServiceRun.WaitFor(() => !System.IO.File.Exists(expired), 130, "the archive run");
-                Assert.Equal(0L, service.Query("SELECT COUNT(*) FROM AllEvent WHERE date < '" + DateTime.Now.ToString("yyyy-MM") + "'")[0][0]);
-                Assert.Equal(0L, service.Query("SELECT COUNT(*) FROM Machine0 WHERE date < '" + DateTime.Now.ToString("yyyy-MM") + "'")[0][0]);
+                Assert.Equal(0L, service.Query("SELECT COUNT(*) FROM AllEvent WHERE date < ?", DateTime.Now.ToString("yyyy-MM"))[0][0]);
+                Assert.Equal(0L, service.Query("SELECT COUNT(*) FROM Machine0 WHERE date < ?", DateTime.Now.ToString("yyyy-MM"))[0][0]);
                 Assert.Equal(230.0, Convert.ToDouble(ServiceRun.Query(archive, "SELECT InputVoltage FROM Machine0")[0][0]));
                 Assert.Single(ServiceRun.Query(archive, "SELECT * FROM AllEvent"));
                 Assert.True(service.Events().Count > 0);

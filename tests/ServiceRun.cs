@@ -168,27 +168,35 @@ namespace Tests
             File.WriteAllText(path, string.Join("\r\n", lines));
         }
 
-        public List<object[]> Query(string sql)
+        /// <summary>Runs sql on Data.mdb with values for its ? parameters, in order.</summary>
+        public List<object[]> Query(string sql, params object[] values)
         {
-            return Query(Path.Combine(Dir, "Data.mdb"), sql);
+            return Query(Path.Combine(Dir, "Data.mdb"), sql, values);
         }
 
-        public void Execute(string sql)
+        public void Execute(string sql, params object[] values)
         {
             using (var conn = new SqliteConnection("Data Source=" + Path.Combine(Dir, "Data.mdb")))
             {
                 conn.Open();
-                using (var cmd = new SqliteCommand(sql, conn)) cmd.ExecuteNonQuery();
+                using (var cmd = Command(sql, conn, values)) cmd.ExecuteNonQuery();
             }
         }
 
-        public static List<object[]> Query(string database, string sql)
+        static SqliteCommand Command(string sql, SqliteConnection conn, object[] values)
+        {
+            var cmd = new SqliteCommand(sql, conn);
+            foreach (object value in values) cmd.Parameters.Add(new SqliteParameter { Value = value });
+            return cmd;
+        }
+
+        public static List<object[]> Query(string database, string sql, params object[] values)
         {
             var rows = new List<object[]>();
             using (var conn = new SqliteConnection("Data Source=" + database))
             {
                 conn.Open();
-                using (var cmd = new SqliteCommand(sql, conn))
+                using (var cmd = Command(sql, conn, values))
                 using (SqliteDataReader reader = cmd.ExecuteReader())
                     while (reader.Read())
                     {

@@ -17,11 +17,13 @@ namespace Tests
         static string Shown(object t) { return Convert.ToDateTime(t, CultureInfo.InvariantCulture).ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture); }
 
         /// <summary>Data/yyyyMM.mdb of the month of t, as the service's archive leaves it.</summary>
-        static void Archive(ServiceRun service, DateTime t, string sql)
+        static void Archive(ServiceRun service, DateTime t, string sql, params object[] values)
         {
-            ServiceRun.Query(Path.Combine(service.Dir, "Data", t.ToString("yyyyMM") + ".mdb"),
+            string archive = Path.Combine(service.Dir, "Data", t.ToString("yyyyMM") + ".mdb");
+            ServiceRun.Query(archive,
                 "CREATE TABLE IF NOT EXISTS Machine0 ([date] DATETIME, [InputVoltage] REAL, [OutputVoltage] REAL, [Load] REAL, [Frequency] REAL, [BatteryCapacious] REAL, [Temperature] REAL);" +
-                "CREATE TABLE IF NOT EXISTS AllEvent ([Date] DATETIME, [MachineName] VARCHAR, [EventIndex] INTEGER);" + sql);
+                "CREATE TABLE IF NOT EXISTS AllEvent ([Date] DATETIME, [MachineName] VARCHAR, [EventIndex] INTEGER);");
+            ServiceRun.Query(archive, sql, values);
         }
 
         static string[] Grid(UiRun ui, string name)
@@ -57,11 +59,11 @@ namespace Tests
             using (var ui = new UiRun(service))
             {
                 ServiceRun.WaitFor(() => service.Query("SELECT * FROM Machine0").Count >= 3, 60, "three logged rows");
-                Archive(service, LastMonth20, "INSERT INTO Machine0 VALUES ('" + Db(LastMonth20.AddHours(8)) + "',210.5,220,30,50,13.2,24),('" + Db(LastMonth20.AddHours(9)) + "',211.5,220,31,50,13.1,24)");
+                Archive(service, LastMonth20, "INSERT INTO Machine0 VALUES (?,210.5,220,30,50,13.2,24),(?,211.5,220,31,50,13.1,24)", Db(LastMonth20.AddHours(8)), Db(LastMonth20.AddHours(9)));
                 ui.Do("click Data Log");
                 ui.WaitFor("DataLogForm", "Date");
                 string[] rows = Grid(ui, "dataGridView1");
-                var logged = service.Query("SELECT date, InputVoltage FROM Machine0 WHERE date <= '" + Db(Convert.ToDateTime(rows[0].TrimStart('*').Split(',')[0])) + "' ORDER BY date DESC");
+                var logged = service.Query("SELECT date, InputVoltage FROM Machine0 WHERE date <= ? ORDER BY date DESC", Db(Convert.ToDateTime(rows[0].TrimStart('*').Split(',')[0])));
 
                 // newest first, every logged row of the day, with its readings
                 Assert.Equal(logged.Select(r => Shown(r[0]) + "," + r[1]), rows.Select(r => string.Join(",", r.TrimStart('*').Split(',').Take(2))));
@@ -102,7 +104,7 @@ namespace Tests
                 ServiceRun.WaitFor(() => service.Events().Contains(1), 30, "event 1");
                 service.Set("mains=ok");
                 ServiceRun.WaitFor(() => service.Events().Contains(9), 30, "event 9");
-                Archive(service, LastMonth20, "INSERT INTO AllEvent VALUES ('" + Db(LastMonth20.AddHours(8)) + "','Machine1',2)");
+                Archive(service, LastMonth20, "INSERT INTO AllEvent VALUES (?,'Machine1',2)", Db(LastMonth20.AddHours(8)));
                 ui.Do("click Event Log");
                 ui.WaitFor("EventLogForm", "Month");
                 ui.Do("click button23");
@@ -143,7 +145,7 @@ namespace Tests
             using (var ui = new UiRun(service))
             {
                 // the window opens on the range that ends at the current minute: it has readings
-                ServiceRun.WaitFor(() => service.Query("SELECT * FROM Machine0 WHERE date < '" + Db(DateTime.Now).Substring(0, 16) + "'").Count >= 2, 90, "readings before this minute");
+                ServiceRun.WaitFor(() => service.Query("SELECT * FROM Machine0 WHERE date < ?", Db(DateTime.Now).Substring(0, 16)).Count >= 2, 90, "readings before this minute");
                 DateTime end = DateTime.Now.AddMinutes(1);
                 ui.Do("click Oscillograph");
                 ui.WaitFor("OscillographForm", "Range");
@@ -152,7 +154,7 @@ namespace Tests
                 ui.Do("set textBox1 " + end.ToString("HH:mm"));
                 ui.Do("click button32");
                 string to = Db(end).Substring(0, 16) + ":00", from = Db(end.AddMinutes(-10)).Substring(0, 16) + ":00";
-                var logged = service.Query("SELECT date, InputVoltage, OutputVoltage, Frequency, BatteryCapacious FROM Machine0 WHERE date BETWEEN '" + from + "' AND '" + to + "' ORDER BY date");
+                var logged = service.Query("SELECT date, InputVoltage, OutputVoltage, Frequency, BatteryCapacious FROM Machine0 WHERE date BETWEEN ? AND ? ORDER BY date", from, to);
                 string[] points = Grid(ui, "dataGridView1");
                 // the database, read after the window, may have a reading more
                 Assert.True(points.Length >= 3);
@@ -163,8 +165,8 @@ namespace Tests
                 ui.WaitFor("MessageBoxForm", "Time:Please enter hh:mm 00:00~23:59");
                 ui.Do("close MessageBoxForm");
 
-                Archive(service, first.AddMinutes(-5), "INSERT INTO Machine0 VALUES ('" + Db(first.AddMinutes(-5)) + "',201,220,30,50,13,24)");
-                service.Execute("INSERT INTO Machine0 VALUES ('" + Db(first.AddMinutes(5)) + "',231,220,30,50,13,24)");
+                Archive(service, first.AddMinutes(-5), "INSERT INTO Machine0 VALUES (?,201,220,30,50,13,24)", Db(first.AddMinutes(-5)));
+                service.Execute("INSERT INTO Machine0 VALUES (?,231,220,30,50,13,24)", Db(first.AddMinutes(5)));
                 ui.Do("set dateTimePicker3 " + first.ToString("yyyy/MM/dd"));
                 ui.Do("set textBox1 00:10");
                 ui.Do("set comboBox1 3");

@@ -5,6 +5,7 @@ using System.IO;
 using System.Security;
 using System.Reflection;
 using System.Security.Cryptography;
+using NetFwTypeLib;
 
 namespace UPSConsoleApplication
 {

@@ -10,6 +10,7 @@ using System.Data.OleDb;
 using Newtonsoft.Json;
 using CommunicationProtocal;
 using ConnectOBJ;
+using NetFwTypeLib;
 
 namespace UPSConsoleApplication
 {
