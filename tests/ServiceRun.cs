@@ -176,18 +176,7 @@ namespace Tests
 
         public void Execute(string sql, params object[] values)
         {
-            using (var conn = new SqliteConnection("Data Source=" + Path.Combine(Dir, "Data.mdb")))
-            {
-                conn.Open();
-                using (var cmd = Command(sql, conn, values)) cmd.ExecuteNonQuery();
-            }
-        }
-
-        static SqliteCommand Command(string sql, SqliteConnection conn, object[] values)
-        {
-            var cmd = new SqliteCommand(sql, conn);
-            foreach (object value in values) cmd.Parameters.Add(new SqliteParameter { Value = value });
-            return cmd;
+            Query(sql, values);
         }
 
         public static List<object[]> Query(string database, string sql, params object[] values)
@@ -196,7 +185,9 @@ namespace Tests
             using (var conn = new SqliteConnection("Data Source=" + database))
             {
                 conn.Open();
-                using (var cmd = Command(sql, conn, values))
+                var cmd = new SqliteCommand(sql, conn);
+                foreach (object value in values) cmd.Parameters.Add(new SqliteParameter { Value = value });
+                using (cmd)
                 using (SqliteDataReader reader = cmd.ExecuteReader())
                     while (reader.Read())
                     {
