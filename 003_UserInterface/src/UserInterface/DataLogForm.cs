@@ -623,7 +623,7 @@ namespace UserInterface
                                     excel.Cells[i + 4, k + 1] = m.ToString("####.#");                             
                               }
                           }
-                          if (n == 0) this.progressBar1.Value = 100;
+                          if (n == 0) OnUIThread(() => this.progressBar1.Value = 100);
                           else
                           {
                               if (i % n == 0)
@@ -718,7 +718,7 @@ namespace UserInterface
                       }
 
 
-                      if (n == 0) this.progressBar1.Value = 100;
+                      if (n == 0) OnUIThread(() => this.progressBar1.Value = 100);
                       else
                       {
                           if (i % n == 0)
