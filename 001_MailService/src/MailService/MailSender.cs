@@ -66,7 +66,7 @@ namespace MailService
                 client.EnableSsl = _mailSet.EnableSsl;
                 client.Send(mail);
 
-                client = null;
+                client.Dispose();
                 mail.Dispose();
             }
             catch
@@ -116,7 +116,7 @@ namespace MailService
                 }
             }
 
-            if (_mailSet.StmpPort.ToString().Length <= 0)
+            if (_mailSet.StmpPort <= 0)
             {
                 rtn = false;
             }

@@ -17,14 +17,15 @@ namespace MailService
 
             string[] addressArr = jsonData.MailToAddress.Split(';');
 
-            //把收到的暗碼解密
-            jsonData.Password = DecryptText(jsonData.Password);
-
             try
             {
+                //把收到的暗碼解密
+                jsonData.Password = DecryptText(jsonData.Password);
 
                 for (int i = 0; i < addressArr.Length; i++)
                 {
+                    if (addressArr[i].Trim().Length == 0) continue;
+
                     jsonData.MailToAddress = addressArr[i].Trim();
 
                     MailSender sendMail = new MailSender(jsonData);
