@@ -166,7 +166,7 @@ namespace Tests
         [Fact]
         public void ChainModePollsEachUnit()
         {
-            using (var service = new ServiceRun(config => { config[1] = "2"; config[3] = "UPS2,Q1,COM1,2,2400"; }))
+            using (var service = new ServiceRun(config => { config[1] = "2"; config[3] = "UPS2,Q1,COM1,2,2400"; config[6] = "T,F,1,T,1"; config[56] = "T,1"; }))
             {
                 service.Set("u2.mains=fail");
                 ServiceRun.WaitFor(() => service.Query("SELECT * FROM AllEvent WHERE MachineName = 'Machine2' AND EventIndex = 1").Count == 1, 60, "event 1 of unit 2");
@@ -176,6 +176,9 @@ namespace Tests
                 Thread.Sleep(6000);
                 Assert.NotEmpty(service.Query("SELECT * FROM Machine0"));
                 Assert.NotEmpty(service.Query("SELECT * FROM Machine1 WHERE InputVoltage = 0"));
+                // the battery-low shutdown alone (line 6) shuts the low unit down
+                service.Set("u2.battery_low=1");
+                ServiceRun.WaitFor(() => service.Received().Any(r => r.StartsWith("S01") && r.EndsWith("unit 2")), 30, "S01 to unit 2");
             }
         }
 
@@ -210,6 +213,14 @@ namespace Tests
                 ServiceRun.WaitFor(() => second.Query("SELECT * FROM Machine0 WHERE InputVoltage = 220").Count > 0, 30, "the second service logs them");
                 const string readings = "SELECT DISTINCT InputVoltage, OutputVoltage, Load, Frequency, BatteryCapacious, Temperature FROM Machine0";
                 Assert.Equal(first.Query(readings).Select(r => string.Join(",", r)), second.Query(readings).Select(r => string.Join(",", r)));
+
+                // the first service stops and starts again: the second one connects anew
+                first.Stop();
+                using (var again = new ServiceRun())
+                {
+                    again.Set("load=30");
+                    ServiceRun.WaitFor(() => second.FromService.Contains("M1,Q1Data,(2200 2200 2200 030"), 90, "the restarted service's lines at the second one's UI");
+                }
             }
         }
 

@@ -68,6 +68,26 @@ namespace Tests
         }
 
         [Fact]
+        public void CommandProtocolFramesTheRequestsOfOneUnitAndOfAChain()
+        {
+            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            Type type = typeof(UPSDataType).Assembly.GetType("UPSConsoleApplication.MainThread");
+            object thread = Activator.CreateInstance(type, true);
+            string[] settings = new string[64];
+            type.GetField("AllSettingData", flags).SetValue(thread, settings);
+            Func<string, string> frame = request =>
+            {
+                type.GetMethod("MakeSendByte", flags).Invoke(thread, new object[] { "Command", request });
+                return System.Text.Encoding.ASCII.GetString((byte[])type.GetField("Q1SendComand", flags).GetValue(thread));
+            };
+
+            settings[1] = "1";
+            Assert.Equal("C\r", frame("C"));
+            settings[1] = "2";
+            Assert.Equal("T\u0002\r", frame("T,2"));
+        }
+
+        [Fact]
         public void Q1FrameIsStoredColumnByColumn()
         {
             var machine = new UPSDataType(0);

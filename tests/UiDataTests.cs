@@ -45,6 +45,21 @@ namespace Tests
             return message.Substring(message.IndexOf("File path:") + 10).Trim();
         }
 
+        /// <summary>Exports under the offered name to a folder where no file can be written: the
+        /// exception and then the error are shown, and the program answers with the button back.</summary>
+        static void ExportFails(UiRun ui, string button, string offered, string error)
+        {
+            ui.Do("click " + button);
+            ui.WaitFor("DialogForm", "Save");
+            ui.Do("set " + offered + " /proc/" + offered);
+            ui.Do("click Save");
+            ui.WaitFor("MessageBoxForm", "/proc/" + offered);
+            ui.Do("click OK");
+            ui.WaitFor("MessageBoxForm", error);
+            ui.Do("click OK");
+            ServiceRun.WaitFor(() => ui.Window("MessageBoxForm") == "" && ui.Do("enabled " + button) == "True", 10, "the message closed and the program answering");
+        }
+
         static string ExportThroughExcel(UiRun ui, string button)
         {
             using (Microsoft.Win32.Registry.ClassesRoot.CreateSubKey("excel.application")) { }
@@ -76,6 +91,10 @@ namespace Tests
                 ui.Do("click button20");
                 ui.WaitFor("MessageBoxForm", "No data!");
                 ui.Do("close MessageBoxForm");
+                // Last and First on the empty day select nothing and throw nothing
+                ui.Do("click button19");
+                ui.Do("click button18");
+                Assert.DoesNotContain("Exception", File.ReadAllText(Path.Combine(service.Dir, "driver.log")));
 
                 ui.Do("set dateTimePicker1 " + LastMonth20.ToString("yyyy/MM/dd"));
                 ui.Do("click button20");
@@ -83,6 +102,7 @@ namespace Tests
                 Assert.Equal(new[] { Shown(LastMonth20.AddHours(9)) + ",211.5,220,31,50,13.1,24", Shown(LastMonth20.AddHours(8)) + ",210.5,220,30,50,13.2,24" },
                     Grid(ui, "dataGridView1").Select(r => r.TrimStart('*')));
 
+                ExportFails(ui, "button16", LastMonth20.ToString("yyyyMMdd") + "DataLog.txt", "Export error");
                 string path = Export(ui, "button16");
                 ServiceRun.WaitFor(() => File.ReadAllLines(path).Length >= 7, 10, "the export written");
                 string[] file = File.ReadAllLines(path);
@@ -128,6 +148,7 @@ namespace Tests
                 ServiceRun.WaitFor(() => Grid(ui, "dataGridView2").Length == 1, 10, "the archived month");
                 Assert.Equal(Shown(LastMonth20.AddHours(8)) + ",UPS1,Battery Low", Grid(ui, "dataGridView2")[0].TrimStart('*'));
 
+                ExportFails(ui, "button27", LastMonth20.ToString("yyyyMM") + "EventLog.txt", "EXCEL Export Error!");
                 string path = Export(ui, "button27");
                 Assert.Equal(Shown(LastMonth20.AddHours(8)) + "\t\tUPS1\t\tBattery Low", File.ReadAllLines(path).Last());
                 // (Mono's registry keeps a key that the program has opened: Excel comes last)
@@ -164,6 +185,12 @@ namespace Tests
                 ui.Do("click button32");
                 ui.WaitFor("MessageBoxForm", "Time:Please enter hh:mm 00:00~23:59");
                 ui.Do("close MessageBoxForm");
+                // the auto refresh reloads without button32's check: the same message, the controls back
+                ui.Do("set checkBox1 True");
+                ui.WaitFor("MessageBoxForm", "Time:Please enter hh:mm 00:00~23:59");
+                ui.Do("set checkBox1 False");
+                ui.Do("close MessageBoxForm");
+                Assert.Equal("True|True", ui.Do("enabled comboBox22") + "|" + ui.Do("enabled button32"));
 
                 Archive(service, first.AddMinutes(-5), "INSERT INTO Machine0 VALUES (?,201,220,30,50,13,24)", Db(first.AddMinutes(-5)));
                 service.Execute("INSERT INTO Machine0 VALUES (?,231,220,30,50,13,24)", Db(first.AddMinutes(5)));
@@ -227,6 +254,18 @@ namespace Tests
                 ServiceRun.WaitFor(() => !ui.Window("TaskQueue").Contains("Restart UPS"), 10, "the deleted task leaves the list");
                 Assert.Equal(new long[] { 1, 2 }, service.Query("SELECT Number FROM Schedule ORDER BY Number").Select(r => Convert.ToInt64(r[0])));
                 Assert.Equal("", ui.Do("text textBox3"));
+
+                // monthly on a day gone by this month, at a time still ahead today: next month's day
+                DateTime monthly = DateTime.Today.AddDays(-1).Add(DateTime.Now.AddMinutes(5).TimeOfDay);
+                if (DateTime.Today.Day == 1 || monthly.Date != DateTime.Today.AddDays(-1)) return;
+                ui.Do("set listView1 1");
+                ui.Do("click button2");
+                ui.WaitFor("TaskForm", "Note");
+                ui.Do("set comboBoxFrequency 3");
+                ui.Do("set dateTimePickerStart " + monthly.ToString("yyyy/MM/dd HH:mm"));
+                ui.Do("click buttonSave");
+                DateTime next = monthly.AddMonths(1);
+                ServiceRun.WaitFor(() => ui.Do("text textBox1") == new DateTime(next.Year, next.Month, next.Day, next.Hour, next.Minute, 0).ToString(), 10, "next month's shutdown");
             }
         }
     }

@@ -2,7 +2,7 @@
 // is that folder) and driven through stdin, one command a line, one answer line each:
 //   click <name or text>   clicks the button of that Name or Text in the newest window holding one
 //   set <name> <value>     sets a CheckBox (True/False), a ComboBox (index), the focused item of a
-//                          ListView (index) or any control's Text
+//                          ListView (index) or any other control's Text (a ComboBox's too)
 //   grid <name>            a DataGridView's cells: rows joined by " ; ", cells by ",", "*" before a selected row
 //   text <name>            a control's Text
 //   enabled <name>         whether a control is enabled (True/False)
@@ -41,7 +41,8 @@ static class UiDriver
                 if (words[0] == "click")
                 {
                     Control c = (Control)main.Invoke(new Func<Control>(() => Find(words[1] + (words.Length > 2 ? " " + words[2] : ""))));
-                    main.BeginInvoke(new Action(() => ((Button)c).PerformClick()));
+                    // (what a click throws goes to stderr, as Application.ThreadException's)
+                    main.BeginInvoke(new Action(() => { try { ((Button)c).PerformClick(); } catch (Exception ex) { Console.Error.WriteLine(ex); } }));
                     Thread.Sleep(500);
                     answer = "ok";
                 }
@@ -66,8 +67,9 @@ static class UiDriver
         {
             case "set":
                 Control c = Find(words[1]);
+                int index;
                 if (c is CheckBox) ((CheckBox)c).Checked = bool.Parse(words[2]);
-                else if (c is ComboBox) ((ComboBox)c).SelectedIndex = int.Parse(words[2]);
+                else if (c is ComboBox && int.TryParse(words[2], out index)) ((ComboBox)c).SelectedIndex = index;
                 else if (c is ListView) ((ListView)c).Items[int.Parse(words[2])].Focused = ((ListView)c).Items[int.Parse(words[2])].Selected = true;
                 else c.Text = words.Length > 2 ? words[2] : "";
                 return "ok";

@@ -149,7 +149,7 @@ namespace Tests
         [Fact]
         public void SmsSettingsAreSavedForTheServiceAndTheTestSmsIsSent()
         {
-            using (var service = new ServiceRun(config => { config[26] = "0900000000"; config[32] = "True,Mains failed"; }))
+            using (var service = new ServiceRun(config => { config[26] = "0900000000"; config[32] = "True,Mains failed, on battery"; }))
             using (var ui = new UiRun(service))
             {
                 string outbox = Path.Combine(service.Dir, "outbox.txt");
@@ -176,11 +176,11 @@ namespace Tests
                 string[] lines = AES.DecryptStringArray((string[])written.Clone(), AES.EncryptionKey.UPSmonitoring);
                 Assert.NotEqual(lines[26], written[26]);
                 Assert.Equal(new[] { "http://www.every8d.com/,", "upsaccount,KG2O1Odsc9Y=", "0912345678" }, lines.Skip(24).Take(3));
-                Assert.Equal("True,Mains failed", lines[32]);
+                Assert.Equal("True,Mains failed, on battery", lines[32]);
 
                 // "SMS Setting Change": the service alerts the new phone
                 service.Set("mains=fail");
-                ServiceRun.WaitFor(() => File.ReadAllText(outbox).Contains("0912345678\t\tUPS1,Mains failed"), 60, "the service's SMS to the new phone");
+                ServiceRun.WaitFor(() => File.ReadAllText(outbox).Contains("0912345678\t\tUPS1,Mains failed, on battery"), 60, "the service's SMS to the new phone");
             }
         }
 

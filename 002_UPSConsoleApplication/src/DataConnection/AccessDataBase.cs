@@ -243,6 +243,7 @@ namespace DataConnection
                                 list.Add(Convert.ToDateTime(reader["Month"]));
                             }
                         }
+                        reader.Dispose();
                     }
                 }
             }
@@ -251,15 +252,16 @@ namespace DataConnection
 
         public static void DeleteFilesOlderThanMonths(int Month)
         {
-            // Every file in Data is assumed to be named yyyyMM; any other name makes ParseExact
-            // throw and stops the cleanup.
+            // Files in Data are named yyyyMM; a file of any other name is skipped.
             string[] files = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data"));
             foreach (string file in files)
             {
                 // Appending 01 turns a yyyyMM name into the first day of that month so it parses
                 // with the yyyyMMdd format.
                 string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(file) + "01";
-                DateTime createdTime = DateTime.ParseExact(fileNameWithoutExtension, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
+                DateTime createdTime;
+                if (!DateTime.TryParseExact(fileNameWithoutExtension, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out createdTime))
+                    continue;
                 // Keeps one month beyond the setting: with Month = 3 on 15 June the cutoff is 15
                 // February, so January's file is deleted and February's is kept.
                 if (createdTime < DateTime.Now.AddMonths(-(Month + 1)))

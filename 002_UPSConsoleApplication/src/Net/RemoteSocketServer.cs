@@ -57,7 +57,7 @@ namespace Net
                 RemoteServerOneTcpUser TempUser = new RemoteServerOneTcpUser(ConnectedSocket);   //該處理物件產生
                 TempUser.RemoteReceiveDataEvent += RemoteWinSockReceiveEvent;        //該Client的資料會一併的收到屬於上一層的身上
                 TempUser.RemoteRemoveMeEvent += TempUser_RemoteRemoveMeEvent;
-                AllUser.Add(TempUser);                                  //置入陣列中
+                lock (AllUser) AllUser.Add(TempUser);                   //置入陣列中
                 ServerSocket.BeginAccept(new AsyncCallback(OnAccept), null);  //準備讓別人連接上來
                 RemoteServerOneTcpUser.NetClientCon = true;                 //表示連線正確
                 Console.Write("User Connected.");
@@ -65,15 +65,20 @@ namespace Net
             catch (Exception e)
             {
                 ShowLog(e.Message);
+                // 接受失敗時仍準備下一個連線；服務已停止 (ServerSocket 已關閉) 時不再接受
+                if (!(e is ObjectDisposedException)) ServerSocket.BeginAccept(new AsyncCallback(OnAccept), null);
             }
         }
 
         private void TempUser_RemoteRemoveMeEvent(RemoteServerOneTcpUser TcpUser)
         {
-            AllUser.Remove(TcpUser);
-            if (AllUser.Count == 0)
+            lock (AllUser)
             {
-                RemoteServerOneTcpUser.NetClientCon = false;
+                AllUser.Remove(TcpUser);
+                if (AllUser.Count == 0)
+                {
+                    RemoteServerOneTcpUser.NetClientCon = false;
+                }
             }
         }
         /// <summary>
@@ -98,9 +103,12 @@ namespace Net
         /// <param name="Command"></param>
         public void ServerSendCommand(string Command)
         {
-            foreach (RemoteServerOneTcpUser TempUser in AllUser)
+            lock (AllUser)
             {
-                TempUser.Send( Command);
+                foreach (RemoteServerOneTcpUser TempUser in AllUser)
+                {
+                    TempUser.Send( Command);
+                }
             }
         }
         /// <summary>
@@ -151,8 +159,14 @@ namespace Net
         {
             try
             {
-                MySocket.EndReceive(ar);
-                RemoteReceiveDataEvent(this, ByteData);
+                // 收到 0 byte 表示 Client 已關閉連線
+                if (MySocket.EndReceive(ar) == 0)
+                {
+                    MySocket.Close();
+                    RemoteRemoveMeEvent?.Invoke(this);
+                    return;
+                }
+                RemoteReceiveDataEvent?.Invoke(this, ByteData);
 
                 // 重新初始化接收 Buffer
                 ByteData = new byte[1024];
@@ -162,7 +176,8 @@ namespace Net
             catch (Exception er)
             {
                 Console.WriteLine(er.Message);
-                RemoteRemoveMeEvent.Invoke(this); //觸發RemoteSocketServer.cs中的RemoteRemoveMeEvent附加掛接的RemoteTempUser_RemoteRemoveMeEvent方法，移除此類通知的Client
+                MySocket.Close();
+                RemoteRemoveMeEvent?.Invoke(this); //觸發RemoteSocketServer.cs中的RemoteRemoveMeEvent附加掛接的RemoteTempUser_RemoteRemoveMeEvent方法，移除此類通知的Client
             }
         }
         public void Send(string ComData)
@@ -240,7 +255,8 @@ namespace Net
                 SocketObj.BeginConnect(ConIPEndPoint, new AsyncCallback(ConnectCallBack), SocketObj);
                 Thread.Sleep(200);
                 ConState = SocketObj.Connected;
-                if (ConState) SocketTimeOut = new Timer(new TimerCallback(SocketTimeOutCheck), null, 1500, 1500); //socket連線timeout狀態
+                // ConnectCallBack may have started the timer already: that one is stopped first
+                if (ConState) { SocketTimeOut?.Dispose(); SocketTimeOut = new Timer(new TimerCallback(SocketTimeOutCheck), null, 1500, 1500); } //socket連線timeout狀態
                 return ConState;
             }
             catch
@@ -323,7 +339,13 @@ namespace Net
             {
 
                 SocketTimetOutCount = 0;
-                SocketObj.EndReceive(ar);
+                // 收到 0 byte 表示 Server 已關閉連線
+                if (SocketObj.EndReceive(ar) == 0)
+                {
+                    if (SocketTimeOut != null) SocketTimeOut.Dispose();
+                    ConState = false;
+                    return;
+                }
                 if (RemoteClientReceiveDataEvent != null) RemoteClientReceiveDataEvent(this, ByteData);
                 int Gotd = 1024;
                 for (int i = 0; i < 1024; i++)
@@ -346,7 +368,7 @@ namespace Net
             {
 
                 if (SocketTimeOut != null) SocketTimeOut.Dispose();
-                else ConState = false;
+                ConState = false;
             }
         }
 

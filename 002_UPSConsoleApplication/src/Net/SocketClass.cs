@@ -61,7 +61,7 @@ namespace Net
                 SocketServerOneTcpUser TempUser = new SocketServerOneTcpUser(ConnectedSocket);   //該處理物件產生
                 TempUser.ReceiveDataEvent += WinSockReceiveEvent;        //該Client的資料會一併的收到屬於上一層的身上
                 TempUser.RemoveMeEvent += TempUser_RemoveMeEvent;
-                AllUser.Add(TempUser);                                  //置入陣列中
+                lock (AllUser) AllUser.Add(TempUser);                   //置入陣列中
                 ServerSocket.BeginAccept(new AsyncCallback(OnAccept), null);  //準備讓別人連接上來
                 SocketServerOneTcpUser.ConnectCorrect = true;                 //表示連線正確
                 Console.Write("User Connected.");
@@ -69,15 +69,20 @@ namespace Net
             catch (Exception e)
             {
                 ShowLog(e.Message);
+                // 接受失敗時仍準備下一個連線；服務已停止 (ServerSocket 已關閉) 時不再接受
+                if (!(e is ObjectDisposedException)) ServerSocket.BeginAccept(new AsyncCallback(OnAccept), null);
             }
         }
 
         private void TempUser_RemoveMeEvent(SocketServerOneTcpUser TcpUser)
         {
-            AllUser.Remove(TcpUser);
-            if (AllUser.Count == 0)
+            lock (AllUser)
             {
-                SocketServerOneTcpUser.ConnectCorrect = false;
+                AllUser.Remove(TcpUser);
+                if (AllUser.Count == 0)
+                {
+                    SocketServerOneTcpUser.ConnectCorrect = false;
+                }
             }
         }
         /// <summary>
@@ -102,9 +107,12 @@ namespace Net
         /// <param name="Command"></param>
         public void ServerSendCommand(string Command)
         {
-            foreach (SocketServerOneTcpUser TempUser in AllUser)
+            lock (AllUser)
             {
-                TempUser.Send( Command);
+                foreach (SocketServerOneTcpUser TempUser in AllUser)
+                {
+                    TempUser.Send( Command);
+                }
             }
         }
         /// <summary>
@@ -164,10 +172,10 @@ namespace Net
                 if (MySocket.EndReceive(ar) == 0)
                 {
                     MySocket.Close();
-                    RemoveMeEvent.Invoke(this);
+                    RemoveMeEvent?.Invoke(this);
                     return;
                 }
-                ReceiveDataEvent.Invoke(this, ByteData);
+                ReceiveDataEvent?.Invoke(this, ByteData);
                 int Gotd = 1024;
                 for (int i = 0; i < 1024; i++)
                 {
@@ -188,7 +196,8 @@ namespace Net
             catch (Exception er)
             {
                 Console.WriteLine(er.Message);
-                RemoveMeEvent.Invoke(this); //觸發RemoteSocketServer.cs中的RemoveMeEvent附加掛接的TempUser_RemoveMeEvent方法，移除此類通知的Client
+                MySocket.Close();
+                RemoveMeEvent?.Invoke(this); //觸發RemoteSocketServer.cs中的RemoveMeEvent附加掛接的TempUser_RemoveMeEvent方法，移除此類通知的Client
             }
         }
         public void Send(string ComData)

@@ -41,6 +41,8 @@ namespace SMSFuntion
             p.Start();
 
             string result = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            p.Close();
         }
         //=============================================================
         public static string SMSJsonData(SMSConfig sMSConfig)

@@ -62,7 +62,7 @@ namespace ShutDownAPI
         public const int EWX_REBOOT = 0x02;
         public const int EWX_FORCE = 0x04;
         public const int EWX_POWEROFF = 0x08;
-        internal const int EWX_FORCEIFHUNG = 10;
+        internal const int EWX_FORCEIFHUNG = 0x10;
 
         //設定執行權限常數
         internal const int SE_PRIVILEGE_ENABLED = 0x02;

@@ -356,7 +356,7 @@ namespace UPSConsoleApplication
                                                 }
                                                 #endregion
                                                 #region SMS alert
-                                                EmailSetCheckByte = AllSettingData[36].Split(new char[] { ',' });
+                                                EmailSetCheckByte = AllSettingData[36].Split(new char[] { ',' }, 2);
                                                 if (EmailSetCheckByte[0] == "True")
                                                 {
                                                     string SMSNetString_G = NetString_G + "," + EmailSetCheckByte[1];
@@ -490,7 +490,7 @@ namespace UPSConsoleApplication
                                                 }
                                                 #endregion
                                                 #region SMS alert
-                                                EmailSetCheckByte = AllSettingData[32].Split(new char[] { ',' });
+                                                EmailSetCheckByte = AllSettingData[32].Split(new char[] { ',' }, 2);
                                                 if (EmailSetCheckByte[0] == "True")
                                                 {
                                                     string SMSNetString_G = NetString_G + "," + EmailSetCheckByte[1];
@@ -559,7 +559,7 @@ namespace UPSConsoleApplication
                                                 }
                                                 #endregion
                                                 #region SMS alert
-                                                EmailSetCheckByte = AllSettingData[33].Split(new char[] { ',' });
+                                                EmailSetCheckByte = AllSettingData[33].Split(new char[] { ',' }, 2);
                                                 if (EmailSetCheckByte[0] == "True")
                                                 {
                                                     string SMSNetString_G = NetString_G + "," + EmailSetCheckByte[1];
@@ -608,7 +608,7 @@ namespace UPSConsoleApplication
                                                 }
                                                 #endregion
                                                 #region SMS alert
-                                                EmailSetCheckByte = AllSettingData[37].Split(new char[] { ',' });
+                                                EmailSetCheckByte = AllSettingData[37].Split(new char[] { ',' }, 2);
                                                 if (EmailSetCheckByte[0] == "True")
                                                 {
                                                     string SMSNetString_G = NetString_G + "," + EmailSetCheckByte[1];
@@ -638,7 +638,7 @@ namespace UPSConsoleApplication
                                                 }
                                                 #endregion
                                                 #region SMS alert
-                                                EmailSetCheckByte = AllSettingData[38].Split(new char[] { ',' });
+                                                EmailSetCheckByte = AllSettingData[38].Split(new char[] { ',' }, 2);
                                                 if (EmailSetCheckByte[0] == "True")
                                                 {
                                                     string SMSNetString_G = NetString_G + "," + EmailSetCheckByte[1];
@@ -721,7 +721,7 @@ namespace UPSConsoleApplication
                                                 }
                                                 #endregion
                                                 #region SMS alert
-                                                EmailSetCheckByte = AllSettingData[34].Split(new char[] { ',' });
+                                                EmailSetCheckByte = AllSettingData[34].Split(new char[] { ',' }, 2);
                                                 if (EmailSetCheckByte[0] == "True")
                                                 {
                                                     string SMSNetString_G = NetString_G + "," + EmailSetCheckByte[1];
@@ -806,7 +806,7 @@ namespace UPSConsoleApplication
                                                 }
                                                 #endregion
                                                 #region SMS alert
-                                                EmailSetCheckByte = AllSettingData[32].Split(new char[] { ',' });
+                                                EmailSetCheckByte = AllSettingData[32].Split(new char[] { ',' }, 2);
                                                 if (EmailSetCheckByte[0] == "True")
                                                 {
                                                     string SMSNetString_G = NetString_G + "," + EmailSetCheckByte[1];
@@ -874,7 +874,7 @@ namespace UPSConsoleApplication
                                                 }
                                                 #endregion
                                                 #region SMS alert
-                                                EmailSetCheckByte = AllSettingData[33].Split(new char[] { ',' });
+                                                EmailSetCheckByte = AllSettingData[33].Split(new char[] { ',' }, 2);
                                                 if (EmailSetCheckByte[0] == "True")
                                                 {
                                                     string SMSNetString_G = NetString_G + "," + EmailSetCheckByte[1];
@@ -964,7 +964,7 @@ namespace UPSConsoleApplication
                                                 }
                                                 #endregion
                                                 #region SMS alert
-                                                EmailSetCheckByte = AllSettingData[37].Split(new char[] { ',' });
+                                                EmailSetCheckByte = AllSettingData[37].Split(new char[] { ',' }, 2);
                                                 if (EmailSetCheckByte[0] == "True")
                                                 {
                                                     string SMSNetString_G = NetString_G + "," + EmailSetCheckByte[1];
@@ -997,7 +997,7 @@ namespace UPSConsoleApplication
                                                 }
                                                 #endregion
                                                 #region SMS alert
-                                                EmailSetCheckByte = AllSettingData[38].Split(new char[] { ',' });
+                                                EmailSetCheckByte = AllSettingData[38].Split(new char[] { ',' }, 2);
                                                 if (EmailSetCheckByte[0] == "True")
                                                 {
                                                     string SMSNetString_G = NetString_G + "," + EmailSetCheckByte[1];
@@ -1035,11 +1035,11 @@ namespace UPSConsoleApplication
                                     {
                                         for (int count = 0; count < 39; count++)
                                         {
-                                            // NUL bytes are replaced before the ASCII decode, so
-                                            // the string keeps a fixed length with no embedded
-                                            // NULs.
+                                            // NUL bytes are replaced by spaces before the ASCII
+                                            // decode, so the string keeps a fixed length with no
+                                            // embedded NULs.
                                             if (b[count] == 0x00)
-                                                b[count] = 20;
+                                                b[count] = 0x20;
                                             i[count] = b[count];
 
 
@@ -1273,7 +1273,7 @@ namespace UPSConsoleApplication
                                                 }
                                                 #endregion
                                                 #region SMSAlert
-                                                EmailSetCheckByte = AllSettingData[36].Split(new char[] { ',' });
+                                                EmailSetCheckByte = AllSettingData[36].Split(new char[] { ',' }, 2);
                                                 if (EmailSetCheckByte[0] == "True")
                                                 {
                                                     string SMSNetString_G = NetConfigName + "," + EmailSetCheckByte[1];
@@ -1401,7 +1401,7 @@ namespace UPSConsoleApplication
                                                 }
                                                 #endregion
                                                 #region SMS alert
-                                                EmailSetCheckByte = AllSettingData[32].Split(new char[] { ',' });
+                                                EmailSetCheckByte = AllSettingData[32].Split(new char[] { ',' }, 2);
                                                 if (EmailSetCheckByte[0] == "True")
                                                 {
                                                     String SMSNetString_G = NetConfigName + "," + EmailSetCheckByte[1];
@@ -1451,10 +1451,7 @@ namespace UPSConsoleApplication
                                                     }
                                                 }
 
-                                                // Here the UPS shutdown is gated on field 1 of
-                                                // setting 6, the power-failure enable, and not field
-                                                // 3, the battery-low enable.
-                                                if (BatL_Shutdown_Setting[1] == "T" && UPS_Shutdown_Setting[0] == "T" && (acpiSwitch == false) && (UPSControl))
+                                                if (BatL_Shutdown_Setting[3] == "T" && UPS_Shutdown_Setting[0] == "T" && (acpiSwitch == false) && (UPSControl))
                                                 {
                                                     UPSMultiMinute = UPS_Shutdown_Setting[1];
                                                     UPSMultiNum = MachineIndexTemp;
@@ -1472,7 +1469,7 @@ namespace UPSConsoleApplication
                                                 }
                                                 #endregion
                                                 #region SMS alert
-                                                EmailSetCheckByte = AllSettingData[33].Split(new char[] { ',' });
+                                                EmailSetCheckByte = AllSettingData[33].Split(new char[] { ',' }, 2);
                                                 if (EmailSetCheckByte[0] == "True")
                                                 {
                                                     String SMSNetString_G = NetConfigName + "," + EmailSetCheckByte[1];
@@ -1515,7 +1512,7 @@ namespace UPSConsoleApplication
                                                 }
                                                 #endregion
                                                 #region SMS alert
-                                                EmailSetCheckByte = AllSettingData[37].Split(new char[] { ',' });
+                                                EmailSetCheckByte = AllSettingData[37].Split(new char[] { ',' }, 2);
                                                 if (EmailSetCheckByte[0] == "True")
                                                 {
                                                     String SMSNetString_G = NetConfigName + "," + EmailSetCheckByte[1];
@@ -1544,7 +1541,7 @@ namespace UPSConsoleApplication
                                                 }
                                                 #endregion
                                                 #region SMS alert
-                                                EmailSetCheckByte = AllSettingData[38].Split(new char[] { ',' });
+                                                EmailSetCheckByte = AllSettingData[38].Split(new char[] { ',' }, 2);
                                                 if (EmailSetCheckByte[0] == "True")
                                                 {
                                                     String SMSNetString_G = NetConfigName + "," + EmailSetCheckByte[1];
@@ -1628,7 +1625,7 @@ namespace UPSConsoleApplication
                                                 }
                                                 #endregion
                                                 #region SMS alert
-                                                EmailSetCheckByte = AllSettingData[34].Split(new char[] { ',' });
+                                                EmailSetCheckByte = AllSettingData[34].Split(new char[] { ',' }, 2);
                                                 if (EmailSetCheckByte[0] == "True")
                                                 {
                                                     String SMSNetString_G = NetConfigName + "," + EmailSetCheckByte[1];
@@ -1709,7 +1706,7 @@ namespace UPSConsoleApplication
                                                 }
                                                 #endregion
                                                 #region SMS alert
-                                                EmailSetCheckByte = AllSettingData[32].Split(new char[] { ',' });
+                                                EmailSetCheckByte = AllSettingData[32].Split(new char[] { ',' }, 2);
                                                 if (EmailSetCheckByte[0] == "True")
                                                 {
                                                     String SMSNetString_G = NetConfigName + "," + EmailSetCheckByte[1];
@@ -1777,7 +1774,7 @@ namespace UPSConsoleApplication
                                                 }
                                                 #endregion
                                                 #region SMS alert
-                                                EmailSetCheckByte = AllSettingData[33].Split(new char[] { ',' });
+                                                EmailSetCheckByte = AllSettingData[33].Split(new char[] { ',' }, 2);
                                                 if (EmailSetCheckByte[0] == "True")
                                                 {
                                                     String SMSNetString_G = NetConfigName + "," + EmailSetCheckByte[1];
@@ -1828,7 +1825,7 @@ namespace UPSConsoleApplication
                                                     }
                                                 }
 
-                                                if (BatL_Shutdown_Setting[1] == "T" && UPS_Shutdown_Setting[0] == "T" && (acpiSwitch == false) && (UPSControl))
+                                                if (BatL_Shutdown_Setting[3] == "T" && UPS_Shutdown_Setting[0] == "T" && (acpiSwitch == false) && (UPSControl))
                                                 {
                                                     UPSMultiMinute = UPS_Shutdown_Setting[1];
                                                     UPSMultiNum = MachineIndexTemp;
@@ -1867,7 +1864,7 @@ namespace UPSConsoleApplication
                                                 }
                                                 #endregion
                                                 #region SMS alert
-                                                EmailSetCheckByte = AllSettingData[37].Split(new char[] { ',' });
+                                                EmailSetCheckByte = AllSettingData[37].Split(new char[] { ',' }, 2);
                                                 if (EmailSetCheckByte[0] == "True")
                                                 {
                                                     string SMSNetString_G = NetConfigName + "," + EmailSetCheckByte[1];
@@ -1898,7 +1895,7 @@ namespace UPSConsoleApplication
                                                 }
                                                 #endregion
                                                 #region SMS alert
-                                                EmailSetCheckByte = AllSettingData[38].Split(new char[] { ',' });
+                                                EmailSetCheckByte = AllSettingData[38].Split(new char[] { ',' }, 2);
                                                 if (EmailSetCheckByte[0] == "True")
                                                 {
                                                     String SMSNetString_G = NetConfigName + "," + EmailSetCheckByte[1];
@@ -1993,7 +1990,7 @@ namespace UPSConsoleApplication
                                         for (int count = 0; count < b.Length - 1; count++)
                                         {
                                             if (b[count] == 0x00)
-                                                b[count] = 20;
+                                                b[count] = 0x20;
                                             i[count] = b[count];
 
 
@@ -2027,9 +2024,9 @@ namespace UPSConsoleApplication
                                     else if ((b.Length == 22) && (b[0] == 0x23 && b[6] == 0x20) && (b[21] == 0x0d))
                                     {
                                         int MachineFyIndex;
-                                        // Twenty bytes are copied, so the last two positions of
-                                        // the 22-byte buffer stay zero.
-                                        for (int count = 0; count < b.Length - 2; count++)
+                                        // Twenty-one bytes are copied, so the carriage return
+                                        // stays a zero in the 22-byte buffer.
+                                        for (int count = 0; count < b.Length - 1; count++)
                                             f[count] = b[count];
                                         FS = FtoMuiltLan(System.Text.Encoding.ASCII.GetString(f));
                                         Hub.getF(FS);
@@ -2153,12 +2150,11 @@ namespace UPSConsoleApplication
                                 else
                                 {
 
-                                    // ErrorCount is not reset on this path, so the count carries
-                                    // over into the next machine.
                                     ErrorCount++;
                                     if (ErrorCount > 2)
                                     {
                                         ConnectStatus[MachineIndex - 1] = false;
+                                        ErrorCount = 0;
                                         NextMachine();
                                         break;
                                     }
@@ -2264,7 +2260,7 @@ namespace UPSConsoleApplication
                                         }
                                         #endregion
                                         #region SMS alert
-                                        EmailSetCheckByte = AllSettingData[36].Split(new char[] { ',' });
+                                        EmailSetCheckByte = AllSettingData[36].Split(new char[] { ',' }, 2);
                                         if (EmailSetCheckByte[0] == "True")
                                         {
                                             string SMSNetString_G = NetConfigName + "," + EmailSetCheckByte[1];
@@ -2339,7 +2335,7 @@ namespace UPSConsoleApplication
                                         }
                                         #endregion
                                         #region SMS alert
-                                        EmailSetCheckByte = AllSettingData[32].Split(new char[] { ',' });
+                                        EmailSetCheckByte = AllSettingData[32].Split(new char[] { ',' }, 2);
                                         if (EmailSetCheckByte[0] == "True")
                                         {
                                             string SMSNetString_G = NetConfigName + "," + EmailSetCheckByte[1];
@@ -2397,7 +2393,7 @@ namespace UPSConsoleApplication
                                         }
                                         #endregion
                                         #region SMS alert
-                                        EmailSetCheckByte = AllSettingData[33].Split(new char[] { ',' });
+                                        EmailSetCheckByte = AllSettingData[33].Split(new char[] { ',' }, 2);
                                         if (EmailSetCheckByte[0] == "True")
                                         {
                                             string SMSNetString_G = NetConfigName + "," + EmailSetCheckByte[1];
@@ -2439,7 +2435,7 @@ namespace UPSConsoleApplication
                                         }
                                         #endregion
                                         #region SMS alert
-                                        EmailSetCheckByte = AllSettingData[37].Split(new char[] { ',' });
+                                        EmailSetCheckByte = AllSettingData[37].Split(new char[] { ',' }, 2);
                                         if (EmailSetCheckByte[0] == "True")
                                         {
                                             string SMSNetString_G = NetConfigName + "," + EmailSetCheckByte[1];
@@ -2466,7 +2462,7 @@ namespace UPSConsoleApplication
                                         }
                                         #endregion
                                         #region SMS alert
-                                        EmailSetCheckByte = AllSettingData[38].Split(new char[] { ',' });
+                                        EmailSetCheckByte = AllSettingData[38].Split(new char[] { ',' }, 2);
                                         if (EmailSetCheckByte[0] == "True")
                                         {
                                             string SMSNetString_G = NetConfigName + "," + EmailSetCheckByte[1];
@@ -2510,7 +2506,7 @@ namespace UPSConsoleApplication
                                         }
                                         #endregion
                                         #region SMS alert
-                                        EmailSetCheckByte = AllSettingData[34].Split(new char[] { ',' });
+                                        EmailSetCheckByte = AllSettingData[34].Split(new char[] { ',' }, 2);
                                         if (EmailSetCheckByte[0] == "True")
                                         {
                                             string SMSNetString_G = NetConfigName + "," + EmailSetCheckByte[1];
@@ -2557,7 +2553,7 @@ namespace UPSConsoleApplication
                                         }
                                         #endregion
                                         #region SMS alert
-                                        EmailSetCheckByte = AllSettingData[32].Split(new char[] { ',' });
+                                        EmailSetCheckByte = AllSettingData[32].Split(new char[] { ',' }, 2);
                                         if (EmailSetCheckByte[0] == "True")
                                         {
                                             string SMSNetString_G = NetConfigName + "," + EmailSetCheckByte[1];
@@ -2611,7 +2607,7 @@ namespace UPSConsoleApplication
                                         }
                                         #endregion
                                         #region SMS alert
-                                        EmailSetCheckByte = AllSettingData[33].Split(new char[] { ',' });
+                                        EmailSetCheckByte = AllSettingData[33].Split(new char[] { ',' }, 2);
                                         if (EmailSetCheckByte[0] == "True")
                                         {
                                             string SMSNetString_G = NetConfigName + "," + EmailSetCheckByte[1];
@@ -2685,7 +2681,7 @@ namespace UPSConsoleApplication
                                         }
                                         #endregion
                                         #region SMS alert
-                                        EmailSetCheckByte = AllSettingData[37].Split(new char[] { ',' });
+                                        EmailSetCheckByte = AllSettingData[37].Split(new char[] { ',' }, 2);
                                         if (EmailSetCheckByte[0] == "True")
                                         {
                                             string SMSNetString_G = NetConfigName + "," + EmailSetCheckByte[1];
@@ -2714,7 +2710,7 @@ namespace UPSConsoleApplication
                                         }
                                         #endregion
                                         #region SMS alert
-                                        EmailSetCheckByte = AllSettingData[38].Split(new char[] { ',' });
+                                        EmailSetCheckByte = AllSettingData[38].Split(new char[] { ',' }, 2);
                                         if (EmailSetCheckByte[0] == "True")
                                         {
                                             string SMSNetString_G = NetConfigName + "," + EmailSetCheckByte[1];
@@ -2808,7 +2804,7 @@ namespace UPSConsoleApplication
                                         }
                                         #endregion
                                         #region SMSAlert
-                                        EmailSetCheckByte = AllSettingData[36].Split(new char[] { ',' });
+                                        EmailSetCheckByte = AllSettingData[36].Split(new char[] { ',' }, 2);
                                         if (EmailSetCheckByte[0] == "True")
                                         {
                                             String SMSNetString_G = NetConfigNametemp + "," + EmailSetCheckByte[1];
@@ -2884,7 +2880,7 @@ namespace UPSConsoleApplication
                                     }
                                     #endregion
                                     #region SMS alert
-                                    EmailSetCheckByte = AllSettingData[32].Split(new char[] { ',' });
+                                    EmailSetCheckByte = AllSettingData[32].Split(new char[] { ',' }, 2);
                                     if (EmailSetCheckByte[0] == "True")
                                     {
                                         String SMSNetString_G = NetConfigNametemp + "," + EmailSetCheckByte[1];
@@ -2941,7 +2937,7 @@ namespace UPSConsoleApplication
                                     }
                                     #endregion
                                     #region SMS alert
-                                    EmailSetCheckByte = AllSettingData[33].Split(new char[] { ',' });
+                                    EmailSetCheckByte = AllSettingData[33].Split(new char[] { ',' }, 2);
                                     if (EmailSetCheckByte[0] == "True")
                                     {
                                         String SMSNetString_G = NetConfigNametemp + "," + EmailSetCheckByte[1];
@@ -2978,7 +2974,7 @@ namespace UPSConsoleApplication
                                     }
                                     #endregion
                                     #region SMS alert
-                                    EmailSetCheckByte = AllSettingData[37].Split(new char[] { ',' });
+                                    EmailSetCheckByte = AllSettingData[37].Split(new char[] { ',' }, 2);
                                     if (EmailSetCheckByte[0] == "True")
                                     {
                                         String SMSNetString_G = NetConfigNametemp + "," + EmailSetCheckByte[1];
@@ -3007,7 +3003,7 @@ namespace UPSConsoleApplication
                                     }
                                     #endregion
                                     #region SMS alert
-                                    EmailSetCheckByte = AllSettingData[38].Split(new char[] { ',' });
+                                    EmailSetCheckByte = AllSettingData[38].Split(new char[] { ',' }, 2);
                                     if (EmailSetCheckByte[0] == "True")
                                     {
                                         String SMSNetString_G = NetConfigNametemp + "," + EmailSetCheckByte[1];
@@ -3080,7 +3076,7 @@ namespace UPSConsoleApplication
                                     }
                                     #endregion
                                     #region SMS alert
-                                    EmailSetCheckByte = AllSettingData[34].Split(new char[] { ',' });
+                                    EmailSetCheckByte = AllSettingData[34].Split(new char[] { ',' }, 2);
                                     if (EmailSetCheckByte[0] == "True")
                                     {
                                         String SMSNetString_G = NetConfigNametemp + "," + EmailSetCheckByte[1];
@@ -3131,7 +3127,7 @@ namespace UPSConsoleApplication
                                     }
                                     #endregion
                                     #region SMS alert
-                                    EmailSetCheckByte = AllSettingData[32].Split(new char[] { ',' });
+                                    EmailSetCheckByte = AllSettingData[32].Split(new char[] { ',' }, 2);
                                     if (EmailSetCheckByte[0] == "True")
                                     {
                                         String SMSNetString_G = NetConfigNametemp + "," + EmailSetCheckByte[1];
@@ -3186,7 +3182,7 @@ namespace UPSConsoleApplication
                                     }
                                     #endregion
                                     #region SMS alert
-                                    EmailSetCheckByte = AllSettingData[33].Split(new char[] { ',' });
+                                    EmailSetCheckByte = AllSettingData[33].Split(new char[] { ',' }, 2);
                                     if (EmailSetCheckByte[0] == "True")
                                     {
                                         String SMSNetString_G = NetConfigNametemp + "," + EmailSetCheckByte[1];
@@ -3256,7 +3252,7 @@ namespace UPSConsoleApplication
                                     }
                                     #endregion
                                     #region SMS alert
-                                    EmailSetCheckByte = AllSettingData[37].Split(new char[] { ',' });
+                                    EmailSetCheckByte = AllSettingData[37].Split(new char[] { ',' }, 2);
                                     if (EmailSetCheckByte[0] == "True")
                                     {
                                         string SMSNetString_G = NetConfigNametemp + "," + EmailSetCheckByte[1];
@@ -3287,7 +3283,7 @@ namespace UPSConsoleApplication
                                     }
                                     #endregion
                                     #region SMS alert
-                                    EmailSetCheckByte = AllSettingData[38].Split(new char[] { ',' });
+                                    EmailSetCheckByte = AllSettingData[38].Split(new char[] { ',' }, 2);
                                     if (EmailSetCheckByte[0] == "True")
                                     {
                                         string SMSNetString_G = NetConfigNametemp + "," + EmailSetCheckByte[1];

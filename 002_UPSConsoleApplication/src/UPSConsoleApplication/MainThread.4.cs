@@ -943,7 +943,7 @@ namespace UPSConsoleApplication
                                     }
                                     break;
                                 case "C":
-                                    if (GUIServerRequest_SetCommand.Substring(1, 1) == "T")
+                                    if (GUIServerRequest_SetCommand.Length > 1 && GUIServerRequest_SetCommand.Substring(1, 1) == "T")
                                     {
                                         Q1SendComand = new byte[3];
                                         Q1SendComand[0] = (byte)'C';
@@ -994,7 +994,7 @@ namespace UPSConsoleApplication
                             switch (GUIServerRequest_SetCommand.Substring(0, 1))
                             {
                                 case "T":
-                                    if (GUIServerRequest_SetCommand == "T")
+                                    if (MachineNNo[0] == "T")
                                     {
                                         Q1SendComand = new byte[3];
                                         Q1SendComand[0] = (byte)'T';

@@ -676,17 +676,17 @@ namespace UPSConsoleApplication
             {
                 EmailFunction.Email.SendMail(AllSettingData[8].Split(','), AllSettingData[9].Split(','), AllSettingData[10].Split(','), AllSettingData[15].Split(',')[1], PrePath);
             }
-            if (AllSettingData[31].Split(',')[0] == "True")
+            if (AllSettingData[31].Split(new[] { ',' }, 2)[0] == "True")
             {
                 // Setting 24 carries an extra field after the provider address. That field is
                 // passed on only for this provider; any other provider gets an empty string.
                 if (AllSettingData[24].Split(',')[0].Equals("http://www.clickatell.com/"))
                 {
-                    SMSFuntion.SMS.SendSMS(AllSettingData[24].Split(',')[0], AllSettingData[25].Split(',')[0], AllSettingData[25].Split(',')[1], AllSettingData[31].Split(',')[1], AllSettingData[26], AllSettingData[24].Split(',')[1], "", "", PrePath);
+                    SMSFuntion.SMS.SendSMS(AllSettingData[24].Split(',')[0], AllSettingData[25].Split(',')[0], AllSettingData[25].Split(',')[1], AllSettingData[31].Split(new[] { ',' }, 2)[1], AllSettingData[26], AllSettingData[24].Split(',')[1], "", "", PrePath);
                 }
                 else
                 {
-                    SMSFuntion.SMS.SendSMS(AllSettingData[24].Split(',')[0], AllSettingData[25].Split(',')[0], AllSettingData[25].Split(',')[1], AllSettingData[31].Split(',')[1], AllSettingData[26], "", "", "", PrePath);
+                    SMSFuntion.SMS.SendSMS(AllSettingData[24].Split(',')[0], AllSettingData[25].Split(',')[0], AllSettingData[25].Split(',')[1], AllSettingData[31].Split(new[] { ',' }, 2)[1], AllSettingData[26], "", "", "", PrePath);
                 }
             }
         }
@@ -698,15 +698,15 @@ namespace UPSConsoleApplication
             {
                 EmailFunction.Email.SendMail(AllSettingData[8].Split(','), AllSettingData[9].Split(','), AllSettingData[10].Split(','), AllSettingData[19].Split(',')[1], PrePath);
             }
-            if (AllSettingData[35].Split(',')[0] == "True")
+            if (AllSettingData[35].Split(new[] { ',' }, 2)[0] == "True")
             {
                 if (AllSettingData[24].Split(',')[0].Equals("http://www.clickatell.com/"))
                 {
-                    SMSFuntion.SMS.SendSMS(AllSettingData[24].Split(',')[0], AllSettingData[25].Split(',')[0], AllSettingData[25].Split(',')[1], AllSettingData[35].Split(',')[1], AllSettingData[26], AllSettingData[24].Split(',')[1], "", "", PrePath);
+                    SMSFuntion.SMS.SendSMS(AllSettingData[24].Split(',')[0], AllSettingData[25].Split(',')[0], AllSettingData[25].Split(',')[1], AllSettingData[35].Split(new[] { ',' }, 2)[1], AllSettingData[26], AllSettingData[24].Split(',')[1], "", "", PrePath);
                 }
                 else
                 {
-                    SMSFuntion.SMS.SendSMS(AllSettingData[24].Split(',')[0], AllSettingData[25].Split(',')[0], AllSettingData[25].Split(',')[1], AllSettingData[35].Split(',')[1], AllSettingData[26], "", "", "", PrePath);
+                    SMSFuntion.SMS.SendSMS(AllSettingData[24].Split(',')[0], AllSettingData[25].Split(',')[0], AllSettingData[25].Split(',')[1], AllSettingData[35].Split(new[] { ',' }, 2)[1], AllSettingData[26], "", "", "", PrePath);
                 }
             }
         }

@@ -248,6 +248,7 @@ namespace DataConnection
                                 DataMonth.Add(Convert.ToDateTime(reader["Month"]));
                             }
                         }
+                        reader.Dispose();
                     }
                 }
             }
@@ -266,8 +267,10 @@ namespace DataConnection
             {
                 // 提取檔名中的年月
                 string substring = Path.GetFileNameWithoutExtension(file) + "01";
-                // 解析年月為 DateTime
-                DateTime yearMonth = DateTime.ParseExact(substring, "yyyyMMdd", CultureInfo.InvariantCulture);
+                // 解析年月為 DateTime；其他名稱的檔案略過
+                DateTime yearMonth;
+                if (!DateTime.TryParseExact(substring, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out yearMonth))
+                    continue;
 
                 // 檢查檔案的年月是否超過指定的月份數
                 if (yearMonth < DateTime.Now.AddMonths(-(Month + 1)))

@@ -41,7 +41,7 @@ namespace EmailFunction
             {
                 // The helper is run through cmd.exe from the application folder so that the bare
                 // "MailTo.exe" name resolves there.
-                string cmd = "cd \"" + Application.StartupPath + "\"";
+                string cmd = "cd /d \"" + Application.StartupPath + "\"";
                 // The request is serialized to JSON and encrypted with the EmailandSMS key, the
                 // same pair the SMS path uses.
                 string arg = "MailTo.exe " + AES.Encrypt(EmailJsonData(mailRequest), AES.EncryptionKey.EmailandSMS);
@@ -49,7 +49,7 @@ namespace EmailFunction
                 p.StartInfo.UseShellExecute = false;
                 p.StartInfo.RedirectStandardInput = true;
                 p.StartInfo.RedirectStandardOutput = true;
-                p.StartInfo.RedirectStandardError = true;
+                p.StartInfo.RedirectStandardError = false;
                 p.StartInfo.CreateNoWindow = true;
                 p.Start();
                 p.StandardInput.WriteLine(cmd);

@@ -86,7 +86,7 @@ namespace Encryption
             var ivBitSize = System.Text.Encoding.UTF8.GetBytes(iv).Length * 8;
             if (!validBitSizeList.Contains(keyBitSize) || !validBitSizeList.Contains(ivBitSize))
             {
-                throw new Exception("key或iv的長度不在128bits、192bits、256bits其中一個，輸入的key bits:{keyBitSize},iv bits:{ivBitSize}");
+                throw new Exception($"key或iv的長度不在128bits、192bits、256bits其中一個，輸入的key bits:{keyBitSize},iv bits:{ivBitSize}");
             }
         }
         //將使用的key與IV作為type AES物件的設定

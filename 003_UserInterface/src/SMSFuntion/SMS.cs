@@ -30,7 +30,7 @@ namespace SMSFuntion
 
             // cmd.exe starts in its own working directory, so it is moved to the application
             // folder first to let the bare "SMSTo.exe" name resolve there.
-            string cmd = "cd \"" + Application.StartupPath + "\"";
+            string cmd = "cd /d \"" + Application.StartupPath + "\"";
             // The whole request is serialized to JSON and encrypted with the EmailandSMS key, so
             // the helper must decrypt with the same key and IV; Base64 output holds no spaces, so
             // it arrives as a single argument.
@@ -43,7 +43,7 @@ namespace SMSFuntion
                 p.StartInfo.UseShellExecute = false;
                 p.StartInfo.RedirectStandardInput = true;
                 p.StartInfo.RedirectStandardOutput = true;
-                p.StartInfo.RedirectStandardError = true;
+                p.StartInfo.RedirectStandardError = false;
                 p.StartInfo.CreateNoWindow = true;
                 p.Start();
 

@@ -62,8 +62,10 @@ namespace UserInterface
           machinenum = "Machine0";
           SelectDate = DateTime.Today.ToString("yyyy/MM/dd");
           LoadData(machinenum, SelectDate);
-          // The query returns rows oldest first; this shows the newest reading at the top.
-          dataGridView1.Sort(dataGridView1.Columns[0], ListSortDirection.Descending);
+          // The query returns rows oldest first; this shows the newest reading at the top. A
+          // failed load leaves no columns to sort.
+          if (dataGridView1.ColumnCount > 0)
+              dataGridView1.Sort(dataGridView1.Columns[0], ListSortDirection.Descending);
 
           this.TopMost = false;
       }
@@ -422,7 +424,7 @@ namespace UserInterface
           // The current sort is saved before reloading. The new table arrives in query order,
           // [date] ascending, and the saved sort is reapplied at the end. A SortOrder of None
           // returns before that step.
-          int sortedColumns = dataGridView1.SortedColumn.Index;
+          int sortedColumns = dataGridView1.SortedColumn?.Index ?? 0;
           System.Windows.Forms.SortOrder sortOrder = dataGridView1.SortOrder;
           ListSortDirection sortasc = ListSortDirection.Descending;
 
@@ -463,6 +465,7 @@ namespace UserInterface
           else
           {
               excelInstalled = true;
+              regKey.Close();
           }
 
 
@@ -673,9 +676,10 @@ namespace UserInterface
           }
           else if (extension.Equals("txt", StringComparison.CurrentCultureIgnoreCase))
           {
-              StreamWriter sw = new StreamWriter(fileName);
+              StreamWriter sw = null;
               try
               {
+                  sw = new StreamWriter(fileName);
                   sw.WriteLine(this.label65.Text + this.comboBox12.Text);
                   sw.WriteLine(this.label54.Text + this.dateTimePicker1.Value.ToString("yyyy/MM/dd"));
                   sw.WriteLine();
@@ -736,8 +740,8 @@ namespace UserInterface
               {
                   OnUIThread(() => MessageBox.Show(ex.ToString()));
                   OnUIThread(() => MessageBox.Show(Form1.words[298]));
-                  sw.Dispose();
-                  sw.Close();
+                  sw?.Dispose();
+                  sw?.Close();
                   OnUIThread(() =>
                   {
                       button20.Enabled = true;
@@ -762,6 +766,17 @@ namespace UserInterface
                   GC.Collect();
               });
           }
+          else
+          {
+              // Neither format: nothing is written, and the buttons come back.
+              OnUIThread(() =>
+              {
+                  button20.Enabled = true;
+                  button16.Enabled = true;
+                  button18.Enabled = true;
+                  button19.Enabled = true;
+              });
+          }
       }
 
       private void dataGridView1_CellClick(object sender, DataGridViewCellEventArgs e)
@@ -775,17 +790,19 @@ namespace UserInterface
 
       private void button18_Click(object sender, EventArgs e)
       {
+          if (dataGridView1.RowCount < 1)
+              return;
           dataGridView1.Rows[0].Selected = true;
           dataGridView1.CurrentCell = dataGridView1.Rows[0].Cells[0];
       }
 
       private void button19_Click(object sender, EventArgs e)
       {
+          if (dataGridView1.RowCount < 1)
+              return;
           try
           {
 
-              // When the grid is empty, the index is negative and the catch selects row 0
-              // instead.
               int index_row = dataGridView1.RowCount;
               dataGridView1.Rows[(index_row - 1)].Selected = true;
               dataGridView1.CurrentCell = dataGridView1.Rows[(index_row - 1)].Cells[0];

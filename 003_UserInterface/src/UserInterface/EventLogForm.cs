@@ -927,6 +927,7 @@ namespace UserInterface
             else
             {
                 isInstalled = true;
+                pRegistryKey.Close();
             }
             if (isInstalled)
             {
@@ -1162,9 +1163,10 @@ namespace UserInterface
             }
             else if (fileExtName.Equals("txt", StringComparison.CurrentCultureIgnoreCase))
             {
-                StreamWriter sw = new StreamWriter(fileName);
+                StreamWriter sw = null;
                 try
                 {
+                    sw = new StreamWriter(fileName);
 
                     sw.WriteLine(label66.Text +
                               comboBox14.SelectedItem?.ToString());
@@ -1228,8 +1230,8 @@ namespace UserInterface
                 {
                     OnUIThread(() => MessageBox.Show(ex.ToString()));
                     OnUIThread(() => MessageBox.Show("EXCEL Export Error!"));
-                    sw.Dispose();
-                    sw.Close();
+                    sw?.Dispose();
+                    sw?.Close();
                     OnUIThread(() =>
                     {
                         button27.Enabled = true;
@@ -1258,6 +1260,20 @@ namespace UserInterface
                     button28.Enabled = true;
                     progressBar1.Value = 0;
                     GC.Collect();
+                });
+            }
+            else
+            {
+                // Neither format: nothing is written, and the buttons come back.
+                OnUIThread(() =>
+                {
+                    button27.Enabled = true;
+                    button25.Enabled = true;
+                    button24.Enabled = true;
+                    button23.Enabled = true;
+                    button30.Enabled = true;
+                    button29.Enabled = true;
+                    button28.Enabled = true;
                 });
             }
         }

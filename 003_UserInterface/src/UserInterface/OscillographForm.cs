@@ -282,6 +282,9 @@ namespace UserInterface
                 textBox1.Text = OpenFormTime;
                 MessageBox.Show(Form1.words[148] + ":" + Form1.words[124] + " 00:00~23:59");
                 textBox1.Focus();
+                comboBox21.Enabled = true;
+                comboBox22.Enabled = true;
+                comboBox10.Enabled = true;
                 button32.Enabled = true;
             }
             else
@@ -300,6 +303,9 @@ namespace UserInterface
                 {
                     MessageBox.Show(Form1.words[148] + ":" + Form1.words[124] + " 00:00~23:59");
                     textBox1.Focus();
+                    comboBox21.Enabled = true;
+                    comboBox22.Enabled = true;
+                    comboBox10.Enabled = true;
                     button32.Enabled = true;
                     return;
                 }
@@ -310,6 +316,9 @@ namespace UserInterface
                 {
                     MessageBox.Show(Form1.words[148] + ":" + Form1.words[124] + " 00:00~23:59");
                     textBox1.Focus();
+                    comboBox21.Enabled = true;
+                    comboBox22.Enabled = true;
+                    comboBox10.Enabled = true;
                     button32.Enabled = true;
                     return;
                 }
@@ -378,12 +387,26 @@ namespace UserInterface
                 int[] GetHourMinTime = new int[2];
                 string[] FormHourMin = new string[2];
                 FormHourMin = textBox1.Text.Split(':');
-                // Precondition: textBox1 holds H:M numbers. This parse sits outside the try below,
-                // so a bad value here is not turned into the missing-file message.
-                GetHourMinTime[0] = Convert.ToInt16(FormHourMin[0]);//HOUR
-                GetHourMinTime[1] = Convert.ToInt16(FormHourMin[1]);//MIN
+                // textBox1 may have been edited since button32 checked it (the timer and comboBox10
+                // reload without that check): a bad value reports the format, as button32 does, and
+                // gives the controls back without a reload.
+                DateTime dt;
+                try
+                {
+                    GetHourMinTime[0] = Convert.ToInt16(FormHourMin[0]);//HOUR
+                    GetHourMinTime[1] = Convert.ToInt16(FormHourMin[1]);//MIN
 
-                DateTime dt = new DateTime(dateTimePicker3.Value.Year, dateTimePicker3.Value.Month, dateTimePicker3.Value.Day, GetHourMinTime[0], GetHourMinTime[1], 0);
+                    dt = new DateTime(dateTimePicker3.Value.Year, dateTimePicker3.Value.Month, dateTimePicker3.Value.Day, GetHourMinTime[0], GetHourMinTime[1], 0);
+                }
+                catch
+                {
+                    MessageBox.Show(Form1.words[148] + ":" + Form1.words[124] + " 00:00~23:59");
+                    comboBox21.Enabled = true;
+                    comboBox22.Enabled = true;
+                    comboBox10.Enabled = true;
+                    button32.Enabled = true;
+                    return;
+                }
                 // end and start must keep the same layout as the Format() in the query, or the
                 // Between comparison stops matching time order.
                 end = dt.ToString("yyyy/MM/dd HH:mm:ss");
@@ -466,6 +489,7 @@ namespace UserInterface
                     // draws the empty grid before returning.
                     if (!(LimitedDT.Length > 1)) MessageBox.Show(Form1.words[290] + "!");
                 }
+                conn.Close();
             }
             catch//若access檔案沒有時判斷為丟出警告訊息關閉視窗
             {
@@ -656,7 +680,7 @@ namespace UserInterface
                 bg.DrawLine(p, 90, 5, 90, 305);
                 bg.DrawString(TimeScale[INDEX], new Font("Times New Roman", 10), new SolidBrush(System.Drawing.Color.Black), boardWidth / 2 + 50, 330);    //數字標示
             }
-            if (!(dt.Length > 1)) return;
+            if (!(dt.Length > 1)) { pictureBox1.Image = bm; return; }
             if (dt.Length > 1)
             {
                 label5.Visible = false;

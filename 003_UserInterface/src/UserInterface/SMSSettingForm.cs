@@ -262,69 +262,69 @@ namespace UserInterface
             textBox6.Text = DeCode(serverParts[1]);
             textBox7.Text = settingLines[26];
 
-            string[] eventParts = settingLines[29].Split(',');
+            string[] eventParts = settingLines[29].Split(new[] { ',' }, 2);
             if (eventParts[0] == "True")
             {
                 checkBox4.Checked = true;
             }
             textBox17.Text = eventParts[1];
 
-            eventParts = settingLines[30].Split(',');
+            eventParts = settingLines[30].Split(new[] { ',' }, 2);
             if (eventParts[0] == "True")
             {
                 checkBox27.Checked = true;
             }
             textBox20.Text = eventParts[1];
 
-            eventParts = settingLines[31].Split(',');
+            eventParts = settingLines[31].Split(new[] { ',' }, 2);
             if (eventParts[0] == "True")
             {
                 checkBox26.Checked = true;
             }
             textBox19.Text = eventParts[1];
-            eventParts = settingLines[32].Split(',');
+            eventParts = settingLines[32].Split(new[] { ',' }, 2);
             if (eventParts[0] == "True")
             {
                 checkBox25.Checked = true;
             }
             textBox18.Text = eventParts[1];
 
-            eventParts = settingLines[33].Split(',');
+            eventParts = settingLines[33].Split(new[] { ',' }, 2);
             if (eventParts[0] == "True")
             {
                 checkBox30.Checked = true;
             }
             textBox30.Text = eventParts[1];
 
-            eventParts = settingLines[34].Split(',');
+            eventParts = settingLines[34].Split(new[] { ',' }, 2);
             if (eventParts[0] == "True")
             {
                 checkBox29.Checked = true;
             }
             textBox22.Text = eventParts[1];
 
-            eventParts = settingLines[35].Split(',');
+            eventParts = settingLines[35].Split(new[] { ',' }, 2);
             if (eventParts[0] == "True")
             {
                 checkBox32.Checked = true;
             }
             textBox32.Text = eventParts[1];
 
-            eventParts = settingLines[36].Split(',');
+            eventParts = settingLines[36].Split(new[] { ',' }, 2);
             if (eventParts[0] == "True")
             {
                 checkBox1.Checked = true;
             }
             textBox2.Text = eventParts[1];
 
-            eventParts = settingLines[37].Split(',');
+            eventParts = settingLines[37].Split(new[] { ',' }, 2);
             if (eventParts[0] == "True")
             {
                 checkBox28.Checked = true;
             }
             textBox21.Text = eventParts[1];
 
-            eventParts = settingLines[38].Split(',');
+            eventParts = settingLines[38].Split(new[] { ',' }, 2);
             if (eventParts[0] == "True")
             {
                 checkBox31.Checked = true;
@@ -360,7 +360,7 @@ namespace UserInterface
             {
                 MessageBox.Show(Form1.words[297] + ": " + Form1.words[163]);
             }
-            else if (textBox6.Text == "")
+            else if (textBox6.Enabled && textBox6.Text == "")
             {
                 MessageBox.Show(Form1.words[297] + ": " + Form1.words[162]);
             }

@@ -246,6 +246,8 @@ namespace UserInterface
                 }
 
             }
+            else
+                listView1.Items.Clear();
         }
 
         private void button1_Click(object sender, EventArgs e)  //新增 
@@ -509,7 +511,7 @@ namespace UserInterface
                     string timetask = "";
                     string timetask2 = "";
                     bool AlreadyToday = false;
-
+                    taskNow2 = DateTime.Today;
 
                     if (optionCode[i] == 7)
                     {
@@ -715,7 +717,7 @@ namespace UserInterface
                             }
 
                             taskNow2 = new DateTime(taskNow2.Year, taskNow2.Month,
-                                taskNow2.Day, Convert.ToInt16(retry2[0]),
+                                thisday2, Convert.ToInt16(retry2[0]),
                                 Convert.ToInt16(retry2[1]), 0);
 
                             if ((taskNow2 - DateTime.Now).TotalSeconds < 0)
@@ -776,10 +778,10 @@ namespace UserInterface
                             thisday = MonthToDay(taskNow.Year, taskNow.Month);
                         }
 
-                        // The passed check below uses taskNow's own day. The stored day, clamped
-                        // in thisday, is applied only in the final build, after any month step.
+                        // The passed check below uses the stored day, clamped in thisday, in
+                        // taskNow's month; after a month step the final build clamps it again.
                         taskNow = new DateTime(taskNow.Year, taskNow.Month,
-                            taskNow.Day, Convert.ToInt16(retry[0]),
+                            thisday, Convert.ToInt16(retry[0]),
                             Convert.ToInt16(retry[1]), 0);
                         TimeSpan spendTime = taskNow - DateTime.Now;
                         if (spendTime.TotalSeconds < 0)
