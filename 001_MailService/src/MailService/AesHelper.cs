@@ -86,11 +86,11 @@ namespace MailService
         {
             List<int> SpecLengthList = new List<int> { 128, 192, 256 };
 
-            int desKeyLength = Encoding.UTF8.GetBytes(key).Length * 8;
+            int keyLength = Encoding.UTF8.GetBytes(key).Length * 8;
 
-            int desIVLength = Encoding.UTF8.GetBytes(iv).Length * 8;
+            int ivLength = Encoding.UTF8.GetBytes(iv).Length * 8;
 
-            if (!SpecLengthList.Contains(desKeyLength) || !SpecLengthList.Contains(desIVLength))
+            if (!SpecLengthList.Contains(keyLength) || !SpecLengthList.Contains(ivLength))
             {
                 throw new Exception(ResourceStrings.InvalidKeySizeMessage());
             }
@@ -132,7 +132,7 @@ namespace MailService
             //填充模式
             encryptionService.Padding = PaddingMode.PKCS7;
 
-            ICryptoTransform encryptionServiceor = encryptionService.CreateDecryptor(Encoding.UTF8.GetBytes(myKey), Encoding.UTF8.GetBytes(myIV));
+            ICryptoTransform decryptor = encryptionService.CreateDecryptor(Encoding.UTF8.GetBytes(myKey), Encoding.UTF8.GetBytes(myIV));
 
             byte[] destination;
 
@@ -140,7 +140,7 @@ namespace MailService
             {
                 byte[] encryptedSource = Convert.FromBase64String(cipherData);
 
-                destination = encryptionServiceor.TransformFinalBlock(encryptedSource, 0, encryptedSource.Length);
+                destination = decryptor.TransformFinalBlock(encryptedSource, 0, encryptedSource.Length);
             }
             catch
             {

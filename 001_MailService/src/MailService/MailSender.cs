@@ -26,12 +26,12 @@ namespace MailService
             {
                 if (_mailSet.StmpPort == 587 || _mailSet.StmpPort == 25 || _mailSet.StmpPort != 465)
                 {
-                    Email(bodyHtml);
+                    SendWithNetMail(bodyHtml);
                 }
 
                 else if (_mailSet.StmpPort == 465)
                 {
-                    Microsoft(bodyHtml);
+                    SendWithWebMail(bodyHtml);
                 }
 
             }
@@ -44,7 +44,7 @@ namespace MailService
 
         }
 
-        private void Email(string bodyHtml)
+        private void SendWithNetMail(string bodyHtml)
         {
             try
             {
@@ -76,7 +76,7 @@ namespace MailService
         }
 
         [Obsolete("使用較舊的微軟函式來支援 port465")]
-        private void Microsoft(string bodyHtml)
+        private void SendWithWebMail(string bodyHtml)
         {
             var message = new System.Web.Mail.MailMessage();
 

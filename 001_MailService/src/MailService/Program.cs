@@ -60,11 +60,6 @@ namespace MailService
 
             byte[] cipheredTextByte = Convert.FromBase64String(cipherText);
 
-
-            // Declare the string used to hold
-            // the decrypted text.
-            string plaintext = null;
-
             // Create an DESCryptoServiceProvider object
             // with the specified key and IV.
             var des = new DESCryptoServiceProvider();
@@ -72,9 +67,7 @@ namespace MailService
 
             byte[] final = decryptor.TransformFinalBlock(cipheredTextByte, 0, cipheredTextByte.Length);
 
-            plaintext = Encoding.UTF8.GetString(final);
-
-            return plaintext;
+            return Encoding.UTF8.GetString(final);
         }
     }
 }
