@@ -253,7 +253,7 @@ namespace Tests
                 type.GetField("tmpSTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(thread, shutdown);
                 type.GetField("tmpRTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(thread, restore);
                 make.Invoke(thread, new object[] { "Q1", "SHUTDNRST,1" });
-                return System.Text.Encoding.ASCII.GetString((byte[])type.GetField("Q1SendComand", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(thread));
+                return System.Text.Encoding.ASCII.GetString((byte[])type.GetField("SendCommandBytes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(thread));
             };
             Assert.Equal("S01R0059\r", frame("2026/12/13 10:00", "2026/12/13 11:00"));
             Assert.Equal("S01R0001\r", frame("2026/12/13 10:00", "2026/12/13 10:01"));

@@ -78,7 +78,7 @@ namespace Tests
             Func<string, string> frame = request =>
             {
                 type.GetMethod("MakeSendByte", flags).Invoke(thread, new object[] { "Command", request });
-                return System.Text.Encoding.ASCII.GetString((byte[])type.GetField("Q1SendComand", flags).GetValue(thread));
+                return System.Text.Encoding.ASCII.GetString((byte[])type.GetField("SendCommandBytes", flags).GetValue(thread));
             };
 
             settings[1] = "1";

@@ -34,7 +34,7 @@ namespace UPSConsoleApplication
         #endregion
 
         #region TimeInit Variable
-        private System.Timers.Timer t1 = new System.Timers.Timer();
+        private System.Timers.Timer PollTimer = new System.Timers.Timer();
         protected long LastAddBaseTime;
         protected int M_AddBaseTime = 1;
 
@@ -130,14 +130,14 @@ namespace UPSConsoleApplication
 
         private bool[] ConnectStatus;
 
-        private byte[] Q1SendComand;
+        private byte[] SendCommandBytes;
 
         #region Receive Data Variable
 
         private bool ReciveF = false;
 
-        private int States1 = 1;
-        private int TmpCount = 1;
+        private int PollState = 1;
+        private int Q1RepeatCount = 1;
         private string tmpSTime = "";
         private string tmpRTime = "";
 
@@ -177,7 +177,7 @@ namespace UPSConsoleApplication
         /// handlers.
         /// </summary>
         private System.Collections.Generic.Queue<string> CommandQueue = new System.Collections.Generic.Queue<string>();
-        private System.Collections.Generic.Queue<string> shoutdownQueue = new System.Collections.Generic.Queue<string>();
+        private System.Collections.Generic.Queue<string> shutdownQueue = new System.Collections.Generic.Queue<string>();
 
         #endregion
 
@@ -202,8 +202,8 @@ namespace UPSConsoleApplication
 
         #endregion
 
-        #region TestCancer timer
-        private bool TestCancerChecker = false;
+        #region TestCancel timer
+        private bool TestCancelChecker = false;
         private System.Timers.Timer TestCancelTimer = new System.Timers.Timer();
         #endregion
 
@@ -388,13 +388,13 @@ namespace UPSConsoleApplication
 
             
 
-            // t1 is started last, after every socket link is set up, so its first tick finds them
+            // PollTimer is started last, after every socket link is set up, so its first tick finds them
             // in place. With AutoReset false it fires once, 600 ms from here, and fires again only
             // if re-enabled.
-            t1.Interval = 600;
-            t1.Elapsed += new System.Timers.ElapsedEventHandler(t1_Tick);
-            t1.Enabled = true;
-            t1.AutoReset = false;
+            PollTimer.Interval = 600;
+            PollTimer.Elapsed += new System.Timers.ElapsedEventHandler(PollTimer_Tick);
+            PollTimer.Enabled = true;
+            PollTimer.AutoReset = false;
         }
 
         #region 自主服務區

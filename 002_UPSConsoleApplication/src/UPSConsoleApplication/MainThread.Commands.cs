@@ -27,54 +27,54 @@ namespace UPSConsoleApplication
                     {
                         if (GUIServerRequest_SetCommand == null || GUIServerRequest_SetCommand == "")//收到NULL代表1秒鐘不到，主程式開始傳送，500msec進入一次
                         {
-                            switch (States1)
+                            switch (PollState)
                             {
                                 case 1:
-                                    Q1SendComand = new byte[3];
+                                    SendCommandBytes = new byte[3];
                                     // "Q1"Enquiry Protocol
-                                    Q1SendComand[0] = (byte)'Q';
-                                    Q1SendComand[1] = (byte)'1';
-                                    Q1SendComand[2] = 0x0D;//CR(Enter)
+                                    SendCommandBytes[0] = (byte)'Q';
+                                    SendCommandBytes[1] = (byte)'1';
+                                    SendCommandBytes[2] = 0x0D;//CR(Enter)
                                     // Polling cycle for one unit: state 1 builds "Q1" on three
                                     // calls in a row, then "I", "F" and "Q5" once each. Starting
-                                    // from TmpCount 1, the calls go 1→2, then 2→3, then 3 resets
+                                    // from Q1RepeatCount 1, the calls go 1→2, then 2→3, then 3 resets
                                     // to 0, moves to state 2 and becomes 1. So the third Q1 is
                                     // still built on the call that changes state. That makes six
                                     // calls per cycle, about three seconds at one call every 500
                                     // ms.
-                                    if (TmpCount >= 3)
+                                    if (Q1RepeatCount >= 3)
                                     {
-                                        TmpCount = 0;
-                                        States1 = 2;
+                                        Q1RepeatCount = 0;
+                                        PollState = 2;
                                     }
-                                    // Runs after the check, so a reset to 0 leaves TmpCount at 1
+                                    // Runs after the check, so a reset to 0 leaves Q1RepeatCount at 1
                                     // for the next cycle.
-                                    TmpCount = TmpCount + 1;
+                                    Q1RepeatCount = Q1RepeatCount + 1;
                                     break;
                                 case 2:
-                                    Q1SendComand = new byte[2];
+                                    SendCommandBytes = new byte[2];
                                     // "Q1"Enquiry Protocol
-                                    Q1SendComand[0] = (byte)'I';
-                                    Q1SendComand[1] = 0x0D;//CR(Enter)
-                                    States1 = 3;
+                                    SendCommandBytes[0] = (byte)'I';
+                                    SendCommandBytes[1] = 0x0D;//CR(Enter)
+                                    PollState = 3;
                                     break;
                                 case 3:
-                                    Q1SendComand = new byte[2];
+                                    SendCommandBytes = new byte[2];
                                     // "Q1"Enquiry Protocol
-                                    Q1SendComand[0] = (byte)'F';
-                                    Q1SendComand[1] = 0x0D;//CR(Enter)
-                                    States1 = 4;
+                                    SendCommandBytes[0] = (byte)'F';
+                                    SendCommandBytes[1] = 0x0D;//CR(Enter)
+                                    PollState = 4;
                                     break;
                                 case 4:
-                                    Q1SendComand = new byte[3];
+                                    SendCommandBytes = new byte[3];
                                     // "Q1"Enquiry Protocol
-                                    Q1SendComand[0] = (byte)'Q';
-                                    Q1SendComand[1] = (byte)'5';
-                                    Q1SendComand[2] = 0x0D;//CR(Enter)
+                                    SendCommandBytes[0] = (byte)'Q';
+                                    SendCommandBytes[1] = (byte)'5';
+                                    SendCommandBytes[2] = 0x0D;//CR(Enter)
                                     // Restarting at 1 rather than 0 keeps the next cycle at
                                     // exactly three Q1 polls.
-                                    TmpCount = 1;
-                                    States1 = 1;
+                                    Q1RepeatCount = 1;
+                                    PollState = 1;
                                     break;
                             }
                         }
@@ -89,19 +89,19 @@ namespace UPSConsoleApplication
                                         // BatteryDischargeTestStatus; only "TL" sets it.
                                         if (GUIServerRequest_SetCommand == "T")
                                         {
-                                            Q1SendComand = new byte[2];
-                                            Q1SendComand[0] = (byte)'T';
-                                            Q1SendComand[1] = 0x0D;//CR(Enter)
+                                            SendCommandBytes = new byte[2];
+                                            SendCommandBytes[0] = (byte)'T';
+                                            SendCommandBytes[1] = 0x0D;//CR(Enter)
                                             BatteryDischargeTestStatus = false;
                                         }
                                         else
                                         {
                                             if (GUIServerRequest_SetCommand.Substring(1, 1) == "L")
                                             {
-                                                Q1SendComand = new byte[3];
-                                                Q1SendComand[0] = (byte)'T';
-                                                Q1SendComand[1] = (byte)'L';
-                                                Q1SendComand[2] = 0x0D;//CR(Enter)
+                                                SendCommandBytes = new byte[3];
+                                                SendCommandBytes[0] = (byte)'T';
+                                                SendCommandBytes[1] = (byte)'L';
+                                                SendCommandBytes[2] = 0x0D;//CR(Enter)
                                                 BatteryDischargeTestStatus = true;
                                             }
                                             else
@@ -109,25 +109,22 @@ namespace UPSConsoleApplication
                                                 // Copies the two characters after 'T' as given, so
                                                 // the command must be at least three characters
                                                 // long.
-                                                Q1SendComand = new byte[4];
-                                                Q1SendComand[0] = (byte)'T';
-                                                // The cast keeps the low 8 bits of the char, and
-                                                // Convert.ToByte on a byte returns it unchanged.
-                                                // ASCII digits therefore reach the frame as their
-                                                // character codes.
-                                                byte ToASCII13 = (byte)GUIServerRequest_SetCommand[1];
-                                                byte ToASCII14 = (byte)GUIServerRequest_SetCommand[2];
-                                                Q1SendComand[1] = Convert.ToByte(ToASCII13);
-                                                Q1SendComand[2] = Convert.ToByte(ToASCII14);
-                                                Q1SendComand[3] = 0x0D;//CR(Enter)
+                                                SendCommandBytes = new byte[4];
+                                                SendCommandBytes[0] = (byte)'T';
+                                                // The cast keeps the low 8 bits of the char, so
+                                                // ASCII digits reach the frame as their character
+                                                // codes.
+                                                SendCommandBytes[1] = (byte)GUIServerRequest_SetCommand[1];
+                                                SendCommandBytes[2] = (byte)GUIServerRequest_SetCommand[2];
+                                                SendCommandBytes[3] = 0x0D;//CR(Enter)
                                                 BatteryDischargeTestStatus = false;
                                             }
                                         }
                                         break;
                                     case "Q":
-                                        Q1SendComand = new byte[2];
-                                        Q1SendComand[0] = (byte)'Q';
-                                        Q1SendComand[1] = 0x0D;//CR(Enter)
+                                        SendCommandBytes = new byte[2];
+                                        SendCommandBytes[0] = (byte)'Q';
+                                        SendCommandBytes[1] = 0x0D;//CR(Enter)
                                         break;
                                     case "S":
                                         string shutdownDelayMin = String.Empty;
@@ -138,7 +135,7 @@ namespace UPSConsoleApplication
                                         // characters go into the frame.
                                         string[] dd = AllSettingData[56].Split(Convert.ToChar(","));
                                         shutdownDelayMin = dd[1].PadLeft(2, '0');
-                                        double dob = 0.0;
+                                        double delayMinutes = 0.0;
                                         // Single-unit shutdown forms by length. Eleven characters
                                         // with 'R' at index 6 computes the restore time from
                                         // tmpSTime and tmpRTime. Six characters uses the
@@ -162,11 +159,11 @@ namespace UPSConsoleApplication
                                                 // arithmetic as a buffer before power-on.
                                                 if (shutdownDelayMin[0] == '.')
                                                 {
-                                                    dob = Convert.ToDouble("1"); //強迫開機前,加1分鐘緩衝
+                                                    delayMinutes = 1; //強迫開機前,加1分鐘緩衝
                                                 }
                                                 else
                                                 {
-                                                    dob = Convert.ToDouble(shutdownDelayMin);
+                                                    delayMinutes = Convert.ToDouble(shutdownDelayMin);
                                                 }
                                                 // The restore delay in minutes is the span from
                                                 // STime to RTime less the shutdown delay, so the
@@ -175,16 +172,14 @@ namespace UPSConsoleApplication
                                                 // RTime 06:00 the next day and delay "02" give 480 −
                                                 // 2 = 478, sent as "0478". Only the first four
                                                 // characters of this text are copied into the frame.
-                                                double ExtraTime = Convert.ToDouble(RDate.TotalMinutes - dob);
+                                                double ExtraTime = RDate.TotalMinutes - delayMinutes;
                                                 string DD = ExtraTime.ToString().PadLeft(4, '0');
 
-                                                Q1SendComand = new byte[9];
-                                                Q1SendComand[0] = (byte)'S';
-                                                byte ToASCII1 = (byte)shutdownDelayMin[0];
-                                                byte ToASCII2 = (byte)shutdownDelayMin[1];
-                                                Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                                Q1SendComand[2] = Convert.ToByte(ToASCII2);
-                                                Q1SendComand[3] = (byte)'R';
+                                                SendCommandBytes = new byte[9];
+                                                SendCommandBytes[0] = (byte)'S';
+                                                SendCommandBytes[1] = (byte)shutdownDelayMin[0];
+                                                SendCommandBytes[2] = (byte)shutdownDelayMin[1];
+                                                SendCommandBytes[3] = (byte)'R';
                                                 // The restore field is four ASCII digits, so the
                                                 // result is clamped: zero or negative becomes
                                                 // "0001", and anything above 9999 becomes "9999".
@@ -192,30 +187,26 @@ namespace UPSConsoleApplication
                                                 {
                                                     // Convert.ToByte(char) returns the character code,
                                                     // so '0' becomes 48 and '1' becomes 49.
-                                                    Q1SendComand[4] = Convert.ToByte('0');
-                                                    Q1SendComand[5] = Convert.ToByte('0');
-                                                    Q1SendComand[6] = Convert.ToByte('0');
-                                                    Q1SendComand[7] = Convert.ToByte('1');
+                                                    SendCommandBytes[4] = Convert.ToByte('0');
+                                                    SendCommandBytes[5] = Convert.ToByte('0');
+                                                    SendCommandBytes[6] = Convert.ToByte('0');
+                                                    SendCommandBytes[7] = Convert.ToByte('1');
                                                 }
                                                 else if (ExtraTime > 9999)
                                                 {
-                                                    Q1SendComand[4] = Convert.ToByte('9');
-                                                    Q1SendComand[5] = Convert.ToByte('9');
-                                                    Q1SendComand[6] = Convert.ToByte('9');
-                                                    Q1SendComand[7] = Convert.ToByte('9');
+                                                    SendCommandBytes[4] = Convert.ToByte('9');
+                                                    SendCommandBytes[5] = Convert.ToByte('9');
+                                                    SendCommandBytes[6] = Convert.ToByte('9');
+                                                    SendCommandBytes[7] = Convert.ToByte('9');
                                                 }
                                                 else
                                                 {
-                                                    byte ToASCII3 = (byte)DD[0];
-                                                    byte ToASCII4 = (byte)DD[1];
-                                                    byte ToASCII5 = (byte)DD[2];
-                                                    byte ToASCII6 = (byte)DD[3];
-                                                    Q1SendComand[4] = Convert.ToByte(ToASCII3);
-                                                    Q1SendComand[5] = Convert.ToByte(ToASCII4);
-                                                    Q1SendComand[6] = Convert.ToByte(ToASCII5);
-                                                    Q1SendComand[7] = Convert.ToByte(ToASCII6);
+                                                    SendCommandBytes[4] = (byte)DD[0];
+                                                    SendCommandBytes[5] = (byte)DD[1];
+                                                    SendCommandBytes[6] = (byte)DD[2];
+                                                    SendCommandBytes[7] = (byte)DD[3];
                                                 }
-                                                Q1SendComand[8] = 0x0D;//CR(Enter)
+                                                SendCommandBytes[8] = 0x0D;//CR(Enter)
                                                 // Scheduled runs log events 7 and 12 and call
                                                 // BeforeUPSShutdownSend before the host shutdown
                                                 // starts. The frame is already complete at this
@@ -238,13 +229,11 @@ namespace UPSConsoleApplication
                                                 // The 6-character form ignores the digits in the
                                                 // command and sends the delay configured in setting
                                                 // 56.
-                                                Q1SendComand = new byte[4];
-                                                Q1SendComand[0] = (byte)'S';
-                                                byte ToASCII1 = (byte)shutdownDelayMin[0];
-                                                byte ToASCII2 = (byte)shutdownDelayMin[1];
-                                                Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                                Q1SendComand[2] = Convert.ToByte(ToASCII2);
-                                                Q1SendComand[3] = 0x0D;//CR(Enter)
+                                                SendCommandBytes = new byte[4];
+                                                SendCommandBytes[0] = (byte)'S';
+                                                SendCommandBytes[1] = (byte)shutdownDelayMin[0];
+                                                SendCommandBytes[2] = (byte)shutdownDelayMin[1];
+                                                SendCommandBytes[3] = 0x0D;//CR(Enter)
                                                 if (RunSchedule == true)
                                                 {
                                                     MachineData0.AddEventToBank(MachineName, 7);
@@ -259,22 +248,16 @@ namespace UPSConsoleApplication
                                                 {
                                                     // The restore digits are copied from the command as
                                                     // given, and this path does not shut the host down.
-                                                    Q1SendComand = new byte[9];
-                                                    Q1SendComand[0] = (byte)'S';
-                                                    byte ToASCII1 = (byte)GUIServerRequest_SetCommand[1];
-                                                    byte ToASCII2 = (byte)GUIServerRequest_SetCommand[2];
-                                                    Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                                    Q1SendComand[2] = Convert.ToByte(ToASCII2);
-                                                    Q1SendComand[3] = (byte)'R';
-                                                    byte ToASCII3 = (byte)GUIServerRequest_SetCommand[4];
-                                                    byte ToASCII4 = (byte)GUIServerRequest_SetCommand[5];
-                                                    byte ToASCII5 = (byte)GUIServerRequest_SetCommand[6];
-                                                    byte ToASCII6 = (byte)GUIServerRequest_SetCommand[7];
-                                                    Q1SendComand[4] = Convert.ToByte(ToASCII3);
-                                                    Q1SendComand[5] = Convert.ToByte(ToASCII4);
-                                                    Q1SendComand[6] = Convert.ToByte(ToASCII5);
-                                                    Q1SendComand[7] = Convert.ToByte(ToASCII6);
-                                                    Q1SendComand[8] = 0x0D;//CR(Enter)
+                                                    SendCommandBytes = new byte[9];
+                                                    SendCommandBytes[0] = (byte)'S';
+                                                    SendCommandBytes[1] = (byte)GUIServerRequest_SetCommand[1];
+                                                    SendCommandBytes[2] = (byte)GUIServerRequest_SetCommand[2];
+                                                    SendCommandBytes[3] = (byte)'R';
+                                                    SendCommandBytes[4] = (byte)GUIServerRequest_SetCommand[4];
+                                                    SendCommandBytes[5] = (byte)GUIServerRequest_SetCommand[5];
+                                                    SendCommandBytes[6] = (byte)GUIServerRequest_SetCommand[6];
+                                                    SendCommandBytes[7] = (byte)GUIServerRequest_SetCommand[7];
+                                                    SendCommandBytes[8] = 0x0D;//CR(Enter)
                                                 }
                                             }
                                             else
@@ -282,13 +265,11 @@ namespace UPSConsoleApplication
                                                 // Copies the two characters after 'S', so the
                                                 // command must be at least three characters long.
                                                 // This path does not shut the host down.
-                                                Q1SendComand = new byte[4];
-                                                Q1SendComand[0] = (byte)'S';
-                                                byte ToASCII1 = (byte)GUIServerRequest_SetCommand[1];
-                                                byte ToASCII2 = (byte)GUIServerRequest_SetCommand[2];
-                                                Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                                Q1SendComand[2] = Convert.ToByte(ToASCII2);
-                                                Q1SendComand[3] = 0x0D;//CR(Enter)
+                                                SendCommandBytes = new byte[4];
+                                                SendCommandBytes[0] = (byte)'S';
+                                                SendCommandBytes[1] = (byte)GUIServerRequest_SetCommand[1];
+                                                SendCommandBytes[2] = (byte)GUIServerRequest_SetCommand[2];
+                                                SendCommandBytes[3] = 0x0D;//CR(Enter)
                                             }
                                         }
                                         break;
@@ -299,25 +280,20 @@ namespace UPSConsoleApplication
                                         // characters and needs a command of at least five.
                                         if (GUIServerRequest_SetCommand.Substring(1, 1) == "f")
                                         {
-                                            Q1SendComand = new byte[3];
-                                            Q1SendComand[0] = (byte)'R';
-                                            byte ToASCII1 = (byte)GUIServerRequest_SetCommand[1];
-                                            Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                            Q1SendComand[2] = 0x0D;//CR(Enter)
+                                            SendCommandBytes = new byte[3];
+                                            SendCommandBytes[0] = (byte)'R';
+                                            SendCommandBytes[1] = (byte)GUIServerRequest_SetCommand[1];
+                                            SendCommandBytes[2] = 0x0D;//CR(Enter)
                                         }
                                         else
                                         {
-                                            Q1SendComand = new byte[6];
-                                            Q1SendComand[0] = (byte)'R';
-                                            byte ToASCII1 = (byte)GUIServerRequest_SetCommand[1];
-                                            byte ToASCII2 = (byte)GUIServerRequest_SetCommand[2];
-                                            byte ToASCII3 = (byte)GUIServerRequest_SetCommand[3];
-                                            byte ToASCII4 = (byte)GUIServerRequest_SetCommand[4];
-                                            Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                            Q1SendComand[2] = Convert.ToByte(ToASCII2);
-                                            Q1SendComand[3] = Convert.ToByte(ToASCII3);
-                                            Q1SendComand[4] = Convert.ToByte(ToASCII4);
-                                            Q1SendComand[5] = 0x0D;//CR(Enter)
+                                            SendCommandBytes = new byte[6];
+                                            SendCommandBytes[0] = (byte)'R';
+                                            SendCommandBytes[1] = (byte)GUIServerRequest_SetCommand[1];
+                                            SendCommandBytes[2] = (byte)GUIServerRequest_SetCommand[2];
+                                            SendCommandBytes[3] = (byte)GUIServerRequest_SetCommand[3];
+                                            SendCommandBytes[4] = (byte)GUIServerRequest_SetCommand[4];
+                                            SendCommandBytes[5] = 0x0D;//CR(Enter)
                                         }
                                         break;
                                     case "C":
@@ -327,17 +303,17 @@ namespace UPSConsoleApplication
                                         {
                                             if (GUIServerRequest_SetCommand.Substring(1, 1) == "T")
                                             {
-                                                Q1SendComand = new byte[3];
-                                                Q1SendComand[0] = (byte)'C';
-                                                Q1SendComand[1] = (byte)'T';
-                                                Q1SendComand[2] = 0x0D;//CR(Enter)
+                                                SendCommandBytes = new byte[3];
+                                                SendCommandBytes[0] = (byte)'C';
+                                                SendCommandBytes[1] = (byte)'T';
+                                                SendCommandBytes[2] = 0x0D;//CR(Enter)
                                             }
                                         }
                                         else
                                         {
-                                            Q1SendComand = new byte[2];
-                                            Q1SendComand[0] = (byte)'C';
-                                            Q1SendComand[1] = 0x0D;//CR(Enter)
+                                            SendCommandBytes = new byte[2];
+                                            SendCommandBytes[0] = (byte)'C';
+                                            SendCommandBytes[1] = 0x0D;//CR(Enter)
                                         }
                                         break;
                                 }
@@ -348,8 +324,8 @@ namespace UPSConsoleApplication
                     {
                         byte machineNO = 1;
 
-                        // Chain-mode polling. This branch only reads States1 and never advances
-                        // it, so the same enquiry is built on each call until States1 changes.
+                        // Chain-mode polling. This branch only reads PollState and never advances
+                        // it, so the same enquiry is built on each call until PollState changes.
                         if (GUIServerRequest_SetCommand == null || GUIServerRequest_SetCommand == "")//收到NULL代表1秒鐘不到，主程式開始傳送，500msec進入一次
                         {
                             // MachineIndex is 1-based, and column 3 of its ConfigData row holds
@@ -372,40 +348,40 @@ namespace UPSConsoleApplication
                                 machineNO = 4;
                             }
 
-                            switch (States1)
+                            switch (PollState)
                             {
                                 case 1:
-                                    Q1SendComand = new byte[4];
+                                    SendCommandBytes = new byte[4];
                                     // "Q1"Enquiry Protocol
-                                    Q1SendComand[0] = (byte)'Q';
-                                    Q1SendComand[1] = (byte)'1';
+                                    SendCommandBytes[0] = (byte)'Q';
+                                    SendCommandBytes[1] = (byte)'1';
                                     // The unit number goes out as a raw byte value from 1 to 4,
                                     // not as the ASCII digit. For example, unit 2 gives
                                     // 'Q','1',0x02,CR.
-                                    Q1SendComand[2] = (byte)machineNO;
-                                    Q1SendComand[3] = 0x0D;//CR(Enter)
+                                    SendCommandBytes[2] = (byte)machineNO;
+                                    SendCommandBytes[3] = 0x0D;//CR(Enter)
                                     break;
                                 case 2:
-                                    Q1SendComand = new byte[4];
+                                    SendCommandBytes = new byte[4];
                                     // "Q1"Enquiry Protocol
-                                    Q1SendComand[0] = (byte)'Q';
-                                    Q1SendComand[1] = (byte)'2';
-                                    Q1SendComand[2] = (byte)machineNO;
-                                    Q1SendComand[3] = 0x0D;//CR(Enter)
+                                    SendCommandBytes[0] = (byte)'Q';
+                                    SendCommandBytes[1] = (byte)'2';
+                                    SendCommandBytes[2] = (byte)machineNO;
+                                    SendCommandBytes[3] = 0x0D;//CR(Enter)
                                     break;
                                 case 3:
-                                    Q1SendComand = new byte[3];
+                                    SendCommandBytes = new byte[3];
                                     // "Q1"Enquiry Protocol
-                                    Q1SendComand[0] = (byte)'I';
-                                    Q1SendComand[1] = (byte)machineNO;
-                                    Q1SendComand[2] = 0x0D;//CR(Enter)
+                                    SendCommandBytes[0] = (byte)'I';
+                                    SendCommandBytes[1] = (byte)machineNO;
+                                    SendCommandBytes[2] = 0x0D;//CR(Enter)
                                     break;
                                 case 4:
-                                    Q1SendComand = new byte[3];
+                                    SendCommandBytes = new byte[3];
                                     // "Q1"Enquiry Protocol
-                                    Q1SendComand[0] = (byte)'F';
-                                    Q1SendComand[1] = (byte)machineNO;
-                                    Q1SendComand[2] = 0x0D;//CR(Enter)
+                                    SendCommandBytes[0] = (byte)'F';
+                                    SendCommandBytes[1] = (byte)machineNO;
+                                    SendCommandBytes[2] = 0x0D;//CR(Enter)
                                     break;
                             }
                         }
@@ -441,7 +417,7 @@ namespace UPSConsoleApplication
                             // GUIServerRequest_SetCommand below count the ",n" suffix; checks on
                             // MachineNNo[0] do not.
                             GUIServerRequest_SetCommand = MachineNNo[0] + "," + MachineNNo[1];
-                            // An empty command part builds nothing and leaves Q1SendComand as it
+                            // An empty command part builds nothing and leaves SendCommandBytes as it
                             // was.
                             if (MachineNNo[0] != "")
                             {
@@ -452,16 +428,16 @@ namespace UPSConsoleApplication
                                         {
                                             if (machineNO == 0)
                                             {
-                                                Q1SendComand = new byte[2];
-                                                Q1SendComand[0] = (byte)'T';
-                                                Q1SendComand[1] = 0x0D;//CR(Enter)
+                                                SendCommandBytes = new byte[2];
+                                                SendCommandBytes[0] = (byte)'T';
+                                                SendCommandBytes[1] = 0x0D;//CR(Enter)
                                             }
                                             else
                                             {
-                                                Q1SendComand = new byte[3];
-                                                Q1SendComand[0] = (byte)'T';
-                                                Q1SendComand[1] = (byte)machineNO;
-                                                Q1SendComand[2] = 0x0D;//CR(Enter)
+                                                SendCommandBytes = new byte[3];
+                                                SendCommandBytes[0] = (byte)'T';
+                                                SendCommandBytes[1] = (byte)machineNO;
+                                                SendCommandBytes[2] = 0x0D;//CR(Enter)
                                             }
                                         }
                                         else
@@ -470,46 +446,44 @@ namespace UPSConsoleApplication
                                             {
                                                 if (machineNO == 0)
                                                 {
-                                                    Q1SendComand = new byte[3];
-                                                    Q1SendComand[0] = (byte)'T';
-                                                    Q1SendComand[1] = (byte)'L';
-                                                    Q1SendComand[2] = 0x0D;//CR(Enter)
+                                                    SendCommandBytes = new byte[3];
+                                                    SendCommandBytes[0] = (byte)'T';
+                                                    SendCommandBytes[1] = (byte)'L';
+                                                    SendCommandBytes[2] = 0x0D;//CR(Enter)
                                                 }
                                                 else
                                                 {
-                                                    Q1SendComand = new byte[4];
-                                                    Q1SendComand[0] = (byte)'T';
-                                                    Q1SendComand[1] = (byte)'L';
-                                                    Q1SendComand[2] = (byte)machineNO;
-                                                    Q1SendComand[3] = 0x0D;//CR(Enter)
+                                                    SendCommandBytes = new byte[4];
+                                                    SendCommandBytes[0] = (byte)'T';
+                                                    SendCommandBytes[1] = (byte)'L';
+                                                    SendCommandBytes[2] = (byte)machineNO;
+                                                    SendCommandBytes[3] = 0x0D;//CR(Enter)
                                                 }
                                             }
                                             else
                                             {
-                                                Q1SendComand = new byte[5];
-                                                Q1SendComand[0] = (byte)'T';
-                                                byte ToASCII13 = (byte)MachineNNo[0][1];
-                                                byte ToASCII14 = (byte)MachineNNo[0][2];
-                                                Q1SendComand[1] = Convert.ToByte(ToASCII13);
-                                                Q1SendComand[2] = Convert.ToByte(ToASCII14);
-                                                Q1SendComand[3] = (byte)machineNO;
-                                                Q1SendComand[4] = 0x0D;//CR(Enter)
+                                                SendCommandBytes = new byte[5];
+                                                SendCommandBytes[0] = (byte)'T';
+                                                SendCommandBytes[1] = (byte)MachineNNo[0][1];
+                                                SendCommandBytes[2] = (byte)MachineNNo[0][2];
+                                                SendCommandBytes[3] = (byte)machineNO;
+                                                SendCommandBytes[4] = 0x0D;//CR(Enter)
                                             }
                                         }
                                         break;
                                     case "Q":
                                         // Unlike the T and C frames, this one always carries the
                                         // unit byte, so unit 0 sends a 0x00 byte.
-                                        Q1SendComand = new byte[3];
-                                        Q1SendComand[0] = (byte)'Q';
-                                        Q1SendComand[1] = (byte)machineNO;
-                                        Q1SendComand[2] = 0x0D;//CR(Enter)
+                                        SendCommandBytes = new byte[3];
+                                        SendCommandBytes[0] = (byte)'Q';
+                                        SendCommandBytes[1] = (byte)machineNO;
+                                        SendCommandBytes[2] = 0x0D;//CR(Enter)
                                         break;
                                     case "S":
                                         string shutdownDelayMin = String.Empty;
                                         string[] dd = AllSettingData[56].Split(Convert.ToChar(","));
                                         shutdownDelayMin = dd[1].PadLeft(2, '0');
-                                        double dob = 0.0;
+                                        double delayMinutes = 0.0;
                                         // This length includes the ",n" suffix, so the
                                         // 11-character form is a 9-character command plus unit.
                                         // Likewise, the 6-character test below is a 4-character
@@ -526,53 +500,47 @@ namespace UPSConsoleApplication
                                                 //判斷是否為小數點
                                                 if (shutdownDelayMin[0] == '.')
                                                 {
-                                                    dob = Convert.ToDouble("1"); //強迫開機前,加1分鐘緩衝
+                                                    delayMinutes = 1; //強迫開機前,加1分鐘緩衝
                                                 }
                                                 else
                                                 {
-                                                    dob = Convert.ToDouble(shutdownDelayMin);
+                                                    delayMinutes = Convert.ToDouble(shutdownDelayMin);
                                                 }
-                                                double ExtraTime = Convert.ToDouble(RDate.TotalMinutes - dob);
+                                                double ExtraTime = RDate.TotalMinutes - delayMinutes;
                                                 string DD = ExtraTime.ToString().PadLeft(4, '0');
 
                                                 // The frame is 10 bytes: 'S', two delay characters,
                                                 // 'R', four restore digits, the unit byte and CR.
                                                 // The unit byte is written here even when machineNO
                                                 // is 0.
-                                                Q1SendComand = new byte[10];
-                                                Q1SendComand[0] = (byte)'S';
-                                                byte ToASCII1 = (byte)shutdownDelayMin[0];
-                                                byte ToASCII2 = (byte)shutdownDelayMin[1];
-                                                Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                                Q1SendComand[2] = Convert.ToByte(ToASCII2);
-                                                Q1SendComand[3] = (byte)'R';
+                                                SendCommandBytes = new byte[10];
+                                                SendCommandBytes[0] = (byte)'S';
+                                                SendCommandBytes[1] = (byte)shutdownDelayMin[0];
+                                                SendCommandBytes[2] = (byte)shutdownDelayMin[1];
+                                                SendCommandBytes[3] = (byte)'R';
                                                 if (ExtraTime <= 0)
                                                 {
-                                                    Q1SendComand[4] = Convert.ToByte('0');
-                                                    Q1SendComand[5] = Convert.ToByte('0');
-                                                    Q1SendComand[6] = Convert.ToByte('0');
-                                                    Q1SendComand[7] = Convert.ToByte('1');
+                                                    SendCommandBytes[4] = Convert.ToByte('0');
+                                                    SendCommandBytes[5] = Convert.ToByte('0');
+                                                    SendCommandBytes[6] = Convert.ToByte('0');
+                                                    SendCommandBytes[7] = Convert.ToByte('1');
                                                 }
                                                 else if (ExtraTime > 9999)
                                                 {
-                                                    Q1SendComand[4] = Convert.ToByte('9');
-                                                    Q1SendComand[5] = Convert.ToByte('9');
-                                                    Q1SendComand[6] = Convert.ToByte('9');
-                                                    Q1SendComand[7] = Convert.ToByte('9');
+                                                    SendCommandBytes[4] = Convert.ToByte('9');
+                                                    SendCommandBytes[5] = Convert.ToByte('9');
+                                                    SendCommandBytes[6] = Convert.ToByte('9');
+                                                    SendCommandBytes[7] = Convert.ToByte('9');
                                                 }
                                                 else
                                                 {
-                                                    byte ToASCII3 = (byte)DD[0];
-                                                    byte ToASCII4 = (byte)DD[1];
-                                                    byte ToASCII5 = (byte)DD[2];
-                                                    byte ToASCII6 = (byte)DD[3];
-                                                    Q1SendComand[4] = Convert.ToByte(ToASCII3);
-                                                    Q1SendComand[5] = Convert.ToByte(ToASCII4);
-                                                    Q1SendComand[6] = Convert.ToByte(ToASCII5);
-                                                    Q1SendComand[7] = Convert.ToByte(ToASCII6);
+                                                    SendCommandBytes[4] = (byte)DD[0];
+                                                    SendCommandBytes[5] = (byte)DD[1];
+                                                    SendCommandBytes[6] = (byte)DD[2];
+                                                    SendCommandBytes[7] = (byte)DD[3];
                                                 }
-                                                Q1SendComand[8] = (byte)machineNO;
-                                                Q1SendComand[9] = 0x0D;//CR(Enter)
+                                                SendCommandBytes[8] = (byte)machineNO;
+                                                SendCommandBytes[9] = 0x0D;//CR(Enter)
                                                 if (RunSchedule == true)
                                                 {
                                                     MachineData0.AddEventToBank(MachineName, 7);
@@ -590,24 +558,20 @@ namespace UPSConsoleApplication
                                                 // other unit adds its byte before the CR.
                                                 if (machineNO == 0)
                                                 {
-                                                    Q1SendComand = new byte[4];
-                                                    Q1SendComand[0] = (byte)'S';
-                                                    byte ToASCII1 = (byte)shutdownDelayMin[0];
-                                                    byte ToASCII2 = (byte)shutdownDelayMin[1];
-                                                    Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                                    Q1SendComand[2] = Convert.ToByte(ToASCII2);
-                                                    Q1SendComand[3] = 0x0D;//CR(Enter)
+                                                    SendCommandBytes = new byte[4];
+                                                    SendCommandBytes[0] = (byte)'S';
+                                                    SendCommandBytes[1] = (byte)shutdownDelayMin[0];
+                                                    SendCommandBytes[2] = (byte)shutdownDelayMin[1];
+                                                    SendCommandBytes[3] = 0x0D;//CR(Enter)
                                                 }
                                                 else
                                                 {
-                                                    Q1SendComand = new byte[5];
-                                                    Q1SendComand[0] = (byte)'S';
-                                                    byte ToASCII1 = (byte)shutdownDelayMin[0];
-                                                    byte ToASCII2 = (byte)shutdownDelayMin[1];
-                                                    Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                                    Q1SendComand[2] = Convert.ToByte(ToASCII2);
-                                                    Q1SendComand[3] = (byte)machineNO;
-                                                    Q1SendComand[4] = 0x0D;//CR(Enter)
+                                                    SendCommandBytes = new byte[5];
+                                                    SendCommandBytes[0] = (byte)'S';
+                                                    SendCommandBytes[1] = (byte)shutdownDelayMin[0];
+                                                    SendCommandBytes[2] = (byte)shutdownDelayMin[1];
+                                                    SendCommandBytes[3] = (byte)machineNO;
+                                                    SendCommandBytes[4] = 0x0D;//CR(Enter)
                                                 }
 
                                                 if (RunSchedule == true)
@@ -622,23 +586,17 @@ namespace UPSConsoleApplication
                                             {
                                                 if (MachineNNo[0].Substring(3, 1) == "R")
                                                 {
-                                                    Q1SendComand = new byte[10];
-                                                    Q1SendComand[0] = (byte)'S';
-                                                    byte ToASCII1 = (byte)MachineNNo[0][1];
-                                                    byte ToASCII2 = (byte)MachineNNo[0][2];
-                                                    Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                                    Q1SendComand[2] = Convert.ToByte(ToASCII2);
-                                                    Q1SendComand[3] = (byte)'R';
-                                                    byte ToASCII3 = (byte)MachineNNo[0][4];
-                                                    byte ToASCII4 = (byte)MachineNNo[0][5];
-                                                    byte ToASCII5 = (byte)MachineNNo[0][6];
-                                                    byte ToASCII6 = (byte)MachineNNo[0][7];
-                                                    Q1SendComand[4] = Convert.ToByte(ToASCII3);
-                                                    Q1SendComand[5] = Convert.ToByte(ToASCII4);
-                                                    Q1SendComand[6] = Convert.ToByte(ToASCII5);
-                                                    Q1SendComand[7] = Convert.ToByte(ToASCII6);
-                                                    Q1SendComand[8] = (byte)machineNO;
-                                                    Q1SendComand[9] = 0x0D;//CR(Enter)
+                                                    SendCommandBytes = new byte[10];
+                                                    SendCommandBytes[0] = (byte)'S';
+                                                    SendCommandBytes[1] = (byte)MachineNNo[0][1];
+                                                    SendCommandBytes[2] = (byte)MachineNNo[0][2];
+                                                    SendCommandBytes[3] = (byte)'R';
+                                                    SendCommandBytes[4] = (byte)MachineNNo[0][4];
+                                                    SendCommandBytes[5] = (byte)MachineNNo[0][5];
+                                                    SendCommandBytes[6] = (byte)MachineNNo[0][6];
+                                                    SendCommandBytes[7] = (byte)MachineNNo[0][7];
+                                                    SendCommandBytes[8] = (byte)machineNO;
+                                                    SendCommandBytes[9] = 0x0D;//CR(Enter)
                                                 }
                                                 // This path and the one below shut the host down
                                                 // without the RunSchedule event logging used by the
@@ -649,24 +607,20 @@ namespace UPSConsoleApplication
                                             {
                                                 if (machineNO == 0)
                                                 {
-                                                    Q1SendComand = new byte[4];
-                                                    Q1SendComand[0] = (byte)'S';
-                                                    byte ToASCII1 = (byte)MachineNNo[0][1];
-                                                    byte ToASCII2 = (byte)MachineNNo[0][2];
-                                                    Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                                    Q1SendComand[2] = Convert.ToByte(ToASCII2);
-                                                    Q1SendComand[3] = 0x0D;//CR(Enter)
+                                                    SendCommandBytes = new byte[4];
+                                                    SendCommandBytes[0] = (byte)'S';
+                                                    SendCommandBytes[1] = (byte)MachineNNo[0][1];
+                                                    SendCommandBytes[2] = (byte)MachineNNo[0][2];
+                                                    SendCommandBytes[3] = 0x0D;//CR(Enter)
                                                 }
                                                 else
                                                 {
-                                                    Q1SendComand = new byte[5];
-                                                    Q1SendComand[0] = (byte)'S';
-                                                    byte ToASCII1 = (byte)MachineNNo[0][1];
-                                                    byte ToASCII2 = (byte)MachineNNo[0][2];
-                                                    Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                                    Q1SendComand[2] = Convert.ToByte(ToASCII2);
-                                                    Q1SendComand[3] = (byte)machineNO;
-                                                    Q1SendComand[4] = 0x0D;//CR(Enter)
+                                                    SendCommandBytes = new byte[5];
+                                                    SendCommandBytes[0] = (byte)'S';
+                                                    SendCommandBytes[1] = (byte)MachineNNo[0][1];
+                                                    SendCommandBytes[2] = (byte)MachineNNo[0][2];
+                                                    SendCommandBytes[3] = (byte)machineNO;
+                                                    SendCommandBytes[4] = 0x0D;//CR(Enter)
                                                 }
                                                 OSShutdown();
                                             }
@@ -678,32 +632,27 @@ namespace UPSConsoleApplication
                                         // the unit byte. Both forms always carry the unit byte.
                                         if (MachineNNo[0].Substring(1, 1) == "f")
                                         {
-                                            Q1SendComand = new byte[4];
-                                            Q1SendComand[0] = (byte)'R';
-                                            byte ToASCII1 = (byte)MachineNNo[0][1];
-                                            Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                            Q1SendComand[2] = (byte)machineNO;
-                                            Q1SendComand[3] = 0x0D;//CR(Enter)
+                                            SendCommandBytes = new byte[4];
+                                            SendCommandBytes[0] = (byte)'R';
+                                            SendCommandBytes[1] = (byte)MachineNNo[0][1];
+                                            SendCommandBytes[2] = (byte)machineNO;
+                                            SendCommandBytes[3] = 0x0D;//CR(Enter)
                                         }
                                         else
                                         {
-                                            Q1SendComand = new byte[7];
-                                            Q1SendComand[0] = (byte)'R';
-                                            byte ToASCII1 = (byte)MachineNNo[0][1];
-                                            byte ToASCII2 = (byte)MachineNNo[0][2];
-                                            byte ToASCII3 = (byte)MachineNNo[0][3];
-                                            byte ToASCII4 = (byte)MachineNNo[0][4];
-                                            Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                            Q1SendComand[2] = Convert.ToByte(ToASCII2);
-                                            Q1SendComand[3] = Convert.ToByte(ToASCII3);
-                                            Q1SendComand[4] = Convert.ToByte(ToASCII4);
-                                            Q1SendComand[5] = (byte)machineNO;
-                                            Q1SendComand[6] = 0x0D;//CR(Enter)
+                                            SendCommandBytes = new byte[7];
+                                            SendCommandBytes[0] = (byte)'R';
+                                            SendCommandBytes[1] = (byte)MachineNNo[0][1];
+                                            SendCommandBytes[2] = (byte)MachineNNo[0][2];
+                                            SendCommandBytes[3] = (byte)MachineNNo[0][3];
+                                            SendCommandBytes[4] = (byte)MachineNNo[0][4];
+                                            SendCommandBytes[5] = (byte)machineNO;
+                                            SendCommandBytes[6] = 0x0D;//CR(Enter)
                                         }
                                         break;
                                     case "C":
                                         // Only "CT" and a bare "C" build a frame. Any other
-                                        // command part starting with 'C' leaves Q1SendComand
+                                        // command part starting with 'C' leaves SendCommandBytes
                                         // unchanged.
                                         if (MachineNNo[0].Length == 2)
                                         {
@@ -711,18 +660,18 @@ namespace UPSConsoleApplication
                                             {
                                                 if (machineNO == 0)
                                                 {
-                                                    Q1SendComand = new byte[3];
-                                                    Q1SendComand[0] = (byte)'C';
-                                                    Q1SendComand[1] = (byte)'T';
-                                                    Q1SendComand[2] = 0x0D;//CR(Enter)
+                                                    SendCommandBytes = new byte[3];
+                                                    SendCommandBytes[0] = (byte)'C';
+                                                    SendCommandBytes[1] = (byte)'T';
+                                                    SendCommandBytes[2] = 0x0D;//CR(Enter)
                                                 }
                                                 else
                                                 {
-                                                    Q1SendComand = new byte[4];
-                                                    Q1SendComand[0] = (byte)'C';
-                                                    Q1SendComand[1] = (byte)'T';
-                                                    Q1SendComand[2] = (byte)machineNO;
-                                                    Q1SendComand[3] = 0x0D;//CR(Enter)
+                                                    SendCommandBytes = new byte[4];
+                                                    SendCommandBytes[0] = (byte)'C';
+                                                    SendCommandBytes[1] = (byte)'T';
+                                                    SendCommandBytes[2] = (byte)machineNO;
+                                                    SendCommandBytes[3] = 0x0D;//CR(Enter)
                                                 }
                                             }
                                         }
@@ -730,16 +679,16 @@ namespace UPSConsoleApplication
                                         {
                                             if (machineNO == 0)
                                             {
-                                                Q1SendComand = new byte[2];
-                                                Q1SendComand[0] = (byte)'C';
-                                                Q1SendComand[1] = 0x0D;//CR(Enter)
+                                                SendCommandBytes = new byte[2];
+                                                SendCommandBytes[0] = (byte)'C';
+                                                SendCommandBytes[1] = 0x0D;//CR(Enter)
                                             }
                                             else
                                             {
-                                                Q1SendComand = new byte[3];
-                                                Q1SendComand[0] = (byte)'C';
-                                                Q1SendComand[1] = (byte)machineNO;
-                                                Q1SendComand[2] = 0x0D;//CR(Enter)
+                                                SendCommandBytes = new byte[3];
+                                                SendCommandBytes[0] = (byte)'C';
+                                                SendCommandBytes[1] = (byte)machineNO;
+                                                SendCommandBytes[2] = 0x0D;//CR(Enter)
 
                                             }
                                         }
@@ -765,7 +714,7 @@ namespace UPSConsoleApplication
                         // States 1 to 5 read with function 3. State 1 reads 12 registers at
                         // 16·256+0 = 0x1000. The following states read 4 at 0x1020, 4 at 0x1040,
                         // 48 at 0x1060 and 32 at 0x10E0.
-                        switch (States1)
+                        switch (PollState)
                         {
                             case 1:
                                 arr.Add(slaveAddress);
@@ -774,7 +723,7 @@ namespace UPSConsoleApplication
                                 arr.Add(0);
                                 arr.Add(0);
                                 arr.Add(12);
-                                States1 = 2;
+                                PollState = 2;
                                 break;
                             case 2:
                                 arr.Add(slaveAddress);
@@ -783,7 +732,7 @@ namespace UPSConsoleApplication
                                 arr.Add(32);
                                 arr.Add(0);
                                 arr.Add(4);
-                                States1 = 3;
+                                PollState = 3;
                                 break;
                             case 3:
                                 arr.Add(slaveAddress);
@@ -792,7 +741,7 @@ namespace UPSConsoleApplication
                                 arr.Add(64);
                                 arr.Add(0);
                                 arr.Add(4);
-                                States1 = 4;
+                                PollState = 4;
                                 break;
                             case 4:
                                 arr.Add(slaveAddress);
@@ -801,7 +750,7 @@ namespace UPSConsoleApplication
                                 arr.Add(96);
                                 arr.Add(0);
                                 arr.Add(48);
-                                States1 = 5;
+                                PollState = 5;
                                 break;
                             case 5:
                                 arr.Add(slaveAddress);
@@ -810,11 +759,11 @@ namespace UPSConsoleApplication
                                 arr.Add(224);
                                 arr.Add(0);
                                 arr.Add(32);
-                                States1 = 6;
+                                PollState = 6;
                                 break;
                             // State 6 uses function 6 on address 21·256+176 = 0x15B0 with value 1.
-                            // It does not advance States1, so it repeats on every later call until
-                            // States1 is changed.
+                            // It does not advance PollState, so it repeats on every later call until
+                            // PollState is changed.
                             case 6:
                                 arr.Add(slaveAddress);
                                 arr.Add(6);
@@ -829,7 +778,7 @@ namespace UPSConsoleApplication
                     }
                     break;
                 // Encodes remote commands only; there is no polling here. An empty command leaves
-                // Q1SendComand unchanged.
+                // SendCommandBytes unchanged.
                 case "Command":
                     if (AllSettingData[1] == "1")//"ServerFirstOrPortA"
                     {
@@ -840,35 +789,33 @@ namespace UPSConsoleApplication
                                 case "T":
                                     if (GUIServerRequest_SetCommand == "T")
                                     {
-                                        Q1SendComand = new byte[2];
-                                        Q1SendComand[0] = (byte)'T';
-                                        Q1SendComand[1] = 0x0D;//CR(Enter)
+                                        SendCommandBytes = new byte[2];
+                                        SendCommandBytes[0] = (byte)'T';
+                                        SendCommandBytes[1] = 0x0D;//CR(Enter)
                                     }
                                     else
                                     {
                                         if (GUIServerRequest_SetCommand.Substring(1, 1) == "L")
                                         {
-                                            Q1SendComand = new byte[3];
-                                            Q1SendComand[0] = (byte)'T';
-                                            Q1SendComand[1] = (byte)'L';
-                                            Q1SendComand[2] = 0x0D;//CR(Enter)
+                                            SendCommandBytes = new byte[3];
+                                            SendCommandBytes[0] = (byte)'T';
+                                            SendCommandBytes[1] = (byte)'L';
+                                            SendCommandBytes[2] = 0x0D;//CR(Enter)
                                         }
                                         else
                                         {
-                                            Q1SendComand = new byte[4];
-                                            Q1SendComand[0] = (byte)'T';
-                                            byte ToASCII13 = (byte)GUIServerRequest_SetCommand[1];
-                                            byte ToASCII14 = (byte)GUIServerRequest_SetCommand[2];
-                                            Q1SendComand[1] = Convert.ToByte(ToASCII13);
-                                            Q1SendComand[2] = Convert.ToByte(ToASCII14);
-                                            Q1SendComand[3] = 0x0D;//CR(Enter)
+                                            SendCommandBytes = new byte[4];
+                                            SendCommandBytes[0] = (byte)'T';
+                                            SendCommandBytes[1] = (byte)GUIServerRequest_SetCommand[1];
+                                            SendCommandBytes[2] = (byte)GUIServerRequest_SetCommand[2];
+                                            SendCommandBytes[3] = 0x0D;//CR(Enter)
                                         }
                                     }
                                     break;
                                 case "Q":
-                                    Q1SendComand = new byte[2];
-                                    Q1SendComand[0] = (byte)'Q';
-                                    Q1SendComand[1] = 0x0D;//CR(Enter)
+                                    SendCommandBytes = new byte[2];
+                                    SendCommandBytes[0] = (byte)'Q';
+                                    SendCommandBytes[1] = 0x0D;//CR(Enter)
                                     break;
                                 case "S":
                                     // Requires at least seven characters. With 'R' at index 6, the
@@ -876,22 +823,16 @@ namespace UPSConsoleApplication
                                     // field.
                                     if (GUIServerRequest_SetCommand.Substring(6,1) == "R")
                                     {
-                                        Q1SendComand = new byte[9];
-                                        Q1SendComand[0] = (byte)'S';
-                                        byte ToASCII1 = (byte)GUIServerRequest_SetCommand[1];
-                                        byte ToASCII2 = (byte)GUIServerRequest_SetCommand[2];
-                                        Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                        Q1SendComand[2] = Convert.ToByte(ToASCII2);
-                                        Q1SendComand[3] = (byte)'R';
-                                        byte ToASCII3 = (byte)GUIServerRequest_SetCommand[4];
-                                        byte ToASCII4 = (byte)GUIServerRequest_SetCommand[5];
-                                        byte ToASCII5 = (byte)GUIServerRequest_SetCommand[6];
-                                        byte ToASCII6 = (byte)GUIServerRequest_SetCommand[7];
-                                        Q1SendComand[4] = Convert.ToByte(ToASCII3);
-                                        Q1SendComand[5] = Convert.ToByte(ToASCII4);
-                                        Q1SendComand[6] = Convert.ToByte(ToASCII5);
-                                        Q1SendComand[7] = Convert.ToByte(ToASCII6);
-                                        Q1SendComand[8] = 0x0D;//CR(Enter)
+                                        SendCommandBytes = new byte[9];
+                                        SendCommandBytes[0] = (byte)'S';
+                                        SendCommandBytes[1] = (byte)GUIServerRequest_SetCommand[1];
+                                        SendCommandBytes[2] = (byte)GUIServerRequest_SetCommand[2];
+                                        SendCommandBytes[3] = (byte)'R';
+                                        SendCommandBytes[4] = (byte)GUIServerRequest_SetCommand[4];
+                                        SendCommandBytes[5] = (byte)GUIServerRequest_SetCommand[5];
+                                        SendCommandBytes[6] = (byte)GUIServerRequest_SetCommand[6];
+                                        SendCommandBytes[7] = (byte)GUIServerRequest_SetCommand[7];
+                                        SendCommandBytes[8] = 0x0D;//CR(Enter)
                                         if (RunSchedule == true)
                                         {
                                             MachineData0.AddEventToBank(MachineName, 7);
@@ -902,13 +843,11 @@ namespace UPSConsoleApplication
                                     }
                                     else
                                     {
-                                        Q1SendComand = new byte[4];
-                                        Q1SendComand[0] = (byte)'S';
-                                        byte ToASCII1 = (byte)GUIServerRequest_SetCommand[1];
-                                        byte ToASCII2 = (byte)GUIServerRequest_SetCommand[2];
-                                        Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                        Q1SendComand[2] = Convert.ToByte(ToASCII2);
-                                        Q1SendComand[3] = 0x0D;//CR(Enter)
+                                        SendCommandBytes = new byte[4];
+                                        SendCommandBytes[0] = (byte)'S';
+                                        SendCommandBytes[1] = (byte)GUIServerRequest_SetCommand[1];
+                                        SendCommandBytes[2] = (byte)GUIServerRequest_SetCommand[2];
+                                        SendCommandBytes[3] = 0x0D;//CR(Enter)
                                         if (RunSchedule == true)
                                         {
                                             MachineData0.AddEventToBank(MachineName, 7);
@@ -921,42 +860,37 @@ namespace UPSConsoleApplication
                                 case "R":
                                     if (GUIServerRequest_SetCommand.Substring(1, 1) == "f")
                                     {
-                                        Q1SendComand = new byte[3];
-                                        Q1SendComand[0] = (byte)'R';
-                                        byte ToASCII1 = (byte)GUIServerRequest_SetCommand[1];
-                                        Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                        Q1SendComand[2] = 0x0D;//CR(Enter)
+                                        SendCommandBytes = new byte[3];
+                                        SendCommandBytes[0] = (byte)'R';
+                                        SendCommandBytes[1] = (byte)GUIServerRequest_SetCommand[1];
+                                        SendCommandBytes[2] = 0x0D;//CR(Enter)
                                     }
                                     else
                                     {
-                                        Q1SendComand = new byte[6];
-                                        Q1SendComand[0] = (byte)'R';
-                                        byte ToASCII1 = (byte)GUIServerRequest_SetCommand[1];
-                                        byte ToASCII2 = (byte)GUIServerRequest_SetCommand[2];
-                                        byte ToASCII3 = (byte)GUIServerRequest_SetCommand[3];
-                                        byte ToASCII4 = (byte)GUIServerRequest_SetCommand[4];
-                                        Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                        Q1SendComand[2] = Convert.ToByte(ToASCII2);
-                                        Q1SendComand[3] = Convert.ToByte(ToASCII3);
-                                        Q1SendComand[4] = Convert.ToByte(ToASCII4);
-                                        Q1SendComand[5] = 0x0D;//CR(Enter)
+                                        SendCommandBytes = new byte[6];
+                                        SendCommandBytes[0] = (byte)'R';
+                                        SendCommandBytes[1] = (byte)GUIServerRequest_SetCommand[1];
+                                        SendCommandBytes[2] = (byte)GUIServerRequest_SetCommand[2];
+                                        SendCommandBytes[3] = (byte)GUIServerRequest_SetCommand[3];
+                                        SendCommandBytes[4] = (byte)GUIServerRequest_SetCommand[4];
+                                        SendCommandBytes[5] = 0x0D;//CR(Enter)
                                     }
                                     break;
                                 case "C":
                                     if (GUIServerRequest_SetCommand.Length > 1 && GUIServerRequest_SetCommand.Substring(1, 1) == "T")
                                     {
-                                        Q1SendComand = new byte[3];
-                                        Q1SendComand[0] = (byte)'C';
-                                        Q1SendComand[1] = (byte)'T';
-                                        Q1SendComand[2] = 0x0D;//CR(Enter)
+                                        SendCommandBytes = new byte[3];
+                                        SendCommandBytes[0] = (byte)'C';
+                                        SendCommandBytes[1] = (byte)'T';
+                                        SendCommandBytes[2] = 0x0D;//CR(Enter)
                                         // In this mode, cancel requests also log event 14.
                                         MachineData0.AddEventToBank(MachineName, 14);
                                     }
                                     else
                                     {
-                                        Q1SendComand = new byte[2];
-                                        Q1SendComand[0] = (byte)'C';
-                                        Q1SendComand[1] = 0x0D;//CR(Enter)
+                                        SendCommandBytes = new byte[2];
+                                        SendCommandBytes[0] = (byte)'C';
+                                        SendCommandBytes[1] = 0x0D;//CR(Enter)
                                         MachineData0.AddEventToBank(MachineName, 14);
                                     }
                                     break;
@@ -996,50 +930,42 @@ namespace UPSConsoleApplication
                                 case "T":
                                     if (MachineNNo[0] == "T")
                                     {
-                                        Q1SendComand = new byte[3];
-                                        Q1SendComand[0] = (byte)'T';
+                                        SendCommandBytes = new byte[3];
+                                        SendCommandBytes[0] = (byte)'T';
                                     }
                                     else
                                     {
                                         if (GUIServerRequest_SetCommand.Substring(1, 1) == "L")
                                         {
-                                            Q1SendComand = new byte[4];
-                                            Q1SendComand[0] = (byte)'T';
-                                            Q1SendComand[1] = (byte)'L';
+                                            SendCommandBytes = new byte[4];
+                                            SendCommandBytes[0] = (byte)'T';
+                                            SendCommandBytes[1] = (byte)'L';
                                         }
                                         else
                                         {
-                                            Q1SendComand = new byte[5];
-                                            Q1SendComand[0] = (byte)'T';
-                                            byte ToASCII13 = (byte)GUIServerRequest_SetCommand[1];
-                                            byte ToASCII14 = (byte)GUIServerRequest_SetCommand[2];
-                                            Q1SendComand[1] = Convert.ToByte(ToASCII13);
-                                            Q1SendComand[2] = Convert.ToByte(ToASCII14);
+                                            SendCommandBytes = new byte[5];
+                                            SendCommandBytes[0] = (byte)'T';
+                                            SendCommandBytes[1] = (byte)GUIServerRequest_SetCommand[1];
+                                            SendCommandBytes[2] = (byte)GUIServerRequest_SetCommand[2];
                                         }
                                     }
                                     break;
                                 case "Q":
-                                    Q1SendComand = new byte[3];
-                                    Q1SendComand[0] = (byte)'Q';
+                                    SendCommandBytes = new byte[3];
+                                    SendCommandBytes[0] = (byte)'Q';
                                     break;
                                 case "S":
                                     if (GUIServerRequest_SetCommand.Substring(6, 1) == "R")
                                     {
-                                        Q1SendComand = new byte[10];
-                                        Q1SendComand[0] = (byte)'S';
-                                        byte ToASCII1 = (byte)GUIServerRequest_SetCommand[1];
-                                        byte ToASCII2 = (byte)GUIServerRequest_SetCommand[2];
-                                        Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                        Q1SendComand[2] = Convert.ToByte(ToASCII2);
-                                        Q1SendComand[3] = (byte)'R';
-                                        byte ToASCII3 = (byte)GUIServerRequest_SetCommand[4];
-                                        byte ToASCII4 = (byte)GUIServerRequest_SetCommand[5];
-                                        byte ToASCII5 = (byte)GUIServerRequest_SetCommand[6];
-                                        byte ToASCII6 = (byte)GUIServerRequest_SetCommand[7];
-                                        Q1SendComand[4] = Convert.ToByte(ToASCII3);
-                                        Q1SendComand[5] = Convert.ToByte(ToASCII4);
-                                        Q1SendComand[6] = Convert.ToByte(ToASCII5);
-                                        Q1SendComand[7] = Convert.ToByte(ToASCII6);
+                                        SendCommandBytes = new byte[10];
+                                        SendCommandBytes[0] = (byte)'S';
+                                        SendCommandBytes[1] = (byte)GUIServerRequest_SetCommand[1];
+                                        SendCommandBytes[2] = (byte)GUIServerRequest_SetCommand[2];
+                                        SendCommandBytes[3] = (byte)'R';
+                                        SendCommandBytes[4] = (byte)GUIServerRequest_SetCommand[4];
+                                        SendCommandBytes[5] = (byte)GUIServerRequest_SetCommand[5];
+                                        SendCommandBytes[6] = (byte)GUIServerRequest_SetCommand[6];
+                                        SendCommandBytes[7] = (byte)GUIServerRequest_SetCommand[7];
                                         if (RunSchedule == true)
                                         {
                                             MachineData0.AddEventToBank(MachineName, 7);
@@ -1053,12 +979,10 @@ namespace UPSConsoleApplication
                                     }
                                     else
                                     {
-                                        Q1SendComand = new byte[5];
-                                        Q1SendComand[0] = (byte)'S';
-                                        byte ToASCII1 = (byte)GUIServerRequest_SetCommand[1];
-                                        byte ToASCII2 = (byte)GUIServerRequest_SetCommand[2];
-                                        Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                        Q1SendComand[2] = Convert.ToByte(ToASCII2);
+                                        SendCommandBytes = new byte[5];
+                                        SendCommandBytes[0] = (byte)'S';
+                                        SendCommandBytes[1] = (byte)GUIServerRequest_SetCommand[1];
+                                        SendCommandBytes[2] = (byte)GUIServerRequest_SetCommand[2];
                                         if (RunSchedule == true)
                                         {
                                             MachineData0.AddEventToBank(MachineName, 7);
@@ -1071,48 +995,43 @@ namespace UPSConsoleApplication
                                 case "R":
                                     if (GUIServerRequest_SetCommand.Substring(1, 1) == "f")
                                     {
-                                        Q1SendComand = new byte[4];
-                                        Q1SendComand[0] = (byte)'R';
-                                        byte ToASCII1 = (byte)GUIServerRequest_SetCommand[1];
-                                        Q1SendComand[1] = Convert.ToByte(ToASCII1);
+                                        SendCommandBytes = new byte[4];
+                                        SendCommandBytes[0] = (byte)'R';
+                                        SendCommandBytes[1] = (byte)GUIServerRequest_SetCommand[1];
                                     }
                                     else
                                     {
-                                        Q1SendComand = new byte[7];
-                                        Q1SendComand[0] = (byte)'R';
-                                        byte ToASCII1 = (byte)GUIServerRequest_SetCommand[1];
-                                        byte ToASCII2 = (byte)GUIServerRequest_SetCommand[2];
-                                        byte ToASCII3 = (byte)GUIServerRequest_SetCommand[3];
-                                        byte ToASCII4 = (byte)GUIServerRequest_SetCommand[4];
-                                        Q1SendComand[1] = Convert.ToByte(ToASCII1);
-                                        Q1SendComand[2] = Convert.ToByte(ToASCII2);
-                                        Q1SendComand[3] = Convert.ToByte(ToASCII3);
-                                        Q1SendComand[4] = Convert.ToByte(ToASCII4);
+                                        SendCommandBytes = new byte[7];
+                                        SendCommandBytes[0] = (byte)'R';
+                                        SendCommandBytes[1] = (byte)GUIServerRequest_SetCommand[1];
+                                        SendCommandBytes[2] = (byte)GUIServerRequest_SetCommand[2];
+                                        SendCommandBytes[3] = (byte)GUIServerRequest_SetCommand[3];
+                                        SendCommandBytes[4] = (byte)GUIServerRequest_SetCommand[4];
                                     }
                                     break;
                                 case "C":
                                     if (GUIServerRequest_SetCommand.Substring(1, 1) == "T")
                                     {
-                                        Q1SendComand = new byte[4];
-                                        Q1SendComand[0] = (byte)'C';
-                                        Q1SendComand[1] = (byte)'T';
+                                        SendCommandBytes = new byte[4];
+                                        SendCommandBytes[0] = (byte)'C';
+                                        SendCommandBytes[1] = (byte)'T';
                                     }
                                     else
                                     {
-                                        Q1SendComand = new byte[3];
-                                        Q1SendComand[0] = (byte)'C';
+                                        SendCommandBytes = new byte[3];
+                                        SendCommandBytes[0] = (byte)'C';
                                     }
                                     break;
                             }
                             // The second-to-last byte is the unit number as a raw value and the
                             // last is CR. For example, "Q,3" gives 'Q',0x03,0x0D.
-                            Q1SendComand[Q1SendComand.Length - 2] =  machineNO;
-                            Q1SendComand[Q1SendComand.Length - 1] = 0x0D;//CR(Enter)
+                            SendCommandBytes[SendCommandBytes.Length - 2] =  machineNO;
+                            SendCommandBytes[SendCommandBytes.Length - 1] = 0x0D;//CR(Enter)
                         }
                     }
                     break;
                 case "new":
-                    // This name is recognised, but no frame is built, and Q1SendComand keeps its
+                    // This name is recognised, but no frame is built, and SendCommandBytes keeps its
                     // previous contents.
                     break;
             }

@@ -100,7 +100,7 @@ namespace UPSConsoleApplication
     /// Wraps the Win32 calls that enable the shutdown privilege on this process's token and then
     /// shut down, restart or log off Windows.
     /// </summary>
-    class shoutdown
+    class Shutdown
     {
         internal const int SE_PRIVILEGE_ENABLED = 0x00000002;
         internal const int TOKEN_QUERY = 0x00000008;

@@ -55,8 +55,8 @@ namespace UPSConsoleApplication
             ReadConfig();
             MachineIndex = 1;
             MachineName = "Machine1";
-            TmpCount = 1;
-            States1 = 1;
+            Q1RepeatCount = 1;
+            PollState = 1;
             CreateConnection();
         }
 
@@ -146,13 +146,13 @@ namespace UPSConsoleApplication
                 if (!due) continue;
 
                 string unit = "," + ScheduleArray[i, 1];
-                TestCancerChecker = false;
+                TestCancelChecker = false;
                 if (item.StartsWith("UPS"))
                 {
                     ScheduleCommand = code == 2 || code == 3 ? "TL" : "T";
                     if (code == 3)
                     {
-                        TestCancerChecker = true;
+                        TestCancelChecker = true;
                         TargetCap = Convert.ToInt32(System.Text.RegularExpressions.Regex.Match(item, @"\d+").Value);
                     }
                     if (AllSettingData[1] != "1") ScheduleCommand += unit;
@@ -172,20 +172,20 @@ namespace UPSConsoleApplication
 
         #region 關機
 
-        //計時器在其他執行緒觸發: UPS 指令排入 CommandQueue, 由輪詢執行緒在每次 t1 開始時送出
+        //計時器在其他執行緒觸發: UPS 指令排入 CommandQueue, 由輪詢執行緒在每次 PollTimer 開始時送出
         private void QueueCommand(string Command)
         {
             lock (CommandQueue) CommandQueue.Enqueue(Command);
         }
 
-        private void ReaseShutdown()
+        private void SendQueuedCommands()
         {
             lock (CommandQueue)
             {
                 while (CommandQueue.Count > 0)
                 {
                     MakeSendByte("Q1", CommandQueue.Dequeue());
-                    ConnOBJ.SetCommand(Q1SendComand, false);
+                    ConnOBJ.SetCommand(SendCommandBytes, false);
                 }
             }
         }
@@ -197,7 +197,7 @@ namespace UPSConsoleApplication
             inUPSSingleTimer = inUPSMultiTimer = false;
         }
 
-        //不立即關機: 一秒後由 OSShutdownPowerOffTimer 關機, 讓 t1 先送出 UPS 指令
+        //不立即關機: 一秒後由 OSShutdownPowerOffTimer 關機, 讓 PollTimer 先送出 UPS 指令
         private void OSShutdown()
         {
             OSShutdownPowerOffTimer.AutoReset = false;
@@ -211,7 +211,7 @@ namespace UPSConsoleApplication
             if (hiberateSwitch)
                 SetSuspendState(true, true, false);
             else
-                new shoutdown().DoExitWin(shoutdown.EWX_SHUTDOWN | shoutdown.EWX_POWEROFF | shoutdown.EWX_FORCE);
+                new Shutdown().DoExitWin(Shutdown.EWX_SHUTDOWN | Shutdown.EWX_POWEROFF | Shutdown.EWX_FORCE);
         }
 
         private void OSShutdownPowerFailueTimer_Tick(object sender, ElapsedEventArgs e)

@@ -38,8 +38,8 @@ namespace UPSConsoleApplication
             {
                 MachineName = "Machine4";
             }
-            TmpCount = 1;
-            States1 = 1;
+            Q1RepeatCount = 1;
+            PollState = 1;
             stage = StageName.TestCon;
         }
 

@@ -16,18 +16,18 @@ namespace UPSConsoleApplication
         /// loopback address, the UPS is polled locally. Otherwise, readings are taken from the
         /// remote peer through NetSocketClient.
         /// </summary>
-        private void t1_Tick(Object sender, EventArgs s)
+        private void PollTimer_Tick(Object sender, EventArgs s)
         {
             // The timer stays off for the whole handler, which can sleep for seconds and send
             // mail. Ticks therefore never overlap. The finally block turns it back on even after
             // an exception.
-            t1.Enabled = false;
+            PollTimer.Enabled = false;
 
             try
             {
                 // Runs before anything else, so pending shutdown state is handled before this
                 // tick's reading can arm or cancel timers.
-                ReaseShutdown();
+                SendQueuedCommands();
 
                 // Getsb is a single shared slot filled by the local console. Notices and commands
                 // share it, so each branch must clear it, or the same text is handled again on the
@@ -190,7 +190,7 @@ namespace UPSConsoleApplication
                                             // The command is sent, but the stage stays SendByte.
                                             // The reply to a console command is not parsed, and
                                             // the next tick sends a regular poll.
-                                            ConnOBJ.SetCommand(Q1SendComand, true);
+                                            ConnOBJ.SetCommand(SendCommandBytes, true);
                                             Net.SocketServerOneTcpUser.Getsb = null;
                                         }
                                         else
@@ -210,11 +210,11 @@ namespace UPSConsoleApplication
                                     if (RunSchedule)
                                     {
                                         MakeSendByte(ConfigData[MachineIndex - 1, 1], ScheduleCommand);
-                                        ConnOBJ.SetCommand(Q1SendComand, true);
+                                        ConnOBJ.SetCommand(SendCommandBytes, true);
 
                                         // A scheduled test with auto-cancel starts the cancel
                                         // timer only after the command is sent.
-                                        if (this.TestCancerChecker)
+                                        if (this.TestCancelChecker)
                                         {
                                             this.TestCancelTimer.Enabled = true;
                                         }
@@ -227,7 +227,7 @@ namespace UPSConsoleApplication
                                         // status poll. Only this path moves on to reading the
                                         // reply.
                                         MakeSendByte(ConfigData[MachineIndex - 1, 1], UISendCommandGet);
-                                        ConnOBJ.SetCommand(Q1SendComand, true);
+                                        ConnOBJ.SetCommand(SendCommandBytes, true);
                                         this.stage = StageName.ReceiveByte;
                                     }
                                 }
@@ -442,7 +442,7 @@ namespace UPSConsoleApplication
                                                         // minutes, gives 1966020000, which still fits an
                                                         // int.
                                                         int time_Minute = System.Convert.ToInt16(tempCheckByte) * 60 * 1000;
-                                                        this.OSShutdownPowerFailueTimer.Interval = (double)time_Minute;
+                                                        this.OSShutdownPowerFailueTimer.Interval = time_Minute;
                                                         ShutDown_Overload = "ShutdownPF:" + tempCheckByte;
                                                         this.OSShutdownPowerFailueTimer.Enabled = true;
                                                         // downcount starts one below the configured minutes,
@@ -524,13 +524,13 @@ namespace UPSConsoleApplication
                                                     if (tempCheckByte != "0")
                                                     {
                                                         int time_Minute = System.Convert.ToInt16(tempCheckByte) * 60 * 1000;
-                                                        this.OSShutdownBatteryLowTimer.Interval = (double)time_Minute;
+                                                        this.OSShutdownBatteryLowTimer.Interval = time_Minute;
                                                         ShutDown_BatL = "ShutdownBatL:" + tempCheckByte;
                                                         this.OSShutdownBatteryLowTimer.Enabled = true;
                                                     }
                                                     else if (tempCheckByte == "0")
                                                     {
-                                                        this.OSShutdownBatteryLowTimer.Interval = (double)1000;
+                                                        this.OSShutdownBatteryLowTimer.Interval = 1000;
                                                         ShutDown_BatL = "ShutdownBatL:0";
                                                         this.OSShutdownBatteryLowTimer.Enabled = true;
 
@@ -837,7 +837,7 @@ namespace UPSConsoleApplication
                                                     if (tempCheckByte != "0")
                                                     {
                                                         int time_Minute = System.Convert.ToInt16(tempCheckByte) * 60 * 1000;
-                                                        this.OSShutdownPowerFailueTimer.Interval = (double)time_Minute;
+                                                        this.OSShutdownPowerFailueTimer.Interval = time_Minute;
                                                         ShutDown_Overload = "ShutdownPF:" + tempCheckByte;
                                                         this.OSShutdownPowerFailueTimer.Enabled = true;
                                                         downcount = System.Convert.ToInt16(tempCheckByte) -1;
@@ -905,13 +905,13 @@ namespace UPSConsoleApplication
                                                     if (tempCheckByte != "0")
                                                     {
                                                         int time_Minute = System.Convert.ToInt16(tempCheckByte) * 60 * 1000;
-                                                        this.OSShutdownBatteryLowTimer.Interval = (double)time_Minute;
+                                                        this.OSShutdownBatteryLowTimer.Interval = time_Minute;
                                                         ShutDown_BatL = "ShutdownBatL:" + tempCheckByte;
                                                         this.OSShutdownBatteryLowTimer.Enabled = true;
                                                     }
                                                     else if (tempCheckByte == "0")
                                                     {
-                                                        this.OSShutdownBatteryLowTimer.Interval = (double)1000;
+                                                        this.OSShutdownBatteryLowTimer.Interval = 1000;
                                                         ShutDown_BatL = "ShutdownBatL:0";
                                                         this.OSShutdownBatteryLowTimer.Enabled = true;
 
@@ -1145,12 +1145,12 @@ namespace UPSConsoleApplication
                                                 break;
 
                                             }
-                                            // States1 steps back one, with a floor of 1, so the
+                                            // PollState steps back one, with a floor of 1, so the
                                             // previous request is repeated.
-                                            States1--;
-                                            if (States1 < 1)
+                                            PollState--;
+                                            if (PollState < 1)
                                             {
-                                                States1 = 1;
+                                                PollState = 1;
                                             }
                                             this.stage = StageName.SendByte;
                                         }
@@ -1168,10 +1168,10 @@ namespace UPSConsoleApplication
                                                 this.stage = StageName.TestCon;
                                                 break;
                                             }
-                                            States1--;
-                                            if (States1 < 1)
+                                            PollState--;
+                                            if (PollState < 1)
                                             {
-                                                States1 = 1;
+                                                PollState = 1;
                                             }
                                             this.stage = StageName.SendByte;
                                         }
@@ -1183,17 +1183,17 @@ namespace UPSConsoleApplication
                                 #region<Format M+>
                                 else
                                 {
-                                    // In multi-machine mode, States1 cycles 1 to 4, giving Q1, Q2,
+                                    // In multi-machine mode, PollState cycles 1 to 4, giving Q1, Q2,
                                     // I, F. Only the Q2 reply is recognised by state rather than
                                     // by its frame shape.
                                     string sSendFyCommand = "";
-                                    if (States1 == 1)
+                                    if (PollState == 1)
                                         sSendFyCommand = "Q1";
-                                    else if (States1 == 2)
+                                    else if (PollState == 2)
                                         sSendFyCommand = "Q2";
-                                    else if (States1 == 3)
+                                    else if (PollState == 3)
                                         sSendFyCommand = "I";
-                                    else if (States1 == 4)
+                                    else if (PollState == 4)
                                         sSendFyCommand = "F";
                                     if ((b.Length == 47) && (b[0] == 0x28) && (b[6] == 0x20) && (b[46] == 0x0d))
                                     {
@@ -1366,7 +1366,7 @@ namespace UPSConsoleApplication
                                                     if (tempCheckByte != "0")
                                                     {
                                                         int time_Minute = System.Convert.ToInt16(tempCheckByte) * 60 * 1000;
-                                                        this.OSShutdownPowerFailueTimer.Interval = (double)time_Minute;
+                                                        this.OSShutdownPowerFailueTimer.Interval = time_Minute;
                                                         ShutDown_Overload = "ShutdownPF:" + tempCheckByte;
                                                         this.OSShutdownPowerFailueTimer.Enabled = true;
                                                         downcount = System.Convert.ToInt16(tempCheckByte) -1;
@@ -1430,13 +1430,13 @@ namespace UPSConsoleApplication
                                                     if (tempCheckByte != "0")
                                                     {
                                                         int time_Minute = System.Convert.ToInt16(tempCheckByte) * 60 * 1000;
-                                                        this.OSShutdownBatteryLowTimer.Interval = (double)time_Minute;
+                                                        this.OSShutdownBatteryLowTimer.Interval = time_Minute;
                                                         ShutDown_BatL = "ShutdownBatL:" + tempCheckByte;
                                                         this.OSShutdownBatteryLowTimer.Enabled = true;
                                                     }
                                                     else if (tempCheckByte == "0")
                                                     {
-                                                        this.OSShutdownBatteryLowTimer.Interval = (double)1000;
+                                                        this.OSShutdownBatteryLowTimer.Interval = 1000;
                                                         ShutDown_BatL = "ShutdownBatL:0";
                                                         this.OSShutdownBatteryLowTimer.Enabled = true;
 
@@ -1737,7 +1737,7 @@ namespace UPSConsoleApplication
                                                     if (tempCheckByte != "0")
                                                     {
                                                         int time_Minute = System.Convert.ToInt16(tempCheckByte) * 60 * 1000;
-                                                        this.OSShutdownPowerFailueTimer.Interval = (double)time_Minute;
+                                                        this.OSShutdownPowerFailueTimer.Interval = time_Minute;
                                                         sDuration = "ShutdownPF:" + tempCheckByte;
                                                         this.OSShutdownPowerFailueTimer.Enabled = true;
                                                         downcount = System.Convert.ToInt16(tempCheckByte) - 1;
@@ -1804,13 +1804,13 @@ namespace UPSConsoleApplication
                                                     if (tempCheckByte != "0")
                                                     {
                                                         int time_Minute = System.Convert.ToInt16(tempCheckByte) * 60 * 1000;
-                                                        this.OSShutdownBatteryLowTimer.Interval = (double)time_Minute;
+                                                        this.OSShutdownBatteryLowTimer.Interval = time_Minute;
                                                         sDuration_BatL = "ShutdownBatL:" + tempCheckByte;
                                                         this.OSShutdownBatteryLowTimer.Enabled = true;
                                                     }
                                                     else if (tempCheckByte == "0")
                                                     {
-                                                        this.OSShutdownBatteryLowTimer.Interval = (double)1000;
+                                                        this.OSShutdownBatteryLowTimer.Interval = 1000;
                                                         sDuration_BatL = "ShutdownBatL:0";
                                                         this.OSShutdownBatteryLowTimer.Enabled = true;
 
@@ -1934,15 +1934,15 @@ namespace UPSConsoleApplication
                                                 EventString2Multi.CopyTo(MultiEventString41, 0);
                                             }
                                         }
-                                        // The Q1 poll repeats until TmpCount reaches 3. After
-                                        // that, TmpCount restarts at 2, so every second valid Q1
+                                        // The Q1 poll repeats until Q1RepeatCount reaches 3. After
+                                        // that, Q1RepeatCount restarts at 2, so every second valid Q1
                                         // frame advances to Q2.
-                                        if (TmpCount == 3)
+                                        if (Q1RepeatCount == 3)
                                         {
-                                            TmpCount = 1;
-                                            States1 = 2;
+                                            Q1RepeatCount = 1;
+                                            PollState = 2;
                                         }
-                                        TmpCount++;
+                                        Q1RepeatCount++;
                                         this.stage = StageName.SendByte;
                                     }
                                     else if (sSendFyCommand == "Q2")
@@ -1981,7 +1981,7 @@ namespace UPSConsoleApplication
                                             GetData = " No Data ";
                                         }
                                         NetString = NetStringQ2 + GetData;
-                                        States1 = 3;
+                                        PollState = 3;
                                         this.stage = StageName.SendByte;
                                     }
                                     else if ((b.Length == 39) && (b[0] == 0x23 && b[27] == 0x20) && (b[38] == 0x0d))
@@ -2018,7 +2018,7 @@ namespace UPSConsoleApplication
                                             MachineData3.ReceiveToInformation(IS_String, ConfigData[MachineIndex - 1, 1]);
                                             NetString = "M4,IData," + IS_String;
                                         }
-                                        States1 = 4;
+                                        PollState = 4;
                                         this.stage = StageName.SendByte;
                                     }
                                     else if ((b.Length == 22) && (b[0] == 0x23 && b[6] == 0x20) && (b[21] == 0x0d))
@@ -2055,7 +2055,7 @@ namespace UPSConsoleApplication
                                         // After F the cycle returns to Q1. ReciveF makes the next
                                         // database save move on to the next machine, and the stage
                                         // is left at ReceiveByte until then.
-                                        States1 = 1;
+                                        PollState = 1;
                                         ReciveF = true;
                                     }
                                     else
@@ -2072,10 +2072,10 @@ namespace UPSConsoleApplication
                                                 NextMachine();
                                                 break;
                                             }
-                                            States1--;
-                                            if (States1 < 1)
+                                            PollState--;
+                                            if (PollState < 1)
                                             {
-                                                States1 = 1;
+                                                PollState = 1;
                                             }
                                             this.stage = StageName.SendByte;
                                         }
@@ -2097,10 +2097,10 @@ namespace UPSConsoleApplication
                                                 NextMachine();
                                                 break;
                                             }
-                                            States1--;
-                                            if (States1 < 1)
+                                            PollState--;
+                                            if (PollState < 1)
                                             {
-                                                States1 = 1;
+                                                PollState = 1;
                                             }
                                             this.stage = StageName.SendByte;
                                         }
@@ -2312,7 +2312,7 @@ namespace UPSConsoleApplication
                                             if (tempCheckByte != "0")
                                             {
                                                 int time_Minute = System.Convert.ToInt16(tempCheckByte) * 60 * 1000;
-                                                this.OSShutdownPowerFailueTimer.Interval = (double)time_Minute;
+                                                this.OSShutdownPowerFailueTimer.Interval = time_Minute;
                                                 ShutDown_Overload = "ShutdownPF:" + tempCheckByte;
                                                 this.OSShutdownPowerFailueTimer.Enabled = true;
                                                 downcount = System.Convert.ToInt16(tempCheckByte) - 1;
@@ -2364,13 +2364,13 @@ namespace UPSConsoleApplication
                                             if (tempCheckByte != "0")
                                             {
                                                 int time_Minute = System.Convert.ToInt16(tempCheckByte) * 60 * 1000;
-                                                this.OSShutdownBatteryLowTimer.Interval = (double)time_Minute;
+                                                this.OSShutdownBatteryLowTimer.Interval = time_Minute;
                                                 ShutDown_BatL = "ShutdownBatL:" + tempCheckByte;
                                                 this.OSShutdownBatteryLowTimer.Enabled = true;
                                             }
                                             else if (tempCheckByte == "0")
                                             {
-                                                this.OSShutdownBatteryLowTimer.Interval = (double)1000;
+                                                this.OSShutdownBatteryLowTimer.Interval = 1000;
                                                 ShutDown_BatL = "ShutdownBatL:0";
                                                 this.OSShutdownBatteryLowTimer.Enabled = true;
 
@@ -2581,7 +2581,7 @@ namespace UPSConsoleApplication
                                             if (tempCheckByte != "0")
                                             {
                                                 int time_Minute = System.Convert.ToInt16(tempCheckByte) * 60 * 1000;
-                                                this.OSShutdownPowerFailueTimer.Interval = (double)time_Minute;
+                                                this.OSShutdownPowerFailueTimer.Interval = time_Minute;
                                                 sDuration = "ShutdownPF:" + tempCheckByte;
                                                 this.OSShutdownPowerFailueTimer.Enabled = true;
                                                 downcount = System.Convert.ToInt16(tempCheckByte) - 1;
@@ -2631,13 +2631,13 @@ namespace UPSConsoleApplication
                                             if (tempCheckByte != "0")
                                             {
                                                 int time_Minute = System.Convert.ToInt16(tempCheckByte) * 60 * 1000;
-                                                this.OSShutdownBatteryLowTimer.Interval = (double)time_Minute;
+                                                this.OSShutdownBatteryLowTimer.Interval = time_Minute;
                                                 sDuration_BatL = "ShutdownBatL:" + tempCheckByte;
                                                 this.OSShutdownBatteryLowTimer.Enabled = true;
                                             }
                                             else if (tempCheckByte == "0")
                                             {
-                                                this.OSShutdownBatteryLowTimer.Interval = (double)1000;
+                                                this.OSShutdownBatteryLowTimer.Interval = 1000;
                                                 sDuration_BatL = "ShutdownBatL:0";
                                                 this.OSShutdownBatteryLowTimer.Enabled = true;
 
@@ -2857,7 +2857,7 @@ namespace UPSConsoleApplication
                                         if (tempCheckByte != "0")
                                         {
                                             int time_Minute = System.Convert.ToInt16(tempCheckByte) * 60 * 1000;
-                                            this.OSShutdownPowerFailueTimer.Interval = (double)time_Minute;
+                                            this.OSShutdownPowerFailueTimer.Interval = time_Minute;
                                             ShutDown_Overload = "ShutdownPF:" + tempCheckByte;
                                             this.OSShutdownPowerFailueTimer.Enabled = true;
                                             downcount = System.Convert.ToInt16(tempCheckByte) - 1;
@@ -2908,13 +2908,13 @@ namespace UPSConsoleApplication
                                         if (tempCheckByte != "0")
                                         {
                                             int time_Minute = System.Convert.ToInt16(tempCheckByte) * 60 * 1000;
-                                            this.OSShutdownBatteryLowTimer.Interval = (double)time_Minute;
+                                            this.OSShutdownBatteryLowTimer.Interval = time_Minute;
                                             ShutDown_BatL = "ShutdownBatL:" + tempCheckByte;
                                             this.OSShutdownBatteryLowTimer.Enabled = true;
                                         }
                                         else if (tempCheckByte == "0")
                                         {
-                                            this.OSShutdownBatteryLowTimer.Interval = (double)1000;
+                                            this.OSShutdownBatteryLowTimer.Interval = 1000;
                                             ShutDown_BatL = "ShutdownBatL:0";
                                             this.OSShutdownBatteryLowTimer.Enabled = true;
 
@@ -3152,7 +3152,7 @@ namespace UPSConsoleApplication
                                         if (tempCheckByte != "0")
                                         {
                                             int time_Minute = System.Convert.ToInt16(tempCheckByte) * 60 * 1000;
-                                            this.OSShutdownPowerFailueTimer.Interval = (double)time_Minute;
+                                            this.OSShutdownPowerFailueTimer.Interval = time_Minute;
                                             sDuration = "ShutdownPF:" + tempCheckByte;
                                             this.OSShutdownPowerFailueTimer.Enabled = true;
                                             downcount = System.Convert.ToInt16(tempCheckByte) - 1;
@@ -3207,13 +3207,13 @@ namespace UPSConsoleApplication
                                         if (tempCheckByte != "0")
                                         {
                                             int time_Minute = System.Convert.ToInt16(tempCheckByte) * 60 * 1000;
-                                            this.OSShutdownBatteryLowTimer.Interval = (double)time_Minute;
+                                            this.OSShutdownBatteryLowTimer.Interval = time_Minute;
                                             sDuration = "ShutdownBatL:" + tempCheckByte;
                                             this.OSShutdownBatteryLowTimer.Enabled = true;
                                         }
                                         else if (tempCheckByte == "0")
                                         {
-                                            this.OSShutdownBatteryLowTimer.Interval = (double)1000;
+                                            this.OSShutdownBatteryLowTimer.Interval = 1000;
                                             sDuration = "ShutdownBatL:0";
                                             this.OSShutdownBatteryLowTimer.Enabled = true;
 
@@ -3394,7 +3394,7 @@ namespace UPSConsoleApplication
             {
                 // Re-enabling here also covers the silent catch. An exception ends only the
                 // current tick, and polling continues on the next one.
-                t1.Enabled = true;
+                PollTimer.Enabled = true;
             }
         }
     }
