@@ -115,13 +115,13 @@ namespace Encryption
             Aes aesAlgo = Aes.Create();
             aesAlgo.Mode = CipherMode.CBC;
             aesAlgo.Padding = PaddingMode.PKCS7;
-            ICryptoTransform dncryptor = aesAlgo.CreateDecryptor(System.Text.Encoding.UTF8.GetBytes(myKey), System.Text.Encoding.UTF8.GetBytes(myIV));
+            ICryptoTransform decryptor = aesAlgo.CreateDecryptor(System.Text.Encoding.UTF8.GetBytes(myKey), System.Text.Encoding.UTF8.GetBytes(myIV));
             byte[] decrypt_Bytes;
 
             try
             {
                 byte[] encrypt_Bytes = Convert.FromBase64String(base64String);
-                decrypt_Bytes = dncryptor.TransformFinalBlock(encrypt_Bytes, 0, encrypt_Bytes.Length);
+                decrypt_Bytes = decryptor.TransformFinalBlock(encrypt_Bytes, 0, encrypt_Bytes.Length);
             }
             catch 
             {

@@ -78,7 +78,7 @@ namespace UserInterface
                 labelUPS.Text = Form1.words[219];
                 labelOS.Text = Form1.words[245];
                 labelOSM.Text = labelUPSM.Text = Form1.words[220];
-                label33.Text = Form1.words[65] + ":";
+                label33.Text = Form1.words[(int)Form1.wordName.MachineName] + ":";
                 groupBox3.Text = Form1.words[86];
                 button8.Text = Form1.words[87];
                 button10.Text = Form1.words[88];
@@ -135,7 +135,7 @@ namespace UserInterface
             labelUPS.Text = Form1.words[219];
             labelOS.Text = Form1.words[245];
             labelOSM.Text = labelUPSM.Text = Form1.words[220];
-            label33.Text = Form1.words[65] + ":";
+            label33.Text = Form1.words[(int)Form1.wordName.MachineName] + ":";
             groupBox3.Text = Form1.words[86];
             button8.Text = Form1.words[87];
             button10.Text = Form1.words[88];

@@ -127,15 +127,15 @@ namespace UserInterface
           if (changLan)
           {
               this.Text = Form1.words[42];
-              label65.Text = Form1.words[95] + ":";
+              label65.Text = Form1.words[(int)Form1.wordName.Machine_space] + ":";
               label54.Text = Form1.words[96] + ":";
-              label3.Text = Form1.words[98] + ":";
-              button16.Text = Form1.words[99];
-              button18.Text = Form1.words[100];
-              button19.Text = Form1.words[101];
+              label3.Text = Form1.words[(int)Form1.wordName.WorkProgress] + ":";
+              button16.Text = Form1.words[(int)Form1.wordName.Export];
+              button18.Text = Form1.words[(int)Form1.wordName.First];
+              button19.Text = Form1.words[(int)Form1.wordName.Last];
               button20.Text = Form1.words[252];
 
-              dataGridView1.Columns[0].HeaderText = Form1.words[148];
+              dataGridView1.Columns[0].HeaderText = Form1.words[(int)Form1.wordName.Time];
               dataGridView1.Columns[1].HeaderText = Form1.words[49];
               dataGridView1.Columns[2].HeaderText = Form1.words[50];
               dataGridView1.Columns[3].HeaderText = Form1.words[54];
@@ -191,14 +191,14 @@ namespace UserInterface
               button19.Font = new Font("新細明體", 12, System.Drawing.FontStyle.Regular);
           }
 
-          label65.Text = Form1.words[95] + ":";
+          label65.Text = Form1.words[(int)Form1.wordName.Machine_space] + ":";
           label54.Text = Form1.words[96] + ":";
           button20.Text = Form1.words[252];
 
-          label3.Text = Form1.words[98] + ":";
-          button16.Text = Form1.words[99];
-          button18.Text = Form1.words[100];
-          button19.Text = Form1.words[101];
+          label3.Text = Form1.words[(int)Form1.wordName.WorkProgress] + ":";
+          button16.Text = Form1.words[(int)Form1.wordName.Export];
+          button18.Text = Form1.words[(int)Form1.wordName.First];
+          button19.Text = Form1.words[(int)Form1.wordName.Last];
 
           string Config_file = @"\config.co";          
           dateTimePicker1.Format = DateTimePickerFormat.Custom;
@@ -263,7 +263,7 @@ namespace UserInterface
               connection = new OleDbConnection(DataConnection.AccessDataConnection.ConnectionString);
               connection.Open();
             
-              OleDbCommand cmd = CrearteCommandForDifferentMachines(machinenum, connection);
+              OleDbCommand cmd = CreateCommandForDifferentMachines(machinenum, connection);
               
               // OLE DB binds parameters by position, not by name. This single parameter fills the
               // one @SelectDate in the query. The query compares text, so the value must already
@@ -285,7 +285,7 @@ namespace UserInterface
                       using (OleDbConnection connection1 = new OleDbConnection(DataConnection.AccessDataConnection.CreateAccessConnectionStringForMonth(Convert.ToDateTime(SelectDate))))
                       {
                           connection1.Open();                      
-                          OleDbCommand cmd1 = CrearteCommandForDifferentMachines(machinenum, connection1);
+                          OleDbCommand cmd1 = CreateCommandForDifferentMachines(machinenum, connection1);
                           
                           cmd1.Parameters.Add(new OleDbParameter("@SelectDate", OleDbType.VarChar)).Value = SelectDate;
                           OleDbDataAdapter da1 = new OleDbDataAdapter(cmd1);
@@ -309,7 +309,7 @@ namespace UserInterface
               dataGridView1.Columns[5].Width = 80;
               dataGridView1.Columns[6].Width = 80;
 
-              dataGridView1.Columns[0].HeaderText = Form1.words[148];
+              dataGridView1.Columns[0].HeaderText = Form1.words[(int)Form1.wordName.Time];
               dataGridView1.Columns[1].HeaderText = Form1.words[49];
               dataGridView1.Columns[2].HeaderText = Form1.words[50];
               dataGridView1.Columns[3].HeaderText = Form1.words[54];
@@ -318,7 +318,7 @@ namespace UserInterface
               dataGridView1.Columns[6].HeaderText = Form1.words[52];
 
               if (dataGridView1.RowCount < 1)
-                  MessageBox.Show(Form1.words[290] + "!");
+                  MessageBox.Show(Form1.words[(int)Form1.wordName.NoData] + "!");
 
               
           }
@@ -346,7 +346,7 @@ namespace UserInterface
         /// Table names cannot be passed as parameters, so each machine name picks one of the fixed
         /// query strings. Any name other than Machine1 to Machine3 reads from Machine0.
         /// </summary>
-        private static OleDbCommand CrearteCommandForDifferentMachines(string MachineName, OleDbConnection conn)
+        private static OleDbCommand CreateCommandForDifferentMachines(string MachineName, OleDbConnection conn)
         {
             OleDbCommand cmd;
             switch (MachineName)
@@ -501,7 +501,7 @@ namespace UserInterface
               }
               else
               {
-                  System.Windows.Forms.MessageBox.Show(Form1.words[118] + "!", Form1.words[119]);
+                  System.Windows.Forms.MessageBox.Show(Form1.words[(int)Form1.wordName.NoDataToExport] + "!", Form1.words[119]);
                   button20.Enabled = true;
                   button16.Enabled = true;
                   button18.Enabled = true;
@@ -536,7 +536,7 @@ namespace UserInterface
               }
               else
               {
-                  MessageBox.Show(Form1.words[118] + "!", Form1.words[119]);
+                  MessageBox.Show(Form1.words[(int)Form1.wordName.NoDataToExport] + "!", Form1.words[119]);
                   button20.Enabled = true;
                   button16.Enabled = true;
                   button18.Enabled = true;
@@ -570,7 +570,7 @@ namespace UserInterface
               Excel.Application excel = new Excel.ApplicationClass();
               if (excel == null)
               {
-                  OnUIThread(() => MessageBox.Show(Form1.words[115]));
+                  OnUIThread(() => MessageBox.Show(Form1.words[(int)Form1.wordName.NoExcel]));
                   return;
               }
               else
@@ -660,7 +660,7 @@ namespace UserInterface
                       Thread.CurrentThread.CurrentCulture = cul;
                       return;
                   }
-                  OnUIThread(() => MessageBox.Show(Form1.words[116] + "! \n" + Form1.words[117] + ":" + fileName));
+                  OnUIThread(() => MessageBox.Show(Form1.words[(int)Form1.wordName.ExportFinish] + "! \n" + Form1.words[(int)Form1.wordName.FilePath] + ":" + fileName));
                   excel.Quit();
                   OnUIThread(() =>
                   {
@@ -753,7 +753,7 @@ namespace UserInterface
                   return;
 
               }
-              OnUIThread(() => MessageBox.Show(Form1.words[116] + "! \n" + Form1.words[117] + ":" + fileName));
+              OnUIThread(() => MessageBox.Show(Form1.words[(int)Form1.wordName.ExportFinish] + "! \n" + Form1.words[(int)Form1.wordName.FilePath] + ":" + fileName));
               sw.Dispose();
               sw.Close();
               OnUIThread(() =>

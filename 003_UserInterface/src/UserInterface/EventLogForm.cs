@@ -480,13 +480,13 @@ namespace UserInterface
                 conn.Open();
                 //撈取的SQL
                 OleDbCommand cmd = SelectOledbCommand(machineName, SelectDate, conn);
-                List<string> list = SerchCheckBoxAddParameter();
+                List<string> list = SearchCheckBoxAddParameter();
                 if (AllCheckBoxState())
                 {
                     // This runs under the same test SelectOledbCommand uses to pick the SQL with
                     // @event0 to @event13. Both must agree, or the command gets the wrong number
                     // of parameters. int.Parse only ever sees the numeric strings added by
-                    // SerchCheckBoxAddParameter.
+                    // SearchCheckBoxAddParameter.
                     for (int i = 0; i < 14; i++)
                         cmd.Parameters.Add(new OleDbParameter("@event" + i, OleDbType.Numeric)).Value = int.Parse(list[i]);
                 }
@@ -505,7 +505,7 @@ namespace UserInterface
 
                             OleDbCommand historycmd = SelectOledbCommand(machineName, SelectDate, historyConn);
 
-                            List<string> historylist = SerchCheckBoxAddParameter();
+                            List<string> historylist = SearchCheckBoxAddParameter();
                             // The history command is built and filled exactly like the main one,
                             // with the same fourteen event values.
                             if (AllCheckBoxState())
@@ -683,7 +683,7 @@ namespace UserInterface
         private void IndexToEventdefault()
         {
             // Indexes here are the EventIndex values stored in the database and used as filter
-            // codes in SerchCheckBoxAddParameter. Index 0 and 17 to 19 are never set. Codes 14 and
+            // codes in SearchCheckBoxAddParameter. Index 0 and 17 to 19 are never set. Codes 14 and
             // 15 have text but no filter box, so they appear only in unfiltered lists.
             IndexToEvent[1] = Form1.words[(int)Form1.wordName.PowerFailure];
             IndexToEvent[2] = Form1.words[(int)Form1.wordName.BatteryLow];
@@ -710,7 +710,7 @@ namespace UserInterface
         {
             // True when any of the twelve filter boxes is checked. This decides both which SQL
             // text SelectOledbCommand builds and whether LoadData adds the fourteen event
-            // parameters. A new box must be added here, in SerchCheckBoxAddParameter and in the
+            // parameters. A new box must be added here, in SearchCheckBoxAddParameter and in the
             // Select All and Clear handlers.
             return checkBox7.Checked || checkBox8.Checked || checkBox10.Checked || checkBox11.Checked
                 || checkBox1.Checked || checkBox16.Checked || checkBox13.Checked || checkBox14.Checked || 
@@ -720,7 +720,7 @@ namespace UserInterface
         /// checkbox有勾選的就加入搜尋條件
         /// </summary>
         /// <returns></returns>
-        private List<string> SerchCheckBoxAddParameter()
+        private List<string> SearchCheckBoxAddParameter()
         {
             // Each code is the EventIndex stored for that event, and it must equal the
             // IndexToEvent slot that holds the same word. Example: checkBox7 (ConnectUPS) adds

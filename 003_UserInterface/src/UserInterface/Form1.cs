@@ -120,7 +120,7 @@ namespace UserInterface
                 else if (body == "Machine not connect")
                 {
                     for (int i = 1; i < 7; i++) cells[i].Text = "";
-                    cells[7].Text = words[104];
+                    cells[7].Text = words[(int)wordName.DisconnectUPS];
                 }
             }
         }
@@ -129,12 +129,12 @@ namespace UserInterface
         private static string StatusText(string flags)
         {
             StringBuilder status = new StringBuilder();
-            if (flags[0] == '1') status.Append(words[70] + " ");
-            if (flags[1] == '1') status.Append(words[72] + " ");
-            if (flags[3] == '1') status.Append(words[71] + " ");
+            if (flags[0] == '1') status.Append(words[(int)wordName.PowerFailure] + " ");
+            if (flags[1] == '1') status.Append(words[(int)wordName.BatteryLow] + " ");
+            if (flags[3] == '1') status.Append(words[(int)wordName.UPSFailed] + " ");
             if (flags[5] == '1') status.Append(words[85] + " ");
             if (flags[6] == '1') status.Append(words[91] + " ");
-            return status.Length == 0 ? words[103] : status.ToString().Trim();
+            return status.Length == 0 ? words[(int)wordName.ConnectUPS] : status.ToString().Trim();
         }
     }
 }

@@ -117,7 +117,7 @@ namespace UserInterface
             // re-selected at the two-hour range.
             if (changLan){
                 this.Text = Form1.words[45];
-                label92.Text = Form1.words[95] + ":";
+                label92.Text = Form1.words[(int)Form1.wordName.Machine_space] + ":";
                 label91.Text = Form1.words[96] + ":";
                 button32.Text = Form1.words[121];
                 label93.Text = Form1.words[122] + ":";
@@ -148,7 +148,7 @@ namespace UserInterface
                 label2.Text = Form1.words[50];
                 label3.Text = Form1.words[51];
                 label4.Text = Form1.words[53];
-                label5.Text = Form1.words[118] + "!";
+                label5.Text = Form1.words[(int)Form1.wordName.NoDataToExport] + "!";
                 label6.Text = Form1.words[246];  
             }
         }
@@ -202,7 +202,7 @@ namespace UserInterface
                 label4.Font = new System.Drawing.Font("新細明體", 9F, System.Drawing.FontStyle.Regular);
             }
             this.Text = Form1.words[45];
-            label92.Text = Form1.words[95] + ":";
+            label92.Text = Form1.words[(int)Form1.wordName.Machine_space] + ":";
             label91.Text = Form1.words[96] + ":";
             button32.Text = Form1.words[121];
             label93.Text = Form1.words[122] + ":";
@@ -262,7 +262,7 @@ namespace UserInterface
             label2.Text = Form1.words[50];
             label3.Text = Form1.words[51];
             label4.Text = Form1.words[53];
-            label5.Text = Form1.words[118] + "!";
+            label5.Text = Form1.words[(int)Form1.wordName.NoDataToExport] + "!";
             label6.Text = Form1.words[246];  
         }
 
@@ -280,7 +280,7 @@ namespace UserInterface
             if (CTime.Length < 4)
             {
                 textBox1.Text = OpenFormTime;
-                MessageBox.Show(Form1.words[148] + ":" + Form1.words[124] + " 00:00~23:59");
+                MessageBox.Show(Form1.words[(int)Form1.wordName.Time] + ":" + Form1.words[124] + " 00:00~23:59");
                 textBox1.Focus();
                 comboBox21.Enabled = true;
                 comboBox22.Enabled = true;
@@ -301,7 +301,7 @@ namespace UserInterface
                 }
                 catch
                 {
-                    MessageBox.Show(Form1.words[148] + ":" + Form1.words[124] + " 00:00~23:59");
+                    MessageBox.Show(Form1.words[(int)Form1.wordName.Time] + ":" + Form1.words[124] + " 00:00~23:59");
                     textBox1.Focus();
                     comboBox21.Enabled = true;
                     comboBox22.Enabled = true;
@@ -314,7 +314,7 @@ namespace UserInterface
                 // would throw for an hour over 23.
                 if ((hh > 23) || (hh < 0) || (mm < 0) || (mm >= 60))
                 {
-                    MessageBox.Show(Form1.words[148] + ":" + Form1.words[124] + " 00:00~23:59");
+                    MessageBox.Show(Form1.words[(int)Form1.wordName.Time] + ":" + Form1.words[124] + " 00:00~23:59");
                     textBox1.Focus();
                     comboBox21.Enabled = true;
                     comboBox22.Enabled = true;
@@ -400,7 +400,7 @@ namespace UserInterface
                 }
                 catch
                 {
-                    MessageBox.Show(Form1.words[148] + ":" + Form1.words[124] + " 00:00~23:59");
+                    MessageBox.Show(Form1.words[(int)Form1.wordName.Time] + ":" + Form1.words[124] + " 00:00~23:59");
                     comboBox21.Enabled = true;
                     comboBox22.Enabled = true;
                     comboBox10.Enabled = true;
@@ -419,7 +419,7 @@ namespace UserInterface
                 OleDbConnection conn = new OleDbConnection(DataConnection.AccessDataConnection.ConnectionString);
                 conn.Open();
 
-                using (OleDbCommand cmd = CrearteCommandForDifferentMachines(dataSheetName, conn))
+                using (OleDbCommand cmd = CreateCommandForDifferentMachines(dataSheetName, conn))
                 {
                     // OleDb binds parameters by position, not by name, so they must be added in
                     // the order they appear in the SQL: start first, then end.
@@ -441,7 +441,7 @@ namespace UserInterface
                             {
                                 conn2.Open();
 
-                                using (OleDbCommand cmd2 = CrearteCommandForDifferentMachines(dataSheetName, conn2))
+                                using (OleDbCommand cmd2 = CreateCommandForDifferentMachines(dataSheetName, conn2))
                                 {
                                     cmd2.Parameters.Add(new OleDbParameter("@TimeRangeStart", OleDbType.VarChar)).Value = start;
                                     cmd2.Parameters.Add(new OleDbParameter("@TimeRangeEnd", OleDbType.VarChar)).Value = end;
@@ -487,7 +487,7 @@ namespace UserInterface
 
                     // With fewer than two rows there is nothing to join. paint still runs and
                     // draws the empty grid before returning.
-                    if (!(LimitedDT.Length > 1)) MessageBox.Show(Form1.words[290] + "!");
+                    if (!(LimitedDT.Length > 1)) MessageBox.Show(Form1.words[(int)Form1.wordName.NoData] + "!");
                 }
                 conn.Close();
             }
@@ -500,7 +500,7 @@ namespace UserInterface
             paint(OneDay, HumanArray, LimitedDT, DataNameIndex);
         }
 
-        private static OleDbCommand CrearteCommandForDifferentMachines(string MachineName, OleDbConnection conn)
+        private static OleDbCommand CreateCommandForDifferentMachines(string MachineName, OleDbConnection conn)
         {
             switch (MachineName)
             {
@@ -1112,7 +1112,7 @@ namespace UserInterface
         {
             label1.Visible = true;
             pictureBox2.Visible = true;
-            float dpiX = (Single)(this.CreateGraphics()).DpiX;
+            float dpiX = this.CreateGraphics().DpiX;
             float HI = Convert.ToSingle(dpiX / 96.0);
 
             label1.Text = Form1.words[49];
@@ -1122,7 +1122,7 @@ namespace UserInterface
 
             // Scales the legend stroke by DPI relative to 96. At 144 dpi the factor is 1.5, so the
             // line runs from (2,12) to (30,12) instead of (1,8) to (20,8).
-            bg.DrawLine(p, (int)(Convert.ToInt16(1 * HI)), (int)(Convert.ToInt16(8 * HI)), (int)(Convert.ToInt16(20 * HI)), (int)(Convert.ToInt16(8 * HI)));
+            bg.DrawLine(p, Convert.ToInt16(1 * HI), Convert.ToInt16(8 * HI), Convert.ToInt16(20 * HI), Convert.ToInt16(8 * HI));
             pictureBox2.Image = bm;
         }
         private void Legend2()
@@ -1136,7 +1136,7 @@ namespace UserInterface
             Bitmap bm = new Bitmap(pictureBox3.Width, pictureBox3.Height);
             Graphics bg = Graphics.FromImage(bm);
             Pen p = new Pen(Color.Red, 3);
-            bg.DrawLine(p, (int)(Convert.ToInt16(1 * HI)), (int)(Convert.ToInt16(8 * HI)), (int)(Convert.ToInt16(20 * HI)), (int)(Convert.ToInt16(8 * HI)));
+            bg.DrawLine(p, Convert.ToInt16(1 * HI), Convert.ToInt16(8 * HI), Convert.ToInt16(20 * HI), Convert.ToInt16(8 * HI));
             pictureBox3.Image = bm;
         }
         private void Legend3()
@@ -1150,7 +1150,7 @@ namespace UserInterface
             Bitmap bm = new Bitmap(pictureBox4.Width, pictureBox4.Height);
             Graphics bg = Graphics.FromImage(bm);
             Pen p = new Pen(Color.Green, 3);
-            bg.DrawLine(p, (int)(Convert.ToInt16(1 * HI)), (int)(Convert.ToInt16(8 * HI)), (int)(Convert.ToInt16(20 * HI)), (int)(Convert.ToInt16(8 * HI)));
+            bg.DrawLine(p, Convert.ToInt16(1 * HI), Convert.ToInt16(8 * HI), Convert.ToInt16(20 * HI), Convert.ToInt16(8 * HI));
             pictureBox4.Image = bm;
         }
         private void Legend4()
@@ -1164,7 +1164,7 @@ namespace UserInterface
             Bitmap bm = new Bitmap(pictureBox5.Width, pictureBox5.Height);
             Graphics bg = Graphics.FromImage(bm);
             Pen p = new Pen(Color.Purple, 3);
-            bg.DrawLine(p, (int)(Convert.ToInt16(1 * HI)), (int)(Convert.ToInt16(8 * HI)), (int)(Convert.ToInt16(20 * HI)), (int)(Convert.ToInt16(8 * HI)));
+            bg.DrawLine(p, Convert.ToInt16(1 * HI), Convert.ToInt16(8 * HI), Convert.ToInt16(20 * HI), Convert.ToInt16(8 * HI));
             pictureBox5.Image = bm;
         }
 

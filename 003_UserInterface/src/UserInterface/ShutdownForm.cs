@@ -19,7 +19,7 @@ namespace UserInterface
 
         public ShutdownForm()
         {
-            Text = Form1.words[107];
+            Text = Form1.words[(int)Form1.wordName.ShutdownOS];
             ClientSize = new Size(300, 100);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             TopMost = true;

@@ -52,10 +52,10 @@ namespace UserInterface
             button3.Text = Form1.words[254];
             button2.Text = Form1.words[255];
             button4.Text = Form1.words[256];
-            // Order matters: LoadData fills the grid, LoadData2 builds the arrays from it, and
+            // Order matters: LoadData fills the grid, LoadListView builds the arrays from it, and
             // NextTimeShow reads those arrays.
             LoadData();
-            LoadData2();
+            LoadListView();
             NextTimeShow();
             TopMost = false;
         }
@@ -92,7 +92,7 @@ namespace UserInterface
             mynet = (NetClient)o;
         }
 
-        private void LoadData2()
+        private void LoadListView()
         {
 
             int iRow = dataGridView1.RowCount;
@@ -287,7 +287,7 @@ namespace UserInterface
                 }
                 catch
                 {
-                    System.Windows.Forms.MessageBox.Show(Form1.words[118] + "!");
+                    System.Windows.Forms.MessageBox.Show(Form1.words[(int)Form1.wordName.NoDataToExport] + "!");
                     return;
                 }
 
@@ -344,7 +344,7 @@ namespace UserInterface
             mylist = listView1.FocusedItem;
             if (mylist == null)
             {
-                System.Windows.Forms.MessageBox.Show(Form1.words[118] + "!");
+                System.Windows.Forms.MessageBox.Show(Form1.words[(int)Form1.wordName.NoDataToExport] + "!");
                 return;
             }
             else
@@ -399,7 +399,7 @@ namespace UserInterface
             while (dataGridView1.Rows.Count - 1 > 1)
                 dataGridView1.Rows.Remove(dataGridView1.Rows[1]);
             LoadData();
-            LoadData2();
+            LoadListView();
             NextTimeShow();
         }
 
@@ -413,7 +413,7 @@ namespace UserInterface
             try
             {
                 // The Schedule table needs at least seven columns here, or the indexing below
-                // throws into the catch, which only shows the message. LoadData2 reads eight cells
+                // throws into the catch, which only shows the message. LoadListView reads eight cells
                 // per row.
                 string QueryString = "select * from Schedule";
                 myCon = new OleDbConnection(DataConnection.AccessDataConnection.ConnectionString);
@@ -440,7 +440,7 @@ namespace UserInterface
                 dataGridView1.Columns[3].HeaderText = Form1.words[146];
                 dataGridView1.Columns[4].HeaderText = Form1.words[96];
                 dataGridView1.Columns[5].HeaderText = Form1.words[147];
-                dataGridView1.Columns[6].HeaderText = Form1.words[148];
+                dataGridView1.Columns[6].HeaderText = Form1.words[(int)Form1.wordName.Time];
             }
             catch
             {
